@@ -1,0 +1,29 @@
+using System;
+
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class iceFallTrigger : MonoBehaviour
+	{
+		public iceFallTrigger ()
+		{
+		}
+		
+		public virtual void OnTriggerEnter (Collider other)
+		{
+			// "invisible" is accepted too, so the trap also fires for the player in that tagged
+			// state.
+			if (other.tag == "Player" || other.tag == "invisible")
+			{
+				SendMessageUpwards ("startFall", SendMessageOptions.DontRequireReceiver);
+				// Disabling stops repeat messages only if the trap checks enabled; Unity still
+				// delivers trigger events to disabled scripts.
+				enabled = false;
+			}
+		}
+		
+		public virtual void Main ()
+		{
+		}
+	}

@@ -1,0 +1,24 @@
+using System;
+
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class ignoreCollider : MonoBehaviour
+	{
+		public GameObject target;
+		
+		public ignoreCollider ()
+		{
+		}
+		
+		public virtual void Start ()
+		{
+			// Both objects need a Collider and target must be assigned before Start.
+			Physics.IgnoreCollision (transform.GetComponent<Collider> (), target.transform.GetComponent<Collider> ());
+		}
+		
+		public virtual void Main ()
+		{
+		}
+	}

@@ -1,0 +1,23 @@
+using System;
+using Boo.Lang.Runtime;
+
+[Serializable()]
+public class itemBarMouse : UnityEngine.MonoBehaviour
+{
+    private bool over;
+    
+    public itemBarMouse()
+    {
+    }
+    
+    public virtual void OnMouseEnter()
+    {
+        over = true;
+        // Reports the hovered slot name to ancestors on every entry; nothing resets it on exit.
+        SendMessageUpwards("switchAssign", this.gameObject.name, UnityEngine.SendMessageOptions.DontRequireReceiver);
+    }
+    
+    public virtual void Main()
+    {
+    }
+}

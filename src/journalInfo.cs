@@ -1,0 +1,20 @@
+using System;
+using Boo.Lang.Runtime;
+
+[Serializable()]
+public class journalInfo : UnityEngine.MonoBehaviour
+{
+    public journalInfo()
+    {
+    }
+    
+    public virtual void OnMouseEnter()
+    {
+        // Requires a GUIText on this object; its text is passed up for display on hover.
+        SendMessageUpwards("updateJournalInfo", this.GetComponent<UnityEngine.GUIText>().text, UnityEngine.SendMessageOptions.DontRequireReceiver);
+    }
+    
+    public virtual void Main()
+    {
+    }
+}
