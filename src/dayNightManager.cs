@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// The clock of the day. It keeps the hour in "startTime" per save slot (0 to 12 is day, 12 to 24
+/// night, as owlBehavior, shadowAnimator and skyLightsAnimator read it), sends doNight and doDay to
+/// the sky objects below it, and addDay to the GUI at each daybreak.
+/// </summary>
+[System.Serializable]
+public class dayNightManager : MonoBehaviour {
+	public float dayLength = 300;
+	public float nightLength = 300;
+
+	private float startTime;
+	private int saveNum;
+
+	public virtual void Start () {
+		saveNum = PlayerPrefs.GetInt("saveNum");
+		startTime = PlayerPrefs.GetFloat("startTime" + saveNum);
+	}
+
+	public virtual void Update () {
+		bool isDay = startTime < 12;
+		startTime += Time.deltaTime * 12 / (isDay ? dayLength : nightLength);
+		if (isDay && startTime >= 12)
+			BroadcastMessage("doNight", SendMessageOptions.DontRequireReceiver);
+		if (startTime >= 24) {
+			startTime -= 24;
+			BroadcastMessage("doDay", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("GUI").BroadcastMessage("addDay", SendMessageOptions.DontRequireReceiver);
+		}
+		PlayerPrefs.SetFloat("startTime" + saveNum, startTime);
+	}
+}
