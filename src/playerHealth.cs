@@ -286,7 +286,7 @@ public class playerHealth : MonoBehaviour {
 				if(PlayerPrefs.GetInt("lifeEssence" + saveNum) < 1 || PlayerPrefs.GetInt("reincarnationType" + saveNum) != 0){
 					if(!Network.isServer && !Network.isClient){
 						GameObject music = GameObject.Find("Music");
-						music.SendMessage("musicFade");
+						music.SendMessage("musicFade", SendMessageOptions.DontRequireReceiver);
 					}
 					GameObject[] babies = GameObject.FindGameObjectsWithTag("Friendly");
 					float xDist = 0;
