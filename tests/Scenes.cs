@@ -46,4 +46,116 @@ public static class Scenes
 		}
 		return deer;
 	}
+
+	/// <summary>The game level's inventory: GUI/Inventory with its slots and icons, the item bar, the ground and
+	/// the deer with playerPowers and itemDropper, whose items hold the turnip (id 19).</summary>
+	public static inventoryManager InventoryLevel()
+	{
+		GameGui();
+		Ground(0, 0);
+		var gui = GameObject.Find("GUI").transform;
+		var inv = Gui("Inventory", gui, 0.02f, 0.9f).gameObject.AddComponent<inventoryManager>();
+		Gui("window", inv.transform, 0.2f, 0.2f, 0, 800, 500).gameObject.AddComponent<inventoryMouse>();
+		inv.slots = new GUITexture[15];
+		inv.assigns = new GUITexture[6];
+		inv.powers = new GUITexture[10];
+		inv.skills = new GUITexture[4];
+		for (int i = 0; i < 15; i++) inv.slots[i] = Gui("slot" + (i + 1), inv.transform, 0.25f + 0.05f * (i % 5), 0.6f - 0.08f * (i / 5), typeof(itemSelect));
+		for (int i = 0; i < 6; i++) inv.assigns[i] = Gui("assign" + (i + 1), inv.transform, 0.25f + 0.05f * i, 0.3f, typeof(assign));
+		for (int i = 0; i < 10; i++)
+		{
+			inv.powers[i] = Gui("power" + (i + 1), inv.transform, 0.6f + 0.04f * (i % 5), 0.6f - 0.08f * (i / 5), typeof(powerSelect));
+			inv.powers[i].GetComponent<powerSelect>().id = 101 + i;
+			inv.powers[i].texture = new Texture { name = "power" + (101 + i) };
+		}
+		string[] skillKeys = { "jumpPower", "dashPower", "razorPower", "antlerPower" };
+		for (int i = 0; i < 4; i++) inv.skills[i] = Gui(skillKeys[i], inv.transform, 0.6f + 0.04f * i, 0.4f, typeof(infoSkill));
+		inv.info = new GameObject("info", typeof(GUIText)).GetComponent<GUIText>();
+		inv.info.transform.parent = inv.transform;
+		inv.itemTextures = new Texture[19];
+		inv.itemInfo = new string[19];
+		for (int i = 0; i < 19; i++)
+		{
+			inv.itemTextures[i] = new Texture { name = "item" + (i + 1) };
+			inv.itemInfo[i] = "item " + (i + 1);
+		}
+		inv.powerInfo = new string[10];
+		inv.skillInfo = skillKeys;
+
+		var bar = new GameObject("itemBar").AddComponent<gameplaySelector>();
+		bar.transform.parent = gui;
+		bar.selector = Gui("selector", bar.transform, 0.4f, 0);
+		bar.slots = new GUITexture[6];
+		bar.amounts = new GUIText[6];
+		for (int i = 0; i < 6; i++)
+		{
+			bar.slots[i] = Gui("slot" + (i + 1), bar.transform, 0.4f + 0.05f * i, 0, typeof(itemBarMouse));
+			bar.amounts[i] = bar.slots[i].GetComponentInChildren<GUIText>();
+		}
+		bar.mobilePowerButton = GameObject.Find("GUI/power-mobile").GetComponent<GUITexture>();
+		bar.itemBarButton = new GameObject("itemBarButton");
+		inv.itemBar = bar;
+
+		var deer = Deer();
+		var items = new GameObject[19];
+		items[18] = Item("itemTurnip", typeof(itemPickup));
+		items[18].GetComponent<itemPickup>().itemId = 19;
+		var powers = deer.AddComponent<playerPowers>();
+		powers.items = items;
+		powers.powers = new GameObject[10];
+		powers.turnipSound = new AudioClip { name = "turnip" };
+		deer.AddComponent<itemDropper>().items = items;
+		return inv;
+	}
+
+	/// <summary>A GUITexture 40 pixels square, at (x, y) of the screen, with a GUIText for its amount.</summary>
+	static GUITexture Gui(string name, Transform parent, float x, float y, params System.Type[] scripts)
+	{
+		return Gui(name, parent, x, y, 1, 40, 40, scripts);
+	}
+
+	static GUITexture Gui(string name, Transform parent, float x, float y, float z, float width, float height, params System.Type[] scripts)
+	{
+		var t = new GameObject(name, typeof(GUITexture)).GetComponent<GUITexture>();
+		t.transform.parent = parent;
+		t.transform.position = new Vector3(x, y, z);
+		t.pixelInset = new Rect(0, 0, width, height);
+		new GameObject("amount", typeof(GUIText)).transform.parent = t.transform;
+		foreach (var s in scripts) t.gameObject.AddComponent(s);
+		return t;
+	}
+
+	/// <summary>An item prefab as the level spawns it: a bouncing body, a pickup trigger, the pickup script and its fly-in icon.</summary>
+	public static GameObject Item(string name, System.Type pickup)
+	{
+		var item = new GameObject(name, typeof(CharacterController));
+		item.tag = "pickup";
+		item.AddComponent<BoxCollider>().isTrigger = true;
+		item.AddComponent<itemSpinner>();
+		var script = item.AddComponent(pickup);
+		pickup.GetField("guiTxtr").SetValue(script, new Texture { name = name });
+		pickup.GetField("guiAnimation").SetValue(script, new GameObject("addItemGUI", typeof(GUITexture), typeof(addItemGUI)).AsPrefab());
+		pickup.GetField("takeParticle").SetValue(script, Prefab("takeParticle"));
+		return item.AsPrefab();
+	}
+
+	public static Vector3 Centre(GUITexture t)
+	{
+		var r = t.GetScreenRect();
+		return new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0);
+	}
+
+	/// <summary>Presses the mouse at one point and lets go at another, a frame apart; the same point makes a click.</summary>
+	public static void Drag(Vector3 from, Vector3 to)
+	{
+		Input.mousePosition = from;
+		Application.Step();
+		Input.SetMouseButton(0, true);
+		Application.Step();
+		Input.mousePosition = to;
+		Application.Step();
+		Input.SetMouseButton(0, false);
+		Application.Step();
+	}
 }
+
