@@ -158,4 +158,3 @@ public static class Scenes
 		Application.Step();
 	}
 }
-
