@@ -817,7 +817,7 @@ public class menuManager : MonoBehaviour
 		}
 		if(controllerPos == 2)
 		{
-			multiplayerButton.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1.0f, 0.25f);
+			optionsButton.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1.0f, 0.25f);
 		}
 		if(controllerPos == 3)
 		{
@@ -981,10 +981,6 @@ public class menuManager : MonoBehaviour
 		else
 		{
 			print ("file not found");
-			
-			var xmlDoc = new XmlDocument();
-			
-			xmlDoc.Save(Application.persistentDataPath + "/SaveData" + num + ".xml");
 		}
 		
 		StreamWriter sr= null;
