@@ -81,9 +81,6 @@ public class optionsManager : MonoBehaviour
 
     public virtual void Start()
     {
-        // firstTimeLoaded is set to 0 right before it is read, so the defaults branch below runs
-        // on every Start.
-        PlayerPrefs.SetInt("firstTimeLoaded", 0);
         if (PlayerPrefs.GetInt("firstTimeLoaded") == 0)
         {
             // These keys are written even though this screen has no rows for dof, contrast or
