@@ -52,15 +52,15 @@ public class NewGameTest : GameTest
 		Input.SetJoystickNames("pad");
 		var scene = MainMenu.Open();
 
-		Tap(down => Input.SetButton("key1down", down));
-		Tap(down => Input.SetKey(KeyCode.Return, down));
+		MainMenu.Tap(down => Input.SetButton("key1down", down));
+		MainMenu.Tap(down => Input.SetKey(KeyCode.Return, down));
 		Assert.Equal("Save 2", scene.slots[1].saveNum.text);
 		Assert.True(scene.slots[0].warningInfo.enabled);
 		Assert.StartsWith("Warning: This will\noverwrite", scene.slots[0].warningInfo.text);
-		Tap(right => Input.SetAxis("p1horizontal", right ? 1 : 0));
-		Tap(down => Input.SetButton("p1jump", down));
-		Tap(down => Input.SetAxis("p1vertical", down ? 1 : 0));
-		Tap(down => Input.SetButton("p1jump", down));
+		MainMenu.Tap(right => Input.SetAxis("p1horizontal", right ? 1 : 0));
+		MainMenu.Tap(down => Input.SetButton("p1jump", down));
+		MainMenu.Tap(down => Input.SetAxis("p1vertical", down ? 1 : 0));
+		MainMenu.Tap(down => Input.SetButton("p1jump", down));
 		Seconds(2);
 
 		Assert.Empty(Debug.errors);
@@ -72,13 +72,5 @@ public class NewGameTest : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("slot3Id2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("usingController"));
 		Assert.Equal("nightScene", Application.loadedLevelName);
-	}
-
-	static void Tap(System.Action<bool> hold)
-	{
-		hold(true);
-		Step();
-		hold(false);
-		Step();
 	}
 }

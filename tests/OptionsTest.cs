@@ -13,8 +13,8 @@ public class OptionsTest : GameTest
 		var options = scene.options;
 
 		// Down twice to Options: pressing lights it, releasing opens the screen.
-		Tap(down => Input.SetButton("key1down", down));
-		Tap(down => Input.SetButton("key1down", down));
+		MainMenu.Tap(down => Input.SetButton("key1down", down));
+		MainMenu.Tap(down => Input.SetButton("key1down", down));
 		Input.SetKey(KeyCode.Return, true);
 		Step();
 		Assert.Equal(new Color(0, 0.25f, 1, 0.25f), scene.manager.optionsButton.GetComponent<GUITexture>().color);
@@ -61,13 +61,5 @@ public class OptionsTest : GameTest
 		Assert.Same(options.checkOff, options.swipeBox.texture);
 		Assert.Equal(-0.1f, options.volumeSlider.transform.localPosition.x, 3);
 		Assert.Empty(Debug.errors);
-	}
-
-	static void Tap(System.Action<bool> hold)
-	{
-		hold(true);
-		Step();
-		hold(false);
-		Step();
 	}
 }

@@ -148,14 +148,21 @@ public class MainMenu
 			}
 	}
 
+	/// <summary>Points the mouse at the middle of a GUITexture and clicks it.</summary>
 	public static void Click(Component target)
 	{
 		var r = target.GetComponent<GUITexture>().GetScreenRect();
 		Input.mousePosition = new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0);
 		Application.Step();
-		Input.SetMouseButton(0, true);
+		Tap(down => Input.SetMouseButton(0, down));
+	}
+
+	/// <summary>Holds an input for one frame, then lets it go.</summary>
+	public static void Tap(System.Action<bool> hold)
+	{
+		hold(true);
 		Application.Step();
-		Input.SetMouseButton(0, false);
+		hold(false);
 		Application.Step();
 	}
 }
