@@ -25,4 +25,86 @@ public class DeerMovementTest : GameTest
 		Assert.Equal(1f, deer.transform.position.y, 2);
 		Assert.Empty(Debug.errors);
 	}
+
+	static void Touch(params (float x, float y, TouchPhase phase)[] fingers)
+	{
+		var touches = new Touch[fingers.Length];
+		for (int i = 0; i < fingers.Length; i++)
+			touches[i] = new Touch { fingerId = i, position = new Vector2(fingers[i].x, fingers[i].y), phase = fingers[i].phase };
+		Input.SetTouches(touches);
+		Step();
+	}
+
+	[Fact]
+	public void TheDeerWalksDashesAndDoubleJumpsByTouch()
+	{
+		PlayerPrefs.SetInt("dashPower0", 1);
+		PlayerPrefs.SetInt("jumpPower0", 1);
+		Scenes.Ground(0, 0);
+		var deer = Scenes.DeerWithStats();
+		// animalPlayerAnimator answers the deer's getSpeed, resetJump, eatAnimation and died.
+		deer.AddComponent<Renderer>();
+		var animator = deer.AddComponent<animalPlayerAnimator>();
+		animator.idleTextures = Scenes.Blank(2);
+		animator.runTextures = Scenes.Blank(4);
+		animator.jumpTextures = Scenes.Blank(4);
+		animator.attackTextures = Scenes.Blank(2);
+		animator.resTextures = new Texture[0];
+		animator.waterSplash = new GameObject("splash", typeof(ParticleSystem));
+		animator.waterSplash.transform.parent = deer.transform;
+		var dash = new GameObject("dash", typeof(Renderer), typeof(dashAnimator));
+		dash.transform.parent = deer.transform;
+		var frames = dash.GetComponent<dashAnimator>().textures = Scenes.Blank(9);
+		var controller = deer.GetComponent<CharacterController>();
+		var energyBar = GameObject.Find("GUI/Bars/energy").transform;
+		Seconds(4.5f);
+
+		Touch((200, 150, TouchPhase.Began));
+		Touch((260, 150, TouchPhase.Moved));
+		Step(30);
+		Assert.Equal(11f, controller.velocity.x, 1);
+
+		Touch((260, 150, TouchPhase.Stationary), (700, 400, TouchPhase.Began));
+		Touch((260, 150, TouchPhase.Stationary), (800, 400, TouchPhase.Ended));
+		Assert.Equal(33f, controller.velocity.x, 1);
+		Assert.Same(frames[1], dash.GetComponent<Renderer>().material.mainTexture);
+		Touch((260, 150, TouchPhase.Stationary));
+		Step(15);
+		Assert.Equal(7f, deer.GetComponent<playerHealth>().energy);
+		Assert.Equal(0.7f, energyBar.localScale.x, 2);
+		Step(15);
+		Assert.Same(frames[0], dash.GetComponent<Renderer>().material.mainTexture);
+		Assert.Equal(11f, controller.velocity.x, 1);
+
+		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
+		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Ended));
+		Touch((260, 150, TouchPhase.Stationary));
+		Step(10);
+		Assert.False(controller.isGrounded);
+		Assert.True(controller.velocity.y < 5);
+		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
+		Assert.True(controller.velocity.y > 10);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void WithoutTheDoubleJumpASecondPressInTheAirDoesNothing()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		Input.SetButton("key1jump", true);
+		Step();
+		Input.SetButton("key1jump", false);
+		Step(12);
+		Assert.True(controller.velocity.y < 5);
+		Input.SetButton("key1jump", true);
+		Step();
+		Assert.True(controller.velocity.y < 5);
+		Seconds(1.5f);
+		Assert.True(controller.isGrounded);
+		Assert.Empty(Debug.errors);
+	}
 }

@@ -46,4 +46,43 @@ public static class Scenes
 		}
 		return deer;
 	}
+
+	public static Texture[] Blank(int count)
+	{
+		var textures = new Texture[count];
+		for (int i = 0; i < count; i++) textures[i] = new Texture2D(1, 1);
+		return textures;
+	}
+
+	public static GUITexture GuiTexture(string name, Transform parent)
+	{
+		var t = new GameObject(name, typeof(GUITexture));
+		t.transform.parent = parent;
+		return t.GetComponent<GUITexture>();
+	}
+
+	/// <summary>The game level's HUD (stat bars and exp star, the faders), its music and shaking camera,
+	/// and the deer with playerHealth, its stats saved as a new game leaves them.</summary>
+	public static GameObject DeerWithStats(float x = 0, float top = 0)
+	{
+		PlayerPrefs.SetInt("health0", 10);
+		PlayerPrefs.SetFloat("hunger0", 10);
+		PlayerPrefs.SetFloat("energy0", 10);
+		GameGui();
+		GameObject.Find("Gameplay Camera").AddComponent<camerashake>();
+		var gui = GameObject.Find("GUI").transform;
+		var bars = GuiTexture("Bars", gui).gameObject.AddComponent<deerGuiManager>();
+		bars.healthBar = GuiTexture("health", bars.transform);
+		bars.hungerBar = GuiTexture("hunger", bars.transform);
+		bars.energyBar = GuiTexture("energy", bars.transform);
+		bars.hungerBg = GuiTexture("hungerBg", bars.transform);
+		bars.invTextures = Blank(10);
+		GuiTexture("Fader", gui).gameObject.AddComponent<sceneFader>();
+		GuiTexture("essenceFader", gui).gameObject.AddComponent<essenceFader>();
+		new GameObject("Music", typeof(AudioSource), typeof(musicSceneFade));
+		var deer = Deer(x, top);
+		deer.AddComponent<NetworkView>();
+		deer.AddComponent<playerHealth>();
+		return deer;
+	}
 }
