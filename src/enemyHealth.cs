@@ -316,7 +316,7 @@ public class enemyHealth : MonoBehaviour {
 	
 	public virtual void eatMeat (GameObject other) {
 		if (canBeEaten) {
-			other.BroadcastMessage("gotFood", 6f, SendMessageOptions.DontRequireReceiver);
+			other.BroadcastMessage("gotFood", 6, SendMessageOptions.DontRequireReceiver);
 			
 			if (Network.isServer || Network.isClient)
 				Network.Instantiate(bloodAnimation, transform.position, Quaternion.Euler(0,0,0), 0);

@@ -72,8 +72,8 @@ public class food : MonoBehaviour {
 		} else {
 			mobilePressed = false;
 		}
-		// Pushing the on-screen stick up to or past the outer ring also counts as eating.
-		if(joyIn.transform.position.y >= joyOut.transform.position.y){
+		// Pulling the on-screen stick down, below the outer ring's centre, also counts as eating.
+		if(joyIn.transform.position.y < joyOut.transform.position.y){
 			if(canEat == true){
 				eatPlant(target);
 			}

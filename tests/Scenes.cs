@@ -62,8 +62,8 @@ public static class Scenes
 	}
 
 	/// <summary>The game level's HUD (stat bars and exp star, the faders), its music and shaking camera,
-	/// and the deer with playerHealth, its stats saved as a new game leaves them.</summary>
-	public static GameObject DeerWithStats(float x = 0, float top = 0)
+	/// with the player's stats saved as a new game leaves them.</summary>
+	public static void Hud()
 	{
 		PlayerPrefs.SetInt("health0", 10);
 		PlayerPrefs.SetFloat("hunger0", 10);
@@ -80,6 +80,12 @@ public static class Scenes
 		GuiTexture("Fader", gui).gameObject.AddComponent<sceneFader>();
 		GuiTexture("essenceFader", gui).gameObject.AddComponent<essenceFader>();
 		new GameObject("Music", typeof(AudioSource), typeof(musicSceneFade));
+	}
+
+	/// <summary>The HUD and the deer with playerHealth.</summary>
+	public static GameObject DeerWithStats(float x = 0, float top = 0)
+	{
+		Hud();
 		var deer = Deer(x, top);
 		deer.AddComponent<NetworkView>();
 		deer.AddComponent<playerHealth>();
