@@ -78,7 +78,9 @@ public static class Scenes
 		bars.hungerBg = GuiTexture("hungerBg", bars.transform);
 		bars.invTextures = Blank(10);
 		GuiTexture("Fader", gui).gameObject.AddComponent<sceneFader>();
-		GuiTexture("essenceFader", gui).gameObject.AddComponent<essenceFader>();
+		var essence = GuiTexture("essenceFader", gui);
+		essence.color = new Color(0, 0, 0, 0);
+		essence.gameObject.AddComponent<essenceFader>();
 		new GameObject("Music", typeof(AudioSource), typeof(musicSceneFade));
 	}
 
