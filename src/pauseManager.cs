@@ -160,6 +160,7 @@ public class pauseManager : MonoBehaviour
 	{
 		resume.enabled = true;
 		menu.enabled = true;
+		quit.enabled = true;
 		darken.enabled = true;
 	}
 
