@@ -26,7 +26,7 @@ public class DeerMovementTest : GameTest
 		Assert.Empty(Debug.errors);
 	}
 
-	static void Touch(params (float x, float y, TouchPhase phase)[] fingers)
+	static void Fingers(params (float x, float y, TouchPhase phase)[] fingers)
 	{
 		var touches = new Touch[fingers.Length];
 		for (int i = 0; i < fingers.Length; i++)
@@ -59,16 +59,16 @@ public class DeerMovementTest : GameTest
 		var energyBar = GameObject.Find("GUI/Bars/energy").transform;
 		Seconds(4.5f);
 
-		Touch((200, 150, TouchPhase.Began));
-		Touch((260, 150, TouchPhase.Moved));
+		Fingers((200, 150, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Moved));
 		Step(30);
 		Assert.Equal(11f, controller.velocity.x, 1);
 
-		Touch((260, 150, TouchPhase.Stationary), (700, 400, TouchPhase.Began));
-		Touch((260, 150, TouchPhase.Stationary), (800, 400, TouchPhase.Ended));
+		Fingers((260, 150, TouchPhase.Stationary), (700, 400, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Stationary), (800, 400, TouchPhase.Ended));
 		Assert.Equal(33f, controller.velocity.x, 1);
 		Assert.Same(frames[1], dash.GetComponent<Renderer>().material.mainTexture);
-		Touch((260, 150, TouchPhase.Stationary));
+		Fingers((260, 150, TouchPhase.Stationary));
 		Step(15);
 		Assert.Equal(7f, deer.GetComponent<playerHealth>().energy);
 		Assert.Equal(0.7f, energyBar.localScale.x, 2);
@@ -76,13 +76,13 @@ public class DeerMovementTest : GameTest
 		Assert.Same(frames[0], dash.GetComponent<Renderer>().material.mainTexture);
 		Assert.Equal(11f, controller.velocity.x, 1);
 
-		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
-		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Ended));
-		Touch((260, 150, TouchPhase.Stationary));
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Ended));
+		Fingers((260, 150, TouchPhase.Stationary));
 		Step(10);
 		Assert.False(controller.isGrounded);
 		Assert.True(controller.velocity.y < 5);
-		Touch((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
 		Assert.True(controller.velocity.y > 10);
 		Assert.Empty(Debug.errors);
 	}
