@@ -488,11 +488,11 @@ using UnityScript.Lang;
 		            tempBlock = null;
 		            numRandomizer = Random.Range(0, 4);
 		            if (numRandomizer == 3 && canSpawnStatue) {
-		                // statueVariable is the dark share of karma, from 0 to 1. The dark statue
+		                // statueVariable is the light share of karma, from 0 to 1. The dark statue
 		                // is placed when the roll is above it, so a larger dark share favours the
-		                // light statue. With both karmas at 0 the division is 0/0 (NaN), and the
+		                // dark statue. With both karmas at 0 the division is 0/0 (NaN), and the
 		                // equality check below then sets 0.5.
-		                statueVariable = darkKarma/(darkKarma+lightKarma);
+		                statueVariable = lightKarma/(darkKarma+lightKarma);
 		                if (darkKarma == 0 && lightKarma != 0) 
 						{
 							statueVariable = 1;
