@@ -157,4 +157,85 @@ public static class Scenes
 		Input.SetMouseButton(0, false);
 		Application.Step();
 	}
+
+	/// <summary>Save slot `slot` as a new game leaves it: SaveData&lt;slot&gt;.xml holds the three opening
+	/// blocks, and the slot has no player block yet.</summary>
+	public static void NewGame(int slot)
+	{
+		PlayerPrefs.SetInt("saveNum", slot);
+		PlayerPrefs.SetInt("playerBlock" + slot, -1);
+		System.IO.File.WriteAllText(Application.persistentDataPath + "/SaveData" + slot + ".xml",
+			"<0><type>orchard-save-large01(Clone)</type><x>0</x><y>0</y><z>0</z></0>\n" +
+			"<1><type>orchard-lesscommon-large01(Clone)</type><x>37</x><y>0</y><z>0</z></1>\n" +
+			"<2><type>orchard-common-large02(Clone)</type><x>74</x><y>0</y><z>0</z></2>\n");
+	}
+
+	/// <summary>The game level's world: the inventory level, whose deer has playerLocation and stands on
+	/// the terrain instead of the flat ground; "Terrain" holding the opening blocks, ids 0 to 2 at x 0, 37
+	/// and 74; "Generators/MainTerrain" with mainTerrain and xmlManager, and the orchard's block prefabs.
+	/// Returns the deer.</summary>
+	public static GameObject WorldLevel()
+	{
+		InventoryLevel();
+		Object.DestroyImmediate(GameObject.Find("ground"));
+		var deer = GameObject.Find("Player");
+		deer.transform.position = new Vector3(2, 1, 0.5f);
+		deer.AddComponent<playerLocation>();
+		var terrain = new GameObject("Terrain");
+		string[] names = { "orchard-save-large01", "orchard-lesscommon-large01", "orchard-common-large02", "orchard-entrance01", "orchard-exit01" };
+		for (int i = 0; i < 3; i++)
+		{
+			var block = Block(names[i]);
+			block.transform.parent = terrain.transform;
+			block.transform.position = new Vector3(37 * i, 0, 0);
+			block.GetComponent<blockId>().id = i;
+		}
+		var gen = new GameObject("MainTerrain");
+		gen.transform.parent = new GameObject("Generators").transform;
+		var main = gen.AddComponent<mainTerrain>();
+		main.xmlScript = gen.AddComponent<xmlManager>();
+		main.terrain = terrain;
+		main.orchardTerrain = new GameObject[names.Length];
+		for (int i = 0; i < names.Length; i++) main.orchardTerrain[i] = Block(names[i]).AsPrefab();
+		main.cliffTerrain = main.swampTerrain = main.snowTerrain = main.caveTerrain = main.desertTerrain = main.jungleTerrain = new GameObject[0];
+		return deer;
+	}
+
+	/// <summary>A terrain block 37.5 wide, its ground's top at y = 0, with blockId, its "Start Point" and
+	/// "End Point", and contentSpawner's Food, Enemy, Enemy2 and LootContainer markers, always filled: Enemy
+	/// with a creature above a fawn's stage (growthLimit 1), Enemy2 with one of any stage.</summary>
+	static GameObject Block(string name)
+	{
+		var block = new GameObject(name, typeof(blockId));
+		Child(block, "Start Point", 0, 0);
+		Child(block, "End Point", 37.5f, 0);
+		var ground = Child(block, "ground", 18.75f, -0.5f);
+		ground.transform.localScale = new Vector3(37.5f, 1, 5);
+		ground.AddComponent<BoxCollider>();
+		var spawner = block.AddComponent<contentSpawner>();
+		string[] markers = { "Food", "Enemy", "Enemy2", "LootContainer" };
+		for (int i = 0; i < markers.Length; i++) Child(block, markers[i], 5 + 7 * i, 1);
+		spawner.food = new[] { Prefab("food") };
+		spawner.food2 = new GameObject[0];
+		spawner.enemies = new[] { Creature("bigCreature", 1) };
+		spawner.enemies2 = new[] { Creature("creature", 0) };
+		spawner.lootContainers = new[] { Prefab("loot") };
+		spawner.foodChance = spawner.enemyChance = spawner.enemy2Chance = spawner.containerChance = 100;
+		return block;
+	}
+
+	static GameObject Child(GameObject parent, string name, float x, float y)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		child.transform.localPosition = new Vector3(x, y, 0.5f);
+		return child;
+	}
+
+	static GameObject Creature(string name, int growthLimit)
+	{
+		var creature = Prefab(name);
+		creature.AddComponent<enemyLimiter>().growthLimit = growthLimit;
+		return creature;
+	}
 }
