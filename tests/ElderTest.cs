@@ -45,21 +45,13 @@ public class ElderTest : GameTest
 		Scenes.GameGui();
 		Scenes.Ground(0, 0);
 		var deer = Scenes.Deer();
-		var box = new GameObject("dialogueBox", typeof(GUIText), typeof(dialogueBox)).GetComponent<GUIText>();
+		var box = Scenes.DialogueBox();
 		var manager = Make("elderManager").AddComponent<elderManager>();
 		manager.elders = new[] { ElderOfWind() };
 		manager.spawnPoint = Make("elderSpawn");
 		manager.spawnPoint.transform.position = new Vector3(3, 2, 0);
 		Seconds(4.5f);
 		return (deer, box);
-	}
-
-	static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Step();
-		Input.SetButton(button, false);
-		Step();
 	}
 
 	static float Walk(GameObject deer, int frames)
@@ -78,14 +70,14 @@ public class ElderTest : GameTest
 		var (deer, box) = Level();
 		Assert.Equal(3f, GameObject.Find("elderWind(Clone)").transform.position.x, 2);
 
-		Press("key1down");
+		Scenes.Press("key1down");
 		Assert.Equal(lines[0], box.text);
 		Assert.Equal(0f, Walk(deer, 30));
-		Press("key1down");
+		Scenes.Press("key1down");
 		Assert.Equal(lines[1], box.text);
 		Assert.Equal(0, PlayerPrefs.GetInt("dashPower0"));
 
-		Press("key1down");
+		Scenes.Press("key1down");
 		Assert.Equal("", box.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("dashPower0"));
 		Assert.Equal(3, PlayerPrefs.GetInt("questNum0"));
@@ -94,7 +86,7 @@ public class ElderTest : GameTest
 		Assert.True(Walk(deer, 30) > 1);
 
 		// An elder who has taught has nothing more to say.
-		Press("key1down");
+		Scenes.Press("key1down");
 		Assert.Equal("", box.text);
 		Assert.Empty(Debug.errors);
 	}
@@ -103,12 +95,12 @@ public class ElderTest : GameTest
 	public void ATalkCutShortTeachesNothingAndCanStartAgain()
 	{
 		var (deer, box) = Level();
-		Press("key1down");
-		Press("key1skill");
+		Scenes.Press("key1down");
+		Scenes.Press("key1skill");
 		Assert.Equal("", box.text);
 		Assert.Equal(0, PlayerPrefs.GetInt("dashPower0"));
 
-		Press("key1down");
+		Scenes.Press("key1down");
 		Assert.Equal(lines[0], box.text);
 		Assert.Empty(Debug.errors);
 	}

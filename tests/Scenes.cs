@@ -46,4 +46,19 @@ public static class Scenes
 		}
 		return deer;
 	}
+
+	/// <summary>The "dialogueBox" object that speakers send their lines to; its GUIText shows them.</summary>
+	public static GUIText DialogueBox()
+	{
+		return new GameObject("dialogueBox", typeof(GUIText), typeof(dialogueBox)).GetComponent<GUIText>();
+	}
+
+	/// <summary>Presses a button for one frame and lets it go.</summary>
+	public static void Press(string button)
+	{
+		Input.SetButton(button, true);
+		Application.Step(1);
+		Input.SetButton(button, false);
+		Application.Step(1);
+	}
 }
