@@ -285,6 +285,21 @@ public static class Scenes
 		creature.AddComponent<enemyLimiter>().growthLimit = growthLimit;
 		return creature;
 	}
+
+	/// <summary>The "dialogueBox" object that speakers send their lines to; its GUIText shows them.</summary>
+	public static GUIText DialogueBox()
+	{
+		return new GameObject("dialogueBox", typeof(GUIText), typeof(dialogueBox)).GetComponent<GUIText>();
+	}
+
+	/// <summary>Presses a button for one frame and lets it go.</summary>
+	public static void Press(string button)
+	{
+		Input.SetButton(button, true);
+		Application.Step(1);
+		Input.SetButton(button, false);
+		Application.Step(1);
+	}
 }
 
 /// <summary>The "mainMenu" level: the menu and its buttons, the three save slots, the mode buttons, the fader, the options screen and its camera.</summary>
