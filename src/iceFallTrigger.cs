@@ -16,7 +16,7 @@ public class iceFallTrigger : MonoBehaviour
 			// state.
 			if (other.tag == "Player" || other.tag == "invisible")
 			{
-				SendMessageUpwards ("startFall", SendMessageOptions.DontRequireReceiver);
+				SendMessageUpwards ("gotHit", 1, SendMessageOptions.DontRequireReceiver);
 				// Disabling stops repeat messages only if the trap checks enabled; Unity still
 				// delivers trigger events to disabled scripts.
 				enabled = false;

@@ -46,4 +46,30 @@ public static class Scenes
 		}
 		return deer;
 	}
+
+	/// <summary>A box collider's object at a world position and scale, solid or a trigger.</summary>
+	public static GameObject Box(string name, Vector3 at, Vector3 scale, bool trigger, params System.Type[] components)
+	{
+		var box = new GameObject(name, typeof(BoxCollider));
+		box.GetComponent<BoxCollider>().isTrigger = trigger;
+		box.transform.position = at;
+		box.transform.localScale = scale;
+		foreach (var c in components) box.AddComponent(c);
+		return box;
+	}
+
+	/// <summary>The live objects of that name.</summary>
+	public static int Count(string name)
+	{
+		return System.Linq.Enumerable.Count(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == name);
+	}
+
+	/// <summary>The deer with a pad connected, on the ground, after its 4.25 s start-up.</summary>
+	public static GameObject ReadyDeer(float x, float top = 0)
+	{
+		Input.SetJoystickNames("pad");
+		var deer = Deer(x, top);
+		Application.Step(270);
+		return deer;
+	}
 }
