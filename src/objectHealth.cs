@@ -267,10 +267,6 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 	
 	[UnityEngine.RPC()]
 	public virtual void  doDestroy (){
-		if (deathPrefab != null)
-		{
-			 UnityEngine.Object.Instantiate(deathPrefab, transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
-		}
 		 UnityEngine.Object.Destroy(gameObject);
 	}
 	
