@@ -131,6 +131,7 @@ public class doorTeleporter : MonoBehaviour {
 	/// fade.
 	/// </summary>
 	IEnumerator doTeleport (GameObject other){
+		resetUseDoor();
 		var fader = GameObject.Find("GUI/essenceFader");
 		var cam = GameObject.Find("001 - Camera/Gameplay Camera");
 		var generator = GameObject.Find("Generators");
@@ -144,6 +145,7 @@ public class doorTeleporter : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(0.375f);
 		other.transform.position = (destination.transform.position+new Vector3(0,1,0));
+		destination.SendMessage("resetUseDoor",SendMessageOptions.DontRequireReceiver);
 		// The camera snaps to the new x and y and keeps its own z.
 		Vector3 camPosX = cam.transform.position;
 		camPosX.x = other.transform.position.x;

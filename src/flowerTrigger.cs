@@ -18,7 +18,7 @@ public class flowerTrigger : MonoBehaviour {
 		// Objects tagged "invisible" collect the flower too.
 		if((other.tag == "Player")||(other.tag == "invisible")){
 
-			triggerObject.BroadcastMessage ("presentFlower", SendMessageOptions.DontRequireReceiver);
+			triggerObject.BroadcastMessage ("holdingFlower", SendMessageOptions.DontRequireReceiver);
 
 			Instantiate(takeParticle, transform.position, Quaternion.Euler(0,0,0));
 
