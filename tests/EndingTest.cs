@@ -43,14 +43,6 @@ public class EndingTest : GameTest
 		return deer;
 	}
 
-	static void WalkRight(int frames)
-	{
-		Input.SetAxis("p1horizontal", 1);
-		Step(frames);
-		Input.SetAxis("p1horizontal", 0);
-		Step(10);
-	}
-
 	static altarManager Altar()
 	{
 		var altar = Scenes.Box("altar", new Vector3(0, 1, 0.5f), new Vector3(2, 2, 5), true, typeof(AudioSource), typeof(altarManager));
@@ -85,7 +77,7 @@ public class EndingTest : GameTest
 		Assert.Equal("100000", Shown(altar));
 		File.WriteAllText(SaveFile, "");
 
-		WalkRight(40);
+		Scenes.Walk(1, 40);
 		Assert.Equal(12.5f, PlayerPrefs.GetFloat("saveX0"));
 		Assert.Equal(Blocks, File.ReadAllText(SaveFile));
 		Seconds(1.2f);
@@ -109,7 +101,7 @@ public class EndingTest : GameTest
 		var altar = Altar();
 		Step();
 		File.WriteAllText(SaveFile, "");
-		WalkRight(40);
+		Scenes.Walk(1, 40);
 		Seconds(3);
 		Assert.Equal("111111", Shown(altar));
 		Assert.Equal(6, PlayerPrefs.GetInt("altarStage0"));
@@ -131,7 +123,7 @@ public class EndingTest : GameTest
 		var obelisk = Scenes.Box("obelisk", new Vector3(0, 1, 0.5f), new Vector3(2, 2, 5), true, typeof(obeliskManager));
 		obelisk.GetComponent<obeliskManager>().particleLight = new GameObject("light", typeof(Light));
 		obelisk.GetComponent<obeliskManager>().particles = new GameObject("particles");
-		WalkRight(40);
+		Scenes.Walk(1, 40);
 		Seconds(6);
 		Assert.Equal(new[] { "returnDeer" }, loads);
 

@@ -4,14 +4,6 @@ using Xunit;
 
 public class PuzzlesTest : GameTest
 {
-	static void Walk(float axis, int frames)
-	{
-		Input.SetAxis("p1horizontal", axis);
-		Step(frames);
-		Input.SetAxis("p1horizontal", 0);
-		Step(20);
-	}
-
 	static GameObject Node(float x)
 	{
 		return Scenes.Box("node", new Vector3(x, 1, 0.5f), new Vector3(1, 2, 5), true, typeof(eventNode));
@@ -173,10 +165,10 @@ public class PuzzlesTest : GameTest
 		Step();
 		Assert.False(key.GetComponent<Renderer>().enabled);
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Assert.True(bridge.activeSelf);
 		Assert.True(gate.GetComponent<Animation>().isPlaying);
-		Walk(1, 15);
+		Scenes.Walk(1, 15);
 		Assert.True(key.GetComponent<Renderer>().enabled);
 		Input.SetButton("key1down", true);
 		Step(2);

@@ -72,4 +72,13 @@ public static class Scenes
 		Application.Step(270);
 		return deer;
 	}
+
+	/// <summary>Holds the stick to one side for some frames, then lets go and lets the deer stop.</summary>
+	public static void Walk(float axis, int frames)
+	{
+		Input.SetAxis("p1horizontal", axis);
+		Application.Step(frames);
+		Input.SetAxis("p1horizontal", 0);
+		Application.Step(20);
+	}
 }

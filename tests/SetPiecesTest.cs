@@ -4,14 +4,6 @@ using Xunit;
 
 public class SetPiecesTest : GameTest
 {
-	static void Walk(float axis, int frames)
-	{
-		Input.SetAxis("p1horizontal", axis);
-		Step(frames);
-		Input.SetAxis("p1horizontal", 0);
-		Step(20);
-	}
-
 	/// <summary>The game level's camera, GUI with the essence fader, and the generators.</summary>
 	static void Level()
 	{
@@ -48,7 +40,7 @@ public class SetPiecesTest : GameTest
 		inside.destination = outside.gameObject;
 		var cam = GameObject.Find("001 - Camera/Gameplay Camera");
 
-		Walk(1, 25);
+		Scenes.Walk(1, 25);
 		Assert.True(outside.arrow.GetComponent<Renderer>().enabled);
 		Assert.Equal(3.5f, PlayerPrefs.GetFloat("saveX0"));
 		Input.SetAxis("p1vertical", 1);
@@ -88,7 +80,7 @@ public class SetPiecesTest : GameTest
 		Assert.False(pcOnly.activeSelf);
 		Assert.True(androidOnly.activeSelf);
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Assert.Same(platform.transform, deer.transform.parent);
 		float x = deer.transform.position.x;
 		lever.GetComponent<Rigidbody>().velocity = new Vector3(2, 0, 0);
@@ -139,7 +131,7 @@ public class SetPiecesTest : GameTest
 		var deer = Scenes.ReadyDeer(-15);
 		Assert.Equal(-8.5f, whale.transform.position.y, 1);
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Seconds(3);
 		Assert.True(whale.transform.position.y > -6.5f);
 		Assert.True(behavior.sprayParticle.GetComponent<ParticleSystem>().isPlaying);
@@ -147,7 +139,7 @@ public class SetPiecesTest : GameTest
 		Assert.InRange(back.transform.position.y, -0.7f, -0.5f);
 		Assert.Equal(0f, whale.transform.position.x, 1);
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Assert.Same(back.transform, deer.transform.parent);
 		Seconds(42);
 		Assert.True(whale.transform.position.x > 80);
@@ -187,7 +179,7 @@ public class SetPiecesTest : GameTest
 		talk.GetComponent<messageTrigger>().targetObject = hermit;
 		talk.GetComponent<messageTrigger>().message = "lightFire";
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Seconds(1.2f);
 		Assert.InRange(hermit.transform.position.x, 201.5f, 202.2f);
 		Assert.True(hermit.transform.localScale.x < 0);
@@ -221,9 +213,9 @@ public class SetPiecesTest : GameTest
 		stop.GetComponent<trainTrigger>().target = train;
 		Scenes.ReadyDeer(-6);
 
-		Walk(1, 20);
+		Scenes.Walk(1, 20);
 		Assert.Equal(1f, train.GetComponent<Animation>()["train-loop"].speed);
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Assert.Equal(0f, train.GetComponent<Animation>()["train-loop"].speed);
 		Assert.Empty(Debug.errors);
 	}
@@ -280,11 +272,11 @@ public class SetPiecesTest : GameTest
 		Assert.False(skunks);
 		Assert.Equal(2, Scenes.Count("poof(Clone)"));
 
-		Walk(1, 25);
+		Scenes.Walk(1, 25);
 		Assert.False(flower);
 		Assert.Equal(1, Scenes.Count("sparkle(Clone)"));
 		Assert.Same(looks.holdTexture, fancy.GetComponent<Renderer>().material.mainTexture);
-		Walk(1, 20);
+		Scenes.Walk(1, 20);
 		Assert.False(steal);
 		Assert.NotSame(looks.holdTexture, fancy.GetComponent<Renderer>().material.mainTexture);
 		Assert.Empty(Debug.errors);

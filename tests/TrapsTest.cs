@@ -4,14 +4,6 @@ using Xunit;
 
 public class TrapsTest : GameTest
 {
-	static void Walk(float axis, int frames)
-	{
-		Input.SetAxis("p1horizontal", axis);
-		Step(frames);
-		Input.SetAxis("p1horizontal", 0);
-		Step(20);
-	}
-
 	[Fact]
 	public void APressurePlateFiresTheArrowTrapsOncePerStepAndRearms()
 	{
@@ -27,7 +19,7 @@ public class TrapsTest : GameTest
 		plate.GetComponent<pressurePlate>().targets = new[] { trap };
 		plate.GetComponent<pressurePlate>().triggerSound = new AudioClip();
 
-		Walk(1, 30);
+		Scenes.Walk(1, 30);
 		Assert.Equal(2, Scenes.Count("arrow(Clone)"));
 		Assert.True(plate.transform.position.y < 0.25f);
 		var xs = new System.Collections.Generic.List<float>();
@@ -41,8 +33,8 @@ public class TrapsTest : GameTest
 		Assert.Equal(0.25f, plate.transform.position.y, 3);
 		Assert.Equal(2, Scenes.Count("arrow(Clone)"));
 
-		Walk(-1, 30);
-		Walk(1, 30);
+		Scenes.Walk(-1, 30);
+		Scenes.Walk(1, 30);
 		Assert.Equal(4, Scenes.Count("arrow(Clone)"));
 		Assert.Empty(Debug.errors);
 	}
@@ -71,7 +63,7 @@ public class TrapsTest : GameTest
 		var first = GameObject.Find("stalactite(Clone)");
 		Assert.Equal(8f, first.transform.position.y, 1);
 
-		Walk(1, 40);
+		Scenes.Walk(1, 40);
 		Assert.Equal(8f, first.transform.position.y, 1);
 		Assert.True(first);
 		Seconds(2.5f);
