@@ -53,6 +53,22 @@ public static class Scenes
 	{
 		GameGui();
 		Ground(0, 0);
+		var inv = Inventory();
+		var deer = Deer();
+		var items = new GameObject[19];
+		items[18] = Item("itemTurnip", typeof(itemPickup));
+		items[18].GetComponent<itemPickup>().itemId = 19;
+		var powers = deer.AddComponent<playerPowers>();
+		powers.items = items;
+		powers.powers = new GameObject[10];
+		powers.turnipSound = new AudioClip { name = "turnip" };
+		deer.AddComponent<itemDropper>().items = items;
+		return inv;
+	}
+
+	/// <summary>GUI/Inventory with its slots and icons, and the item bar.</summary>
+	public static inventoryManager Inventory()
+	{
 		var gui = GameObject.Find("GUI").transform;
 		var inv = Gui("Inventory", gui, 0.02f, 0.9f).gameObject.AddComponent<inventoryManager>();
 		Gui("window", inv.transform, 0.2f, 0.2f, 0, 800, 500).gameObject.AddComponent<inventoryMouse>();
@@ -95,16 +111,6 @@ public static class Scenes
 		bar.mobilePowerButton = GameObject.Find("GUI/power-mobile").GetComponent<GUITexture>();
 		bar.itemBarButton = new GameObject("itemBarButton");
 		inv.itemBar = bar;
-
-		var deer = Deer();
-		var items = new GameObject[19];
-		items[18] = Item("itemTurnip", typeof(itemPickup));
-		items[18].GetComponent<itemPickup>().itemId = 19;
-		var powers = deer.AddComponent<playerPowers>();
-		powers.items = items;
-		powers.powers = new GameObject[10];
-		powers.turnipSound = new AudioClip { name = "turnip" };
-		deer.AddComponent<itemDropper>().items = items;
 		return inv;
 	}
 
@@ -299,6 +305,41 @@ public static class Scenes
 		Application.Step(1);
 		Input.SetButton(button, false);
 		Application.Step(1);
+	}
+
+	/// <summary>A box collider's object at a world position and scale, solid or a trigger.</summary>
+	public static GameObject Box(string name, Vector3 at, Vector3 scale, bool trigger, params System.Type[] components)
+	{
+		var box = new GameObject(name, typeof(BoxCollider));
+		box.GetComponent<BoxCollider>().isTrigger = trigger;
+		box.transform.position = at;
+		box.transform.localScale = scale;
+		foreach (var c in components) box.AddComponent(c);
+		return box;
+	}
+
+	/// <summary>The live objects of that name.</summary>
+	public static int Count(string name)
+	{
+		return System.Linq.Enumerable.Count(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == name);
+	}
+
+	/// <summary>The deer with a pad connected, on the ground, after its 4.25 s start-up.</summary>
+	public static GameObject ReadyDeer(float x, float top = 0)
+	{
+		Input.SetJoystickNames("pad");
+		var deer = Deer(x, top);
+		Application.Step(270);
+		return deer;
+	}
+
+	/// <summary>Holds the stick to one side for some frames, then lets go and lets the deer stop.</summary>
+	public static void Walk(float axis, int frames)
+	{
+		Input.SetAxis("p1horizontal", axis);
+		Application.Step(frames);
+		Input.SetAxis("p1horizontal", 0);
+		Application.Step(20);
 	}
 }
 
