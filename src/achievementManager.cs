@@ -4,6 +4,10 @@ using System.Collections;
 [System.Serializable]
 public class achievementManager : MonoBehaviour {
 	
+	// Every achievement id; each is also the PlayerPrefs flag that its sender sets.
+	public string[] achievements = {"deerBoss", "goodyTwoShoes", "reincarnationist", "trainRider", "eagleEye", "blessedSoul", "chooseHuman", "cowTipper", "foxFire", "jackOfAllTrades", "longJohnSilver", "oneUpper", "powersThatBe", "psychopath", "putEmOnIce", "serialKiller", "survivalist", "tortoiseMaster", "treasureHunter", "falconer", "foodie", "hungryJack"};
+	public string distanceLeaderboard = "distanceTraveled";
+	
 	// Private Variables
 	private int saveNum;
 	private int completed;
@@ -26,8 +30,8 @@ public class achievementManager : MonoBehaviour {
 			int bossAchieve = PlayerPrefs.GetInt("deerBoss");
 			
 			if(bossAchieve==0) {
-				// The flag is written after the coroutine starts, but the coroutine only waits, so
-				// the order changes nothing here.
+				// The flag is written after the coroutine starts, but the coroutine reads the flags
+				// only after its wait, so the order changes nothing here.
 				StartCoroutine(checkCompletedAllAchievements());
 				PlayerPrefs.SetInt("deerBoss", 1);
 			}
@@ -84,5 +88,21 @@ public class achievementManager : MonoBehaviour {
 		
 		yield return new WaitForSeconds(4);
 		
+		// Reports every achievement whose flag is set, also those earned while no manager was in
+		// the scene.
+		foreach(string achievement in achievements) {
+			if(PlayerPrefs.GetInt(achievement) == 1) {
+				completedAchievement(achievement);
+			}
+		}
+		
+	}
+	
+	public virtual void completedAchievement(string achievement) {
+		Social.ReportProgress(achievement, 100.0, (bool success) => {});
+	}
+	
+	public virtual void updateDistanceLeaderboard(float distance) {
+		Social.ReportScore((long)distance, distanceLeaderboard, (bool success) => {});
 	}
 }

@@ -120,7 +120,7 @@ public class babyToad : MonoBehaviour {
                 other.BroadcastMessage("OnDamage", 1, SendMessageOptions.DontRequireReceiver);
                 this.doDeath();
             } else {
-                other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine);
+                other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 1);
                 if (Network.isServer) {
                     this.doDeath();
                 }

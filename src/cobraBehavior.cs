@@ -322,7 +322,7 @@ public class cobraBehavior : MonoBehaviour
 				//send a message to the achievement manager saying youve gotten the achievement
 				PlayerPrefs.SetInt ("cobraDefeated", 1);
 				GameObject achiever = GameObject.Find ("achievementManager");
-				achiever.SendMessage ("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
+				achiever.SendMessage ("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 				
 				// Clients never run the death; the host does it and broadcasts the destroy.
 				if(Network.isServer == false && Network.isClient == false)doDeath();

@@ -212,8 +212,6 @@ public class eagleBehavior : MonoBehaviour {
 			// Needs bossBar, which only newTarget creates.
 			bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			if (health <= 0){
-				GameObject achSet = GameObject.Find("achievementManager");
-				achSet.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
 				bossBar.BroadcastMessage("deleteBar", SendMessageOptions.DontRequireReceiver);
 				music.SendMessage("stopBossSong", SendMessageOptions.DontRequireReceiver);
 				isDead = true;
@@ -258,6 +256,9 @@ public class eagleBehavior : MonoBehaviour {
         	}
         	PlayerPrefs.SetInt("eagleEye", 1);
         }
+		// The boss check comes after "eagleEye" is set, so the eagle can be the fifth boss.
+		GameObject achSet = GameObject.Find("achievementManager");
+		achSet.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 
 		Destroy(gameObject);
 

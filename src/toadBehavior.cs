@@ -281,7 +281,7 @@ public class toadBehavior : MonoBehaviour {
                 PlayerPrefs.SetInt("toadDefeated", 1);
                 
                 GameObject achieveManager = GameObject.Find("achievementManager");
-                achieveManager.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
+                achieveManager.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 				if(!Network.isServer && !Network.isClient) {
 					doDeath();
 				} 
@@ -361,6 +361,11 @@ public class toadBehavior : MonoBehaviour {
 	}
 
 // Other fuctions here
+	[RPC]
+	void doDestroy() {
+		Destroy(gameObject);
+	}
+
 	void tongueHitTarget() {
 		print("hit worked");
 		if(tongueAttack == true) {

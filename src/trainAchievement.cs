@@ -5,7 +5,7 @@ public class trainAchievement : MonoBehaviour {
 private int achieved;
 
 public void Start () {
-achieved = PlayerPrefs.GetInt("rideTrainAchievement");
+achieved = PlayerPrefs.GetInt("trainRider");
 if(achieved == 1)
 this.enabled = false;
 }

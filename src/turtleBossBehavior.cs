@@ -245,6 +245,7 @@ public class turtleBossBehavior : MonoBehaviour {
 		canDamage = true;
 	}
 
+	[RPC]
 	IEnumerator takeHealth(int amount)
 	{
 		//only remove health if not hiding
@@ -262,7 +263,7 @@ public class turtleBossBehavior : MonoBehaviour {
 
 				//if dead tell achievement manager we did and get rid of boss
 				GameObject achieve = GameObject.Find("achievementManager");
-				achieve.SendMessage("checkBossAchieve",SendMessageOptions.DontRequireReceiver);
+				achieve.SendMessage("checkBossesAchieve",SendMessageOptions.DontRequireReceiver);
 
 				//get rid of health bar
 				bossBar.BroadcastMessage("deleteBar", SendMessageOptions.DontRequireReceiver);

@@ -378,7 +378,7 @@ public class wolverineBehavior : MonoBehaviour {
 			GameObject theAchieveManager = GameObject.Find("achievementManager");
 			// Find returns null if no achievement manager exists in the scene, which would throw
 			// here.
-			theAchieveManager.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
+			theAchieveManager.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 			
 			// In a networked game only the server starts the death, which then runs on every peer
 			// through the RPC.
@@ -403,6 +403,9 @@ public class wolverineBehavior : MonoBehaviour {
 		// 0.2 seconds.
 		if(canHurt == true)
 	{
+		if(hurtSound != null)
+		GetComponent<AudioSource>().PlayOneShot(hurtSound);
+		
 		canHurt = false;
 		health -= amount;
 		
@@ -414,6 +417,9 @@ public class wolverineBehavior : MonoBehaviour {
 		
 		if(health <= 0)
 		{
+			PlayerPrefs.SetInt("wolverineDefeated", 1);
+			GameObject.Find("achievementManager").SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
+			
 			if(!Network.isServer && !Network.isClient)
 			doDeath();
 			else if(Network.isServer)

@@ -39,6 +39,8 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
 			Debug.errors.Clear();
+			Social.reportedProgress.Clear();
+			Social.reportedScores.Clear();
 			Network.peerType = NetworkPeerType.Disconnected;
 			loadedLevelName = "";
 			loadedLevel = 0;
