@@ -146,7 +146,7 @@ public class BossFightTest : GameTest
 		Strike(1);
 		Assert.Equal(1, boss.health);
 		Strike(1);
-		Assert.Equal(1, boss.health);
+		Assert.Equal(1, boss.health); // hidden in its shell: the hit does nothing
 		Seconds(2);
 		Strike(1);
 		Assert.Equal(0, boss.health);
