@@ -72,8 +72,7 @@ public class AchievementTest : GameTest
 
 		// Quitting saves the world, which sends the distance travelled to the leaderboard.
 		PlayerPrefs.SetFloat("playerX0", 321.5f);
-		var inventory = new GameObject("Inventory", typeof(inventoryManager));
-		inventory.transform.parent = GameObject.Find("GUI").transform;
+		Scenes.Inventory();
 		File.WriteAllText(Path.Combine(dataPath, "SaveData0.xml"), "");
 		var generators = new GameObject("Generators", typeof(xmlManager));
 		var terrain = new GameObject("MainTerrain");

@@ -108,7 +108,7 @@ public static class Scenes
 			bar.slots[i] = Gui("slot" + (i + 1), bar.transform, 0.4f + 0.05f * i, 0, typeof(itemBarMouse));
 			bar.amounts[i] = bar.slots[i].GetComponentInChildren<GUIText>();
 		}
-		bar.mobilePowerButton = GameObject.Find("GUI/power-mobile").GetComponent<GUITexture>();
+		bar.mobilePowerButton = gui.Find("power-mobile").GetComponent<GUITexture>();
 		bar.itemBarButton = new GameObject("itemBarButton");
 		inv.itemBar = bar;
 		return inv;
