@@ -62,9 +62,9 @@ public class achievementManager : MonoBehaviour {
 		
 		int lastType = PlayerPrefs.GetInt("lastReincarnationType");
 		
-		// Only a change of type counts; lastReincarnationType is read here but never written, so
-		// the comparison is against whatever was stored elsewhere.
+		// Only a change of type counts.
 		if(lastType!=type) {
+			PlayerPrefs.SetInt("lastReincarnationType", type);
 			int count = PlayerPrefs.GetInt("reincarnationCount");
 			count = count+1;
 			PlayerPrefs.SetInt("reincarnationCount", count);

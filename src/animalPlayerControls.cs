@@ -121,6 +121,7 @@ public class animalPlayerControls : MonoBehaviour {
 		
 		jumpButton = GameObject.Find("GUI/jump-mobile");
 		skillButton = GameObject.Find("GUI/skill-mobile");
+		StartCoroutine ( CheckForControllers() );
 		var chk = PlayerPrefs.GetInt("reincarnationType"+saveNum);
 		StartCoroutine ( checkReincarnationAchievement(chk) );
 		
@@ -355,7 +356,7 @@ public class animalPlayerControls : MonoBehaviour {
 							var jg = jumpButton.GetComponent<GUITexture>().color;
 							jg.a = 0.25f;
 							jumpButton.GetComponent<GUITexture>().color = jg;
-							if ( canSecondJump == true || underwaterHeight != 1 ) {
+							if ( ( canDoubleJump == true && canSecondJump == true ) || underwaterHeight != 1 ) {
 								jump();
 								canSecondJump = false;
 								BroadcastMessage("resetJump");
@@ -543,6 +544,10 @@ public class animalPlayerControls : MonoBehaviour {
 		BroadcastMessage("gotExp",1,SendMessageOptions.DontRequireReceiver);
 		GetComponent<AudioSource>().PlayOneShot(jumpSound);
 		Instantiate(dust,transform.position - new Vector3(0,1,0), Quaternion.Euler(0,0,0));
+	}
+	
+	public void energyAmount ( float amount ) {
+		energy = amount;
 	}
 	
 	public void getControl () {

@@ -33,7 +33,7 @@ public class reincarnationSystem : MonoBehaviour {
 			}
 		}
 		else{
-			// Test mode saves testNum, which would later use playerTypes[testNum-1].
+			// Test mode saves testNum and uses playerTypes[testNum-1], as a later load does.
 			PlayerPrefs.SetInt("reincarnationType"+saveNum,testNum);
 			reincarnationX = PlayerPrefs.GetFloat("playerX"+saveNum);
 			reincarnationY = PlayerPrefs.GetFloat("playerY"+saveNum);
@@ -41,7 +41,7 @@ public class reincarnationSystem : MonoBehaviour {
 			Destroy(player);//destroy original kitty object
 
 			//make a new instance of the type that they turned into
-			Instantiate(playerTypes[testNum],new Vector3(reincarnationX, reincarnationY + 0.25f, 0.5f), Quaternion.Euler(0,0,0));
+			Instantiate(playerTypes[testNum-1],new Vector3(reincarnationX, reincarnationY + 0.25f, 0.5f), Quaternion.Euler(0,0,0));
 		}
 	}
 }
