@@ -75,19 +75,19 @@ public class karmaManager : MonoBehaviour
 		// which shows "Benevolent".
 		float karmaStatus = (-1*darkKarma)+lightKarma;
 		
-		if(karmaStatus < -87.5f && karmaStatus >= -100)
+		if(karmaStatus <= -87.5f && karmaStatus >= -100)
 		alignmentStatus.GetComponent<GUIText>().text = "Evil";
-		if(karmaStatus < -75 && karmaStatus > -87.5f)
+		if(karmaStatus <= -75 && karmaStatus > -87.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Ruthless";
-		if(karmaStatus < -62.5f && karmaStatus > -75)
+		if(karmaStatus <= -62.5f && karmaStatus > -75)
 		alignmentStatus.GetComponent<GUIText>().text = "Merciless";
-		if(karmaStatus < -50 && karmaStatus > -62.5f)
+		if(karmaStatus <= -50 && karmaStatus > -62.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Malicious";
-		if(karmaStatus < -37.5f && karmaStatus > -50)
+		if(karmaStatus <= -37.5f && karmaStatus > -50)
 		alignmentStatus.GetComponent<GUIText>().text = "Corrupt";
-		if(karmaStatus < -25 && karmaStatus > -37.5f)
+		if(karmaStatus <= -25 && karmaStatus > -37.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Sinful";
-		if(karmaStatus < -12.5f && karmaStatus > -25)
+		if(karmaStatus <= -12.5f && karmaStatus > -25)
 		alignmentStatus.GetComponent<GUIText>().text = "Immoral";
 		if(karmaStatus < 0 && karmaStatus > -12.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Deviant";
@@ -95,19 +95,19 @@ public class karmaManager : MonoBehaviour
 		alignmentStatus.GetComponent<GUIText>().text = "Neutral";
 		if(karmaStatus < 12.5f && karmaStatus > 0)
 		alignmentStatus.GetComponent<GUIText>().text = "Kind";
-		if(karmaStatus < 25 && karmaStatus > 12.5f)
+		if(karmaStatus < 25 && karmaStatus >= 12.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Benevolent";
-		if(karmaStatus < 37.5f && karmaStatus > 25)
+		if(karmaStatus < 37.5f && karmaStatus >= 25)
 		alignmentStatus.GetComponent<GUIText>().text = "Merciful";
-		if(karmaStatus < 50 && karmaStatus > 37.5f)
+		if(karmaStatus < 50 && karmaStatus >= 37.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Healer";
-		if(karmaStatus < 62.5f && karmaStatus > 50)
+		if(karmaStatus < 62.5f && karmaStatus >= 50)
 		alignmentStatus.GetComponent<GUIText>().text = "Spiritual";
-		if(karmaStatus < 75 && karmaStatus > 62.5f)
+		if(karmaStatus < 75 && karmaStatus >= 62.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Angelic";
-		if(karmaStatus < 87.5f && karmaStatus > 75)
+		if(karmaStatus < 87.5f && karmaStatus >= 75)
 		alignmentStatus.GetComponent<GUIText>().text = "Divine";
-		if(karmaStatus <= 100 && karmaStatus > 87.5f)
+		if(karmaStatus <= 100 && karmaStatus >= 87.5f)
 		alignmentStatus.GetComponent<GUIText>().text = "Godly";
 		
 		// Bar width scales with karma: 100 karma gives a width of 0.1325.
