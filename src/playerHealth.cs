@@ -292,7 +292,7 @@ public class playerHealth : MonoBehaviour {
 					float xDist = 0;
 					GameObject furthestBaby = null;
 					for(int i = 0; i < babies.Length; i++){
-						if(babies[i].name == "babyDeer"){
+						if(babies[i].name == "babyDeer(Clone)"){
 							// xDist starts at 0, so only a babyDeer with a positive x can be
 							// chosen. The one furthest along x wins.
 							if(babies[i].transform.position.x > xDist){
