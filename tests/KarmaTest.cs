@@ -28,10 +28,7 @@ public class KarmaTest : GameTest
 
 	static GameObject Animal()
 	{
-		ReincarnationTest.SavedStats();
-		PlayerPrefs.SetInt("reincarnationType0", 1);
-		PlayerPrefs.SetFloat("playerX0", 10);
-		PlayerPrefs.SetFloat("playerY0", 1);
+		ReincarnationTest.SavedInAnimalForm();
 		Input.SetJoystickNames("pad");
 		ReincarnationTest.GameLevel(ReincarnationTest.AnimalForm("fox"));
 		Seconds(4.5f);

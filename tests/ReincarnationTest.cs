@@ -86,6 +86,15 @@ public class ReincarnationTest : GameTest
 		PlayerPrefs.SetFloat("energy0", 10);
 	}
 
+	/// <summary>A save in the first animal form, standing at x = 10.</summary>
+	internal static void SavedInAnimalForm()
+	{
+		SavedStats();
+		PlayerPrefs.SetInt("reincarnationType0", 1);
+		PlayerPrefs.SetFloat("playerX0", 10);
+		PlayerPrefs.SetFloat("playerY0", 1);
+	}
+
 	internal static int Played(GameObject source, AudioClip clip)
 	{
 		return source.GetComponent<AudioSource>().oneShots.Count(c => c == clip);
@@ -133,10 +142,7 @@ public class ReincarnationTest : GameTest
 	[Fact]
 	public void TheAnimalEatsRunsJumpsAndAttacksWithThePadAndKeysWhileItHasEnergy()
 	{
-		SavedStats();
-		PlayerPrefs.SetInt("reincarnationType0", 1);
-		PlayerPrefs.SetFloat("playerX0", 10);
-		PlayerPrefs.SetFloat("playerY0", 1);
+		SavedInAnimalForm();
 		Input.SetJoystickNames("pad");
 		var form = AnimalForm("fox");
 		GameLevel(form);
@@ -180,10 +186,7 @@ public class ReincarnationTest : GameTest
 	[Fact]
 	public void OnTouchTheAnimalRunsAndJumpsButHasNoAirJumpUnlessItsFormCan()
 	{
-		SavedStats();
-		PlayerPrefs.SetInt("reincarnationType0", 1);
-		PlayerPrefs.SetFloat("playerX0", 10);
-		PlayerPrefs.SetFloat("playerY0", 1);
+		SavedInAnimalForm();
 		GameLevel(AnimalForm("fox"));
 		Seconds(4.5f);
 		var animal = GameObject.Find("fox(Clone)");
@@ -216,10 +219,7 @@ public class ReincarnationTest : GameTest
 	[Fact]
 	public void AnObeliskStopsTheAnimalAndTheReturnDeerLevelBringsBackTheDeer()
 	{
-		SavedStats();
-		PlayerPrefs.SetInt("reincarnationType0", 1);
-		PlayerPrefs.SetFloat("playerX0", 10);
-		PlayerPrefs.SetFloat("playerY0", 1);
+		SavedInAnimalForm();
 		PlayerPrefs.SetFloat("darkKarma0", 30);
 		PlayerPrefs.SetFloat("lightKarma0", 5);
 		Input.SetJoystickNames("pad");
