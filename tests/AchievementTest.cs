@@ -58,6 +58,7 @@ public class AchievementTest : GameTest
 
 		// Three reincarnations as another type of animal.
 		Object.Destroy(deer);
+		Input.SetJoystickNames();
 		for (int type = 1; type <= 3; type++)
 		{
 			Assert.Equal(0, PlayerPrefs.GetInt("reincarnationist"));

@@ -156,6 +156,7 @@ public class ReincarnationTest : GameTest
 		Step(2);
 		Input.SetButton("key1down", false);
 		Assert.False(rabbit);
+		Seconds(0.5f);
 
 		Input.SetButton("key1jump", true);
 		Step(10);
