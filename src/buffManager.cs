@@ -205,7 +205,7 @@ public partial class buffManager : MonoBehaviour {
 	/// Maps a buff id to a texture index and duration; an unlisted id keeps index 0 and a delay of
 	/// 0, so it expires at once.
 	/// </summary>
-	public virtual void addBuff (int id)
+	public virtual void addBuff (float id)
 	{
 		int counterId = 0;
 		float delayTime = 0;

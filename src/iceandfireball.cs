@@ -49,7 +49,7 @@ public class iceandfireball : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((Input.GetKeyUp("left shift") && charging) || Input.GetButtonUp("p1power"))
+		if ((Input.GetKeyUp("left shift") || Input.GetButtonUp("p1power")) && charging)
 		{
 			if (Network.isServer || Network.isClient)
 			{
@@ -64,7 +64,7 @@ public class iceandfireball : MonoBehaviour
 				setBlast();
 			}
 		}
-		if (OuyaSDK.OuyaInput.GetButtonUp(0, 97))
+		if (OuyaSDK.OuyaInput.GetButtonUp(0, 97) && charging)
 		{
 			charging = false;
 			setBlast();
@@ -129,6 +129,10 @@ public class iceandfireball : MonoBehaviour
 
 	public virtual void mobilePowerButtonUp()
 	{
+		if (!charging)
+		{
+			return;
+		}
 		charging = false;
 		setBlast();
 	}

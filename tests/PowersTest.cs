@@ -1,0 +1,206 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game level with powers: the inventory level, the deer with playerHealth and its power objects at
+/// powers[type - 101], the bars that playerHealth finds and buffManager's icons on the GUI.</summary>
+public static class PowerLevel
+{
+	public static GameObject deer;
+	public static playerHealth health;
+	public static playerPowers powers;
+
+	/// <summary>The saved bar: power or item id per slot (one of each). Energy as the save holds it; health and hunger full.</summary>
+	public static inventoryManager Open(float energy, params int[] bar)
+	{
+		for (int i = 0; i < bar.Length; i++)
+		{
+			PlayerPrefs.SetInt("assign" + (i + 1) + "Id0", bar[i]);
+			PlayerPrefs.SetInt("assign" + (i + 1) + "Amount0", 1);
+		}
+		PlayerPrefs.SetInt("health0", 10);
+		PlayerPrefs.SetFloat("hunger0", 10);
+		PlayerPrefs.SetFloat("energy0", energy);
+		var inv = Scenes.InventoryLevel();
+		var gui = GameObject.Find("GUI").transform;
+		new GameObject("Bars").transform.parent = gui;
+		var buffs = gui.gameObject.AddComponent<buffManager>();
+		buffs.icons = new GUITexture[8];
+		for (int i = 0; i < 8; i++)
+		{
+			buffs.icons[i] = new GameObject("buff" + (i + 1), typeof(GUITexture)).GetComponent<GUITexture>();
+			buffs.icons[i].transform.parent = gui;
+		}
+		buffs.textures = new Texture[9];
+		for (int i = 0; i < 9; i++) buffs.textures[i] = new Texture { name = "buff" + i };
+
+		deer = GameObject.Find("Player");
+		health = deer.AddComponent<playerHealth>();
+		powers = deer.GetComponent<playerPowers>();
+		var p = powers.powers;
+		p[0] = Ball("fireball", false);
+		p[1] = Ball("iceball", true);
+		p[2] = Prefab("hailstorm", typeof(ParticleSystem));
+		Trigger<BoxCollider>(p[2]).size = new Vector3(18, 24, 5);
+		p[2].GetComponent<BoxCollider>().center = new Vector3(0, -10, 0);
+		p[2].AddComponent<hailStorm>().hailHit = Child("hailHit", p[2]);
+		p[3] = Child("fireShield", deer);
+		Trigger<SphereCollider>(p[3]).radius = 5;
+		p[3].AddComponent<fireShield>().burnObject = Prefab("burn", typeof(burnEnemy));
+		p[3].SetActive(false);
+		p[4] = Prefab("lightning", typeof(Renderer), typeof(Light));
+		Trigger<BoxCollider>(p[4]).size = new Vector3(2, 12, 5);
+		p[4].AddComponent<lightningStrike>().lightningLight = p[4].GetComponent<Light>();
+		p[5] = Child("light", Child("antlers", deer), typeof(AudioSource));
+		Trigger<BoxCollider>(p[5]).size = new Vector3(10, 4, 4);
+		p[5].GetComponent<BoxCollider>().enabled = false;
+		p[5].AddComponent<antlerLight>().lightParticles = Child("lightParticles", p[5], typeof(ParticleSystem));
+		p[6] = Prefab("vinespawner");
+		var vines = p[6].AddComponent<vineSpawner>();
+		vines.vine = Prefab("vine", typeof(growingPlant));
+		vines.platform = Prefab("vineplatform", typeof(BoxCollider));
+		p[7] = Child("teleport", deer, typeof(teleportPower));
+		p[8] = Prefab("divine");
+		Trigger<SphereCollider>(p[8]).radius = 4;
+		p[8].AddComponent<divineHeal>();
+		p[9] = Prefab("tame");
+		Trigger<SphereCollider>(p[9]).radius = 4;
+		p[9].AddComponent<tameAnimal>();
+
+		var items = powers.items;
+		items[7] = Prefab("bees");
+		var body = items[7].AddComponent<CharacterController>();
+		body.radius = 0.2f;
+		body.height = 0.4f;
+		Trigger<SphereCollider>(items[7]).radius = 10;
+		items[7].AddComponent<friendlyBees>().beeParticle = Child("beeParticle", items[7], typeof(ParticleSystem));
+		items[8] = Prefab("skunkcabbage", typeof(skunkcabbage));
+		Trigger<BoxCollider>(items[8]).size = new Vector3(2, 2, 2);
+		return inv;
+	}
+
+	static GameObject Ball(string name, bool ice)
+	{
+		var ball = new GameObject(name, typeof(Renderer));
+		var body = ball.AddComponent<CharacterController>();
+		body.radius = 0.3f;
+		body.height = 0.6f;
+		Trigger<SphereCollider>(ball);
+		var script = ball.AddComponent<iceandfireball>();
+		script.isIce = ice;
+		script.chargeTextures = new[] { new Texture(), new Texture() };
+		script.blastTextures = new[] { new Texture(), new Texture() };
+		return ball.AsPrefab();
+	}
+
+	static GameObject Prefab(string name, params System.Type[] components)
+	{
+		return new GameObject(name, components).AsPrefab();
+	}
+
+	static GameObject Child(string name, GameObject parent, params System.Type[] components)
+	{
+		var child = new GameObject(name, components);
+		child.transform.parent = parent.transform;
+		child.transform.localPosition = Vector3.zero;
+		return child;
+	}
+
+	static T Trigger<T>(GameObject go) where T : Collider
+	{
+		var c = go.AddComponent<T>();
+		c.isTrigger = true;
+		return c;
+	}
+
+	/// <summary>A creature that powers can hit: enemyHealth with 10 health on a CharacterController, standing on the ground at x.</summary>
+	public static enemyHealth Target(float x, string tag = "Enemy")
+	{
+		var e = new GameObject("Fox", typeof(CharacterController), typeof(Renderer));
+		e.tag = tag;
+		e.transform.position = new Vector3(x, 1, 0.5f);
+		var h = e.AddComponent<enemyHealth>();
+		h.canHurt = true;
+		h.healthAmount = 10;
+		h.hurtMaterial = new Material();
+		h.deathAnimation = Scenes.Prefab("death");
+		return h;
+	}
+
+	/// <summary>Presses the power button for a frame, or holds it when hold is set.</summary>
+	public static void Use(bool hold = false)
+	{
+		Input.SetButton("p1power", true);
+		Application.Step();
+		if (hold) return;
+		Input.SetButton("p1power", false);
+		Application.Step();
+	}
+}
+
+public class PowersTest : GameTest
+{
+	[Fact]
+	public void AFireballChargesWhileHeldAndBurnsTheCreatureItHits()
+	{
+		PowerLevel.Open(10, 101);
+		var fox = PowerLevel.Target(4);
+		Seconds(4.5f);
+
+		PowerLevel.Use(hold: true);
+		Assert.Equal(7, PowerLevel.health.energy);
+		var ball = GameObject.Find("fireball(Clone)");
+		Assert.Same(PowerLevel.deer.transform, ball.transform.parent);
+		Seconds(0.5f);
+		Assert.True(ball.transform.localScale.x > 0.45f);
+		Input.SetButton("p1power", false);
+		Step();
+		Assert.Null(ball.transform.parent);
+
+		// The power button pressed and let go on an empty slot while the ball flies: it is already away.
+		Input.SetKey("3", true);
+		Step();
+		Input.SetKey("3", false);
+		PowerLevel.Use();
+		Seconds(0.5f);
+		Assert.True(ball == null);
+		Assert.Equal(8, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AnIceballNeedsFiveEnergyAndLeavesTheCreatureUnhurt()
+	{
+		PowerLevel.Open(0, 102);
+		var fox = PowerLevel.Target(4);
+		Seconds(4.5f);
+		Assert.Equal(4, PowerLevel.health.energy);
+
+		PowerLevel.Use();
+		Assert.Null(GameObject.Find("iceball(Clone)"));
+		Assert.Equal(4, PowerLevel.health.energy);
+
+		Seconds(1);
+		PowerLevel.Use(hold: true);
+		Assert.Equal(0, PowerLevel.health.energy);
+		var ball = GameObject.Find("iceball(Clone)");
+		Input.SetButton("p1power", false);
+		Seconds(0.5f);
+		Assert.True(ball == null);
+		Assert.Equal(10, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void TeleportTakesTheDeerAheadTheWayItFaces()
+	{
+		PowerLevel.Open(10, 108);
+		var deer = PowerLevel.deer;
+		Seconds(4.5f);
+		float x = deer.transform.position.x;
+
+		PowerLevel.Use();
+		Assert.Equal(x + 5, deer.transform.position.x, 3);
+		Assert.Equal(6, PowerLevel.health.energy);
+		Assert.Empty(Debug.errors);
+	}
+}
