@@ -34,6 +34,8 @@ public static class PowerLevel
 		for (int i = 0; i < 9; i++) buffs.textures[i] = new Texture { name = "buff" + i };
 
 		deer = GameObject.Find("Player");
+		// The player's NetworkView, which playerHealth.gotHealth reads even offline.
+		deer.AddComponent<NetworkView>();
 		health = deer.AddComponent<playerHealth>();
 		powers = deer.GetComponent<playerPowers>();
 		var p = powers.powers;
@@ -201,6 +203,112 @@ public class PowersTest : GameTest
 		PowerLevel.Use();
 		Assert.Equal(x + 5, deer.transform.position.x, 3);
 		Assert.Equal(6, PowerLevel.health.energy);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void TheFireShieldSetsTheCreatureInReachOnFireForFourSeconds()
+	{
+		PowerLevel.Open(10, 104);
+		var fox = PowerLevel.Target(2);
+		var shield = PowerLevel.powers.powers[3];
+		Seconds(4.5f);
+
+		PowerLevel.Use();
+		Assert.True(shield.activeSelf);
+		Assert.Equal(4, PowerLevel.health.energy);
+		Seconds(5);
+		Assert.Equal(6, fox.healthAmount);
+		Seconds(6);
+		Assert.False(shield.activeSelf);
+		Assert.Equal(6, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AHailstormHitsTheCreatureUnderItOnceASecondForTenSeconds()
+	{
+		PowerLevel.Open(10, 103);
+		var fox = PowerLevel.Target(5);
+		Seconds(4.5f);
+
+		PowerLevel.Use();
+		Assert.Equal(4, PowerLevel.health.energy);
+		Seconds(3.5f);
+		Assert.Equal(7, fox.healthAmount);
+		Seconds(9);
+		Assert.Null(GameObject.Find("hailstorm(Clone)"));
+		Assert.Equal(1, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void LightningStrikesSixAheadForFiveDamage()
+	{
+		PowerLevel.Open(10, 105);
+		var fox = PowerLevel.Target(6);
+		Seconds(4.5f);
+
+		PowerLevel.Use();
+		Assert.Equal(3, PowerLevel.health.energy);
+		Seconds(1);
+		Assert.Equal(5, fox.healthAmount);
+		Seconds(8);
+		Assert.Null(GameObject.Find("lightning(Clone)"));
+		Assert.Equal(5, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void VinesGrowUnderTheDeerAndRaiseAPlatform()
+	{
+		PowerLevel.Open(10, 107);
+		Scenes.Ground(0, -5);
+		Seconds(4.5f);
+
+		PowerLevel.Use();
+		Assert.Equal(7, PowerLevel.health.energy);
+		Seconds(6);
+		Assert.Equal(-0.75f + 6.5f, GameObject.Find("vineplatform(Clone)").transform.position.y, 2);
+		var plants = Object.FindObjectsOfType(typeof(growingPlant));
+		Assert.Equal(3, plants.Length);
+		Assert.All(plants, p => Assert.True(((growingPlant)p).transform.localScale.x > 1));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void DivineHealsTheDeerAndTheFriendsAroundIt()
+	{
+		PowerLevel.Open(10, 109);
+		PlayerPrefs.SetInt("health0", 2);
+		var friend = PowerLevel.Target(2, "Friendly");
+		Seconds(4.5f);
+		friend.healthAmount = 3;
+		Assert.True(PowerLevel.health.health < 10);
+
+		PowerLevel.Use();
+		Assert.Equal(10, PowerLevel.health.health);
+		Assert.Equal(0, PowerLevel.health.energy);
+		Step(2);
+		Assert.Equal(10, friend.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void ABeehiveFromTheBarSendsBeesToStingTheNearestCreature()
+	{
+		PowerLevel.Open(10, 8);
+		var fox = PowerLevel.Target(8);
+		Seconds(4.5f);
+
+		PowerLevel.Use();
+		var bees = GameObject.Find("bees(Clone)");
+		Assert.Equal(4, bees.transform.position.x, 0);
+		Assert.Equal(0, PlayerPrefs.GetInt("assign1Id0"));
+		Assert.Equal(10, PowerLevel.health.energy);
+		// They reach it in about 0.6 s, then sting once each half second.
+		Seconds(3);
+		Assert.Equal(5, fox.healthAmount);
 		Assert.Empty(Debug.errors);
 	}
 }

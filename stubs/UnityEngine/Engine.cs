@@ -140,12 +140,16 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		/// <summary>Sends an engine event to every behaviour of an object, enabled or not, as physics events are.</summary>
+		/// <summary>Sends an engine event to every behaviour of an object, enabled or not, as physics events are.
+		/// An enabled behaviour that has not started yet starts first, as the engine starts it before its physics step.</summary>
 		internal static void Event(GameObject g, string name, object value)
 		{
 			if (g.destroyed || !g.activeInHierarchy) return;
 			foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
+			{
+				StartIfNeeded(b);
 				if (!b.destroyed) Call(b, name, value, true);
+			}
 		}
 
 		// ---------------------------------------------------------------- coroutines and invokes
