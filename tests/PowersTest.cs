@@ -128,6 +128,36 @@ public static class PowerLevel
 		return h;
 	}
 
+	/// <summary>A ground creature as the level spawns it: groundEnemyBehavior and enemyHealth on a CharacterController,
+	/// with its aggroTarget trigger reaching 6 to each side.</summary>
+	public static GameObject Fox(float x)
+	{
+		var fox = Target(x).gameObject;
+		var ai = fox.AddComponent<groundEnemyBehavior>();
+		ai.tameParticle = Child("tameParticle", fox);
+		ai.tameParticle.SetActive(false);
+		ai.biteObject = Child("bite", fox);
+		var aggro = Child("aggro", fox, typeof(aggroTarget));
+		aggro.GetComponent<aggroTarget>().player = true;
+		Trigger<BoxCollider>(aggro).size = new Vector3(12, 4, 4);
+		return fox;
+	}
+
+	/// <summary>The deer walks right into the creature's reach, then waits until it has come within the distance.</summary>
+	public static void Meet(GameObject fox, float distance)
+	{
+		Input.SetButton("key1right", true);
+		for (int i = 0; i < 600 && fox.transform.position.x - deer.transform.position.x > 6; i++) Application.Step();
+		Input.SetButton("key1right", false);
+		for (int i = 0; i < 600 && Gap(fox) > distance; i++) Application.Step();
+		Assert.True(Gap(fox) <= distance);
+	}
+
+	public static float Gap(GameObject fox)
+	{
+		return Mathf.Abs(fox.transform.position.x - deer.transform.position.x);
+	}
+
 	/// <summary>Presses the power button for a frame, or holds it when hold is set.</summary>
 	public static void Use(bool hold = false)
 	{
@@ -309,6 +339,55 @@ public class PowersTest : GameTest
 		// They reach it in about 0.6 s, then sting once each half second.
 		Seconds(3);
 		Assert.Equal(5, fox.healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AntlerLightScaresAChasingCreatureAway()
+	{
+		PowerLevel.Open(10, 106);
+		var fox = PowerLevel.Fox(16);
+		Seconds(4.5f);
+		PowerLevel.Meet(fox, 4);
+
+		float gap = PowerLevel.Gap(fox);
+		PowerLevel.Use(hold: true);
+		Assert.Equal(8, PowerLevel.health.energy);
+		// It turns round, slowing first, and runs out of the light.
+		Seconds(1);
+		Assert.True(PowerLevel.Gap(fox) > gap + 0.5f);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void TameTurnsTheCreatureNearTheDeerFriendly()
+	{
+		PowerLevel.Open(10, 110);
+		var fox = PowerLevel.Fox(16);
+		Seconds(4.5f);
+		PowerLevel.Meet(fox, 3);
+
+		PowerLevel.Use();
+		Assert.Equal(3, PowerLevel.health.energy);
+		Assert.Equal("Friendly", fox.tag);
+		Assert.True(fox.transform.Find("tameParticle").gameObject.activeSelf);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void SkunkCabbageFromTheBarScaresTheCreatureThatRunsIntoIt()
+	{
+		PowerLevel.Open(10, 9);
+		var fox = PowerLevel.Fox(16);
+		Seconds(4.5f);
+		PowerLevel.Meet(fox, 6);
+
+		PowerLevel.Use();
+		Assert.NotNull(GameObject.Find("skunkcabbage(Clone)"));
+		Assert.Equal(0, PlayerPrefs.GetInt("assign1Id0"));
+		// It runs on through the deer into the cabbage, then turns and flees.
+		Seconds(2.5f);
+		Assert.True(PowerLevel.Gap(fox) > 8);
 		Assert.Empty(Debug.errors);
 	}
 }
