@@ -143,13 +143,10 @@ public static class PowerLevel
 		return fox;
 	}
 
-	/// <summary>The deer walks right into the creature's reach, then waits until it has come within the distance.</summary>
+	/// <summary>Waits until the creature, which has found the deer, has come within the distance.</summary>
 	public static void Meet(GameObject fox, float distance)
 	{
-		Input.SetButton("key1right", true);
-		for (int i = 0; i < 600 && fox.transform.position.x - deer.transform.position.x > 6; i++) Application.Step();
-		Input.SetButton("key1right", false);
-		for (int i = 0; i < 600 && Gap(fox) > distance; i++) Application.Step();
+		for (int i = 0; i < 1500 && Gap(fox) > distance; i++) Application.Step();
 		Assert.True(Gap(fox) <= distance);
 	}
 
