@@ -234,6 +234,33 @@ public class PowersTest : GameTest
 	}
 
 	[Fact]
+	public void ADeerRevivedByItsEssenceIsTeleportedOutOfTheSpikes()
+	{
+		PlayerPrefs.SetInt("lifeEssence0", 1);
+		PowerLevel.Open(10);
+		PlayerPrefs.SetInt("health0", 1);
+		var deer = PowerLevel.deer;
+		PowerLevel.powers.items[15] = Scenes.Prefab("deerskull");
+		new GameObject("essenceFader", typeof(GUITexture)).transform.parent = GameObject.Find("GUI").transform;
+		var spikes = new GameObject("spikes", typeof(hurtTrigger));
+		spikes.tag = "spikes";
+		spikes.transform.position = new Vector3(0, 0.5f, 0.5f);
+		spikes.AddComponent<BoxCollider>().isTrigger = true;
+		spikes.transform.localScale = new Vector3(3, 1, 2);
+
+		for (int i = 0; i < 900 && deer.tag != "dead"; i++) Step();
+		Assert.Equal("dead", deer.tag);
+		Assert.Equal(0, deer.transform.position.x, 3);
+		Seconds(2.1f);
+		Assert.Equal(5, deer.transform.position.x, 3);
+		Assert.Equal(0, PlayerPrefs.GetInt("lifeEssence0"));
+		Seconds(3);
+		Assert.Equal("Player", deer.tag);
+		Assert.Equal(10, PowerLevel.health.health);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void TheFireShieldSetsTheCreatureInReachOnFireForFourSeconds()
 	{
 		PowerLevel.Open(10, 104);
