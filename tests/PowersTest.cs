@@ -220,7 +220,7 @@ public class PowersTest : GameTest
 	}
 
 	[Fact]
-	public void TeleportTakesTheDeerAheadTheWayItFaces()
+	public void TeleportTakesTheDeerFiveAhead()
 	{
 		PowerLevel.Open(10, 108);
 		var deer = PowerLevel.deer;
