@@ -261,7 +261,7 @@ public class BossFightTest : GameTest
 			bool tongueOut = boss && boss.tongue.transform.localScale.x > 0, babiesOut = boss && boss.toadParticle.GetComponent<ParticleSystem>().isPlaying;
 			tongue |= tongueOut;
 			babies |= GameObject.Find("babyToad(Clone)") != null;
-			if (tongueOut || babiesOut) Strike(1);
+			if ((tongueOut || babiesOut) && tongue && babies) Strike(1);
 		}
 		Assert.True(tongue && babies);
 		AssertDefeated("toadDefeated");
