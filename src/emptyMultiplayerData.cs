@@ -20,17 +20,10 @@ public class emptyMultiplayerData : MonoBehaviour {
 	string filePath = Application.persistentDataPath;
 	string saveFileName = "SaveData"+ saveNumStr + ".xml"  ; 
 
-	// A blank file is written first when none exists; it is then deleted and written again below,
-	// so the lines after this always run on an existing file.
 	if (File.Exists(Application.persistentDataPath +"/SaveData"+ saveNumStr + ".xml" ))
       	print("file found");
     else { 
 		print("file not found");
-		// Create a new blank XML document:
-		XmlDocument doc = new XmlDocument();
-
-		// Save it to the file system:
-		doc.Save(Application.persistentDataPath + "/SaveData"+ saveNumStr + ".xml" );
 	}
 
     StreamWriter sw = null;

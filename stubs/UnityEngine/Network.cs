@@ -29,7 +29,8 @@ namespace UnityEngine
 	public class NetworkView : Behaviour
 	{
 		public Component observed;
-		public bool isMine { get { return true; } }
+		// stand-in: a view is this machine's; the host marks a copy that the other peer owns.
+		public bool isMine = true;
 
 		/// <summary>Runs an [RPC] method here, for every mode that reaches this machine.</summary>
 		public void RPC(string name, RPCMode mode, params object[] args)
