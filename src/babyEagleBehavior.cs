@@ -93,7 +93,7 @@ public class babyEagleBehavior : MonoBehaviour {
                         }
                     }
                     //Right side
-                    if (this.target.transform.position.x > transform.position.x) { //Chase
+                    if (this.target.transform.position.x > transform.position.x && !this.goingRight) { //Chase
                         this.goingLeft = false;
                         this.goingRight = true;
                         this.oldVel = this.controller.velocity;

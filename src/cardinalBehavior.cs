@@ -122,12 +122,12 @@ public class cardinalBehavior : MonoBehaviour {
 					newVel = new Vector3(controller.velocity.x, 0, 0);
 					goTime = 0;
 				}
-				if (transform.position.y < target.transform.position.y + 4 && newVel.y != 4){
+				if (transform.position.y < target.transform.position.y + 4 && newVel.y != 5){
 					oldVel = controller.velocity;
 					newVel = new Vector3(controller.velocity.x, 5, 0);
 					goTime = 0;
 				}
-				if (transform.position.y > target.transform.position.y + 6 && newVel.y != -4){
+				if (transform.position.y > target.transform.position.y + 6 && newVel.y != -5){
 					goingUp = false;
 					oldVel = controller.velocity;
 					newVel = new Vector3(controller.velocity.x, -5, 0);

@@ -68,7 +68,7 @@ public class enemyHealth : MonoBehaviour {
 			healthBar.GetComponent<Renderer>().enabled = false;
 			
 		// Cached here so that spikeHit only re-reads the preference while the value is still zero.
-		spikesAchieved = PlayerPrefs.GetInt("rideATortoise");
+		spikesAchieved = PlayerPrefs.GetInt("tortoiseMaster");
 	}
 	
 	public virtual void Update() {
@@ -246,7 +246,7 @@ public class enemyHealth : MonoBehaviour {
 				doDestroy();
 			}
 		} else if (spikesAchieved == 0) {
-			spikesAchieved = PlayerPrefs.GetInt("rideATortoise");
+			spikesAchieved = PlayerPrefs.GetInt("tortoiseMaster");
 			BroadcastMessage("checkForRideAchievement", SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -17,6 +17,6 @@ public class findEnemy : MonoBehaviour {
 	/// </summary>
 	public virtual void OnTriggerEnter (Collider other) {
 		if (other.tag == "Enemy")
-			SendMessageUpwards("attackEnemy", other.gameObject, SendMessageOptions.DontRequireReceiver);
+			SendMessageUpwards("newTarget", other.gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

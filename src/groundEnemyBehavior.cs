@@ -587,9 +587,8 @@ public class groundEnemyBehavior : MonoBehaviour
     {
         if (this.isRiding)
         {
-            // The counter read is "rideATortoise", but the flag written is "tortoiseMaster". The
-            // achievement fires while that counter reads 0.
-            int timesRidden = PlayerPrefs.GetInt("rideATortoise");
+            // The achievement fires while its flag reads 0.
+            int timesRidden = PlayerPrefs.GetInt("tortoiseMaster");
 
             if (timesRidden == 0)
             {
@@ -615,11 +614,11 @@ public class groundEnemyBehavior : MonoBehaviour
 
     public virtual void scaredAway()
     {
+        if (this.target == null) return;
         this.scaredCounter = 0;
         this.isScared = true;
         this.isAggro = false;
-        // Flees away from the target. Requires target to be non-null. If the x positions are
-        // equal, no direction is set.
+        // Flees away from the target. If the x positions are equal, no direction is set.
         if (this.target.transform.position.x > this.transform.position.x)
         {
             this.goingLeft = true;

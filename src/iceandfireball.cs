@@ -210,7 +210,7 @@ public class iceandfireball : MonoBehaviour
 		}
 		else
 		{
-			other.BroadcastMessage("gotFrozen", damage * 3, SendMessageOptions.DontRequireReceiver);
+			other.BroadcastMessage("gotFrozen", damage * 3f, SendMessageOptions.DontRequireReceiver);
 		}
 		// Trigger colliders do not destroy the shot, so it passes through them. It still damages
 		// them or lights them.

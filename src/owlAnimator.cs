@@ -107,8 +107,8 @@ public class owlAnimator : MonoBehaviour
 		// Later checks override earlier ones in the same frame, so fast leftward falls always end
 		// on this frame.
 		if (!(vel.x >= 0) && !(vel.y >= -1)) {
-			if (GetComponent<Renderer>().material.mainTexture != textures [5]) {
-				GetComponent<Renderer>().material.mainTexture = textures [5];
+			if (GetComponent<Renderer>().material.mainTexture != textures [6]) {
+				GetComponent<Renderer>().material.mainTexture = textures [6];
 			}
 		}
 

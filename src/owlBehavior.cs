@@ -141,15 +141,13 @@ public class owlBehavior : MonoBehaviour
 							targetPosition = target.transform.position;
 							isAttacking = true;
 						} else {
-							// These compare against flightSpeed but store 1.5 times it, so the
-							// mismatch resets the blend every frame while chasing.
-							if (targetXDist < 0 && newMove != new Vector3(flightSpeed, 0, 0)) {
+							if (targetXDist < 0 && newMove != new Vector3(flightSpeed * 1.5f, 0, 0)) {
 								oldMove = controller.velocity;
 								newMove = new Vector3(flightSpeed * 1.5f, 0, 0);
 								goTime = 0;
 								turnSpeed = 2;
 							}
-							if (targetXDist > 0 && newMove != new Vector3(-flightSpeed, 0, 0)) {
+							if (targetXDist > 0 && newMove != new Vector3(-flightSpeed * 1.5f, 0, 0)) {
 								oldMove = controller.velocity;
 								newMove = new Vector3(-flightSpeed * 1.5f, 0, 0);
 								goTime = 0;

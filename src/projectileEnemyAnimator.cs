@@ -127,6 +127,7 @@ public class projectileEnemyAnimator : MonoBehaviour
 			
 			//if grounded, reset the counters.
 			if(checkGrounded){
+				if(fallCounter > 0) jumpAtk = false;
 				jumpCounter = 0;
 				fallCounter = 0;
 			}

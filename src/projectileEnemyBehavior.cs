@@ -327,6 +327,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 
 	public virtual void scaredAway()
 	{
+		if(target == null) return;
 		isScared = true;
 		isAggro = false;
 		BroadcastMessage("endAggro");

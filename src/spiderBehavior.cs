@@ -349,6 +349,10 @@ public class spiderBehavior : MonoBehaviour
 
 	public virtual void scaredAway()
 	{
+		if (target == null)
+		{
+			return;
+		}
 		isScared = true;
 		isAggro = false;
 		if (target.transform.position.x > transform.position.x)

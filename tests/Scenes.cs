@@ -47,3 +47,99 @@ public static class Scenes
 		return deer;
 	}
 }
+
+public static class Creatures
+{
+	/// <summary>The deer with its health, on the ground at (x, 0), and the GUI's bars and karma label that its scripts find.</summary>
+	public static GameObject Player(float x)
+	{
+		PlayerPrefs.SetInt("health0", 10);
+		PlayerPrefs.SetFloat("hunger0", 10);
+		PlayerPrefs.SetFloat("energy0", 10);
+		Input.SetJoystickNames("pad");
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var gui = GameObject.Find("GUI");
+		new GameObject("Bars").transform.parent = gui.transform;
+		var karma = new GameObject("karma").AddComponent<karmaManager>();
+		karma.transform.parent = gui.transform;
+		karma.darkBar = new GameObject("darkBar", typeof(GUITexture)).GetComponent<GUITexture>();
+		karma.lightBar = new GameObject("lightBar", typeof(GUITexture)).GetComponent<GUITexture>();
+		karma.alignmentStatus = new GameObject("alignment", typeof(GUIText)).GetComponent<GUIText>();
+		var deer = Scenes.Deer(x);
+		deer.AddComponent<playerHealth>();
+		return deer;
+	}
+
+	/// <summary>
+	/// A creature prefab as the level spawns it: its body (the CharacterController, then a trigger box that takes hits),
+	/// renderer, sound, enemyHealth and the given scripts, and the aggroCollider child whose aggroTarget answers to the player.
+	/// </summary>
+	public static GameObject Prefab(string name, params System.Type[] scripts)
+	{
+		var c = new GameObject(name).AsPrefab();
+		c.tag = "Enemy";
+		c.AddComponent<CharacterController>();
+		var body = c.AddComponent<BoxCollider>();
+		body.isTrigger = true;
+		body.size = new Vector3(1.4f, 2.2f, 1.4f);
+		c.AddComponent<Renderer>();
+		c.AddComponent<AudioSource>();
+		var health = c.AddComponent<enemyHealth>();
+		health.canHurt = true;
+		health.healthAmount = 2;
+		health.hurtMaterial = new Material();
+		health.deathAnimation = Scenes.Prefab("death");
+		health.bloodAnimation = Scenes.Prefab("blood");
+		foreach (var s in scripts) c.AddComponent(s);
+		var aggro = Child(c, "aggroCollider", new Vector3(16, 6, 4));
+		aggro.AddComponent<aggroTarget>().player = true;
+		return c;
+	}
+
+	/// <summary>A trigger box of the given size under a parent.</summary>
+	public static GameObject Child(GameObject parent, string name, Vector3 size)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		var box = child.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = size;
+		return child;
+	}
+
+	public static Texture[] Frames(int n)
+	{
+		var frames = new Texture[n];
+		for (int i = 0; i < n; i++) frames[i] = new Texture2D(1, 1);
+		return frames;
+	}
+
+	/// <summary>Steps the loop frame by frame until the condition holds, for at most the given seconds.</summary>
+	public static bool Until(System.Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 60; i++)
+		{
+			if (condition()) return true;
+			Application.Step(1);
+		}
+		return condition();
+	}
+
+	/// <summary>The deer's lunge toward a creature: it runs at it and presses the skill button.</summary>
+	public static void Lunge(GameObject deer, GameObject at)
+	{
+		Input.SetAxis("p1horizontal", at.transform.position.x < deer.transform.position.x ? -1 : 1);
+		Application.Step(2);
+		Input.SetButton("p1skill", true);
+		Application.Step(1);
+		Input.SetButton("p1skill", false);
+		Input.SetAxis("p1horizontal", 0);
+		Application.Step(15);
+	}
+
+	public static GameObject Spawn(GameObject prefab, float x, float y = 1)
+	{
+		return (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0.5f), Quaternion.identity);
+	}
+}
