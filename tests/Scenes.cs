@@ -126,6 +126,14 @@ public static class Creatures
 		return condition();
 	}
 
+	/// <summary>The deer runs toward a creature until it is within the distance, and stops.</summary>
+	public static void Approach(GameObject deer, GameObject creature, float distance)
+	{
+		Input.SetAxis("p1horizontal", creature.transform.position.x < deer.transform.position.x ? -1 : 1);
+		Until(() => Mathf.Abs(creature.transform.position.x - deer.transform.position.x) < distance, 5);
+		Input.SetAxis("p1horizontal", 0);
+	}
+
 	/// <summary>The deer's lunge toward a creature: it runs at it and presses the skill button.</summary>
 	public static void Lunge(GameObject deer, GameObject at)
 	{
