@@ -130,7 +130,8 @@ public static class Creatures
 	public static void Approach(GameObject deer, GameObject creature, float distance)
 	{
 		Input.SetAxis("p1horizontal", creature.transform.position.x < deer.transform.position.x ? -1 : 1);
-		Until(() => Mathf.Abs(creature.transform.position.x - deer.transform.position.x) < distance, 5);
+		if (!Until(() => Mathf.Abs(creature.transform.position.x - deer.transform.position.x) < distance, 5))
+			throw new System.Exception("The deer did not reach " + creature.name);
 		Input.SetAxis("p1horizontal", 0);
 	}
 
