@@ -1,12 +1,8 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class CompanionsTest : GameTest
 {
-	readonly ITestOutputHelper log;
-	public CompanionsTest(ITestOutputHelper log) { this.log = log; }
-
 	/// <summary>The trigger round a companion in which it spots enemies.</summary>
 	static void Lookout(GameObject companion, float size)
 	{
@@ -47,7 +43,6 @@ public class CompanionsTest : GameTest
 		Assert.True(cardinal.transform.position.y > height + 5);
 		Seconds(9);
 		Assert.True(cardinal == null);
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -73,7 +68,6 @@ public class CompanionsTest : GameTest
 		var wolf = Creatures.Spawn(CreatureFightTest.Wolf(), friend.transform.position.x + 7);
 		Assert.True(Creatures.Until(() => wolf == null, 3));
 		Assert.NotNull(GameObject.Find("death(Clone)"));
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 }

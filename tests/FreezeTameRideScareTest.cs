@@ -1,12 +1,8 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class FreezeTameRideScareTest : GameTest
 {
-	readonly ITestOutputHelper log;
-	public FreezeTameRideScareTest(ITestOutputHelper log) { this.log = log; }
-
 	/// <summary>A power or item as playerPowers spawns it: instantiated at the deer and parented to it.</summary>
 	static GameObject Cast(GameObject deer, GameObject prefab, Vector3 offset)
 	{
@@ -51,7 +47,6 @@ public class FreezeTameRideScareTest : GameTest
 		Assert.True(Creatures.Until(() => GameObject.Find("frozenParticle(Clone)") != null, 2));
 		health = player.health;
 		Assert.True(Creatures.Until(() => player.health < health, 3));
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -80,8 +75,6 @@ public class FreezeTameRideScareTest : GameTest
 		Assert.True(untamable.GetComponent<groundEnemyBehavior>().biteObject.activeSelf);
 		int health = player.health;
 		Assert.True(Creatures.Until(() => player.health < health, 3));
-		log.WriteLine($"tamed {tamed.transform.position} wild {untamable.transform.position} deer {deer.transform.position} hp {player.health}");
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -110,7 +103,6 @@ public class FreezeTameRideScareTest : GameTest
 		Assert.True(tortoise.transform.position.x - start > 12);
 		Assert.Equal(seat, deer.transform.position.x - tortoise.transform.position.x, 2);
 		Assert.True(deer.GetComponent<CharacterController>().isGrounded);
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -147,7 +139,6 @@ public class FreezeTameRideScareTest : GameTest
 		Assert.True(nearest > 1);
 		Assert.True(wolf.transform.position.x - deer.transform.position.x > 10);
 		Assert.Equal(health, player.health);
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 }

@@ -1,12 +1,8 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class OtherCreaturesTest : GameTest
 {
-	readonly ITestOutputHelper log;
-	public OtherCreaturesTest(ITestOutputHelper log) { this.log = log; }
-
 	[Fact]
 	public void AnOwlDivesAtTheDeerAndFliesHome()
 	{
@@ -20,21 +16,22 @@ public class OtherCreaturesTest : GameTest
 		var body = owl.GetComponent<CharacterController>();
 		var look = owl.GetComponent<Renderer>();
 		int downLeft = 0;
+		float fastest = 0;
 		for (int i = 0; i < 6 * 60 && player.health == 10; i++)
 		{
 			Step();
+			if (body.velocity.y == 0) fastest = Mathf.Min(fastest, body.velocity.x);
 			if (body.velocity.x < 0 && body.velocity.y < -1)
 			{
 				downLeft++;
 				Assert.Same(frames[6], look.material.mainTexture);
 			}
 		}
-		log.WriteLine($"owl {owl.transform.position} deer {deer.transform.position} hp {player.health} dl {downLeft}");
 		Assert.Equal(9, player.health);
 		Assert.True(downLeft > 0);
+		Assert.True(fastest < -1.5f * owl.GetComponent<owlBehavior>().flightSpeed + 0.05f);
 		Assert.NotNull(GameObject.Find("blood(Clone)"));
 		Assert.True(Creatures.Until(() => Vector3.Distance(owl.transform.position, new Vector3(3, 8, 0.5f)) < 0.5f, 8));
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -52,10 +49,8 @@ public class OtherCreaturesTest : GameTest
 		Assert.Equal(3.55f, bat.transform.position.y, 2);
 		Creatures.Approach(deer, bat, 7);
 		Assert.True(Creatures.Until(() => player.health < 10, 4));
-		log.WriteLine($"bat {bat.transform.position} deer {deer.transform.position} hp {player.health}");
 		Assert.True(bat.transform.position.y < 3.4f);
 		Assert.True(Creatures.Until(() => bat.transform.position.y > 3.5f, 4));
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -85,10 +80,8 @@ public class OtherCreaturesTest : GameTest
 		Creatures.Approach(deer, baboon, 8);
 		Assert.True(Creatures.Until(() => GameObject.Find("coconut(Clone)") != null, 3.5f));
 		Assert.True(Creatures.Until(() => GameObject.Find("coconut(Clone)") == null, 2));
-		log.WriteLine($"baboon {baboon.transform.position} deer {deer.transform.position} hp {player.health}");
 		Assert.Equal(9, player.health);
 		Assert.Equal(2, baboon.GetComponent<enemyHealth>().healthAmount);
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -113,7 +106,6 @@ public class OtherCreaturesTest : GameTest
 		float fastest = 0;
 		Assert.True(Creatures.Until(() => { fastest = Mathf.Max(fastest, body.velocity.magnitude); return player.health < 10; }, 5));
 		Assert.True(fastest > 8);
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 

@@ -1,12 +1,8 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class RangedCreaturesTest : GameTest
 {
-	readonly ITestOutputHelper log;
-	public RangedCreaturesTest(ITestOutputHelper log) { this.log = log; }
-
 	/// <summary>A shot that flies straight and hurts what it touches.</summary>
 	static GameObject Bolt(string name)
 	{
@@ -122,7 +118,6 @@ public class RangedCreaturesTest : GameTest
 		Creatures.Approach(deer, witch, 8.5f);
 		Assert.True(Creatures.Until(() => GameObject.Find("witchFireball(Clone)") != null, 4));
 		Assert.True(Creatures.Until(() => controls.jumpHeight == 16, 3));
-		foreach (var e in Debug.errors) log.WriteLine(e);
 		Assert.Empty(Debug.errors);
 	}
 }
