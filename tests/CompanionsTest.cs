@@ -9,6 +9,15 @@ public class CompanionsTest : GameTest
 		Creatures.Child(companion, "findEnemy", new Vector3(size, size, 4)).AddComponent<findEnemy>();
 	}
 
+	/// <summary>Once the companion knows the deer, the deer runs right for two seconds and stops.</summary>
+	static void RunAway()
+	{
+		Seconds(5);
+		Input.SetAxis("p1horizontal", 1);
+		Seconds(2);
+		Input.SetAxis("p1horizontal", 0);
+	}
+
 	[Fact]
 	public void TheCardinalFollowsTheDeerDivesAtAWolfAndLeaves()
 	{
@@ -23,10 +32,7 @@ public class CompanionsTest : GameTest
 		prefab.AddComponent<cardinalAnimator>().textures = Creatures.Frames(6);
 		Lookout(prefab, 24);
 		var cardinal = Creatures.Spawn(prefab, 3);
-		Seconds(5);
-		Input.SetAxis("p1horizontal", 1);
-		Seconds(2);
-		Input.SetAxis("p1horizontal", 0);
+		RunAway();
 		Assert.True(deer.transform.position.x - cardinal.transform.position.x > 12);
 		float climb = 0;
 		Assert.True(Creatures.Until(() =>
@@ -60,10 +66,7 @@ public class CompanionsTest : GameTest
 		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Creatures.Frames(2);
 		Lookout(prefab, 16);
 		var friend = Creatures.Spawn(prefab, 0);
-		Seconds(5);
-		Input.SetAxis("p1horizontal", 1);
-		Seconds(2);
-		Input.SetAxis("p1horizontal", 0);
+		RunAway();
 		Assert.True(Creatures.Until(() => Mathf.Abs(friend.transform.position.x - deer.transform.position.x) < 6, 3));
 		var wolf = Creatures.Spawn(CreatureFightTest.Wolf(), friend.transform.position.x + 7);
 		Assert.True(Creatures.Until(() => wolf == null, 3));
