@@ -3,11 +3,10 @@ using System.Collections.Generic;
 
 namespace OuyaSDK
 {
-	public enum KeyEnum { BUTTON_O = 96, BUTTON_U = 99, BUTTON_Y = 100, BUTTON_A = 97 }
+	public enum KeyEnum { BUTTON_O = 96 }
 
 	public static class OuyaController
 	{
-		public const int AXIS_LS_X = 0;
 		public const int AXIS_LS_Y = 1;
 	}
 

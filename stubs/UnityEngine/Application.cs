@@ -56,8 +56,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
-		internal static float levelStart;
 
 		internal static void Advance(float dt)
 		{
@@ -65,7 +63,7 @@ namespace UnityEngine
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
-		internal static void Reset() { timeScale = 1; time = deltaTime = unscaledDeltaTime = levelStart = 0; }
+		internal static void Reset() { timeScale = 1; time = deltaTime = unscaledDeltaTime = 0; }
 	}
 
 	public static class PlayerPrefs
@@ -80,10 +78,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { store[key] = value; }
 		public static void SetFloat(string key, float value) { store[key] = value; }
 		public static void SetString(string key, string value) { store[key] = value; }
-		public static bool HasKey(string key) { return store.ContainsKey(key); }
-		public static void DeleteKey(string key) { store.Remove(key); }
 		public static void DeleteAll() { store.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
@@ -91,7 +86,6 @@ namespace UnityEngine
 		// stand-in: every error and exception logged, for the host to read.
 		public static readonly List<string> errors = new List<string>();
 		public static void Log(object message) { }
-		public static void LogWarning(object message) { }
 		public static void LogError(object message) { errors.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogException(Exception exception) { errors.Add(exception.ToString()); }
 	}

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
 	}
 
 	public static class AudioListener

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop: the scene's objects, lifecycle calls, messages by name, coroutines, invokes, destruction and level loads.
+// Stand-in for the Unity engine's player loop: the scene's objects, lifecycle calls, messages by name, coroutines, destruction and level loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,17 +11,14 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		internal static string pendingLevel;
 		internal static int frame;
 		static readonly Dictionary<string, int> levelIndex = new Dictionary<string, int>();
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at; public float rate; }
-
 		internal static void Reset()
 		{
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
+			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			pendingLevel = null; frame = 0; methodCache.Clear();
 		}
 
@@ -43,7 +40,6 @@ namespace UnityEngine
 			GuiMouse.Step();
 			foreach (var b in ActiveBehaviours()) StartIfNeeded(b);
 			foreach (var b in ActiveBehaviours()) { StartIfNeeded(b); if (Live(b)) Call(b, "Update"); }
-			RunInvokes();
 			RunCoroutines(false);
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.started) Call(b, "LateUpdate");
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.started) Call(b, "FixedUpdate");
@@ -121,7 +117,7 @@ namespace UnityEngine
 			try
 			{
 				var result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
-				if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)b, routine, null);
+				if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)b, routine);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			return true;
@@ -152,8 +148,8 @@ namespace UnityEngine
 			}
 		}
 
-		// ---------------------------------------------------------------- coroutines and invokes
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		// ---------------------------------------------------------------- coroutines
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
@@ -161,7 +157,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, methodName = methodName };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Resume(co);
@@ -207,17 +203,6 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunInvokes()
-		{
-			foreach (var inv in invokes.ToList())
-			{
-				if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-				if (Time.time < inv.at || !inv.owner.gameObject.activeInHierarchy) continue;
-				if (inv.rate < 0) invokes.Remove(inv); else inv.at += inv.rate;
-				Call(inv.owner, inv.method);
-			}
-		}
-
 		// ---------------------------------------------------------------- cloning
 		internal static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
@@ -241,8 +226,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					bool engineField = t.Namespace == "UnityEngine";
-					if (!engineField && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (t.Namespace != "UnityEngine" && !f.IsPublic) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 		}
@@ -315,7 +299,6 @@ namespace UnityEngine
 			}
 			c.destroyed = true;
 			coroutines.RemoveAll(co => co.owner == (object)c);
-			invokes.RemoveAll(i => i.owner == (object)c);
 			PhysicsWorld.Forget(c);
 		}
 
@@ -331,7 +314,6 @@ namespace UnityEngine
 			if (!levelIndex.ContainsKey(name)) levelIndex[name] = levelIndex.Count;
 			Application.loadedLevelName = name;
 			Application.loadedLevel = levelIndex[name];
-			Time.levelStart = Time.time;
 			Application.onLoadLevel?.Invoke(name);
 			foreach (var g in LiveObjects().Where(g => g.activeInHierarchy))
 				foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
@@ -356,7 +338,6 @@ namespace UnityEngine
 	{
 		internal static readonly object NextFrame = new object();
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float resumeAt;

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, Return, Escape, Menu, LeftShift, Joystick1Button6, Joystick1Button7, Joystick1Button8 }
+	public enum KeyCode { Space, Return, Escape, Menu, Joystick1Button6, Joystick1Button7, Joystick1Button8 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -31,7 +31,6 @@ namespace UnityEngine
 		{
 			switch (key)
 			{
-				case KeyCode.LeftShift: return "left shift";
 				case KeyCode.Joystick1Button6: return "joystick 1 button 6";
 				case KeyCode.Joystick1Button7: return "joystick 1 button 7";
 				case KeyCode.Joystick1Button8: return "joystick 1 button 8";
@@ -81,7 +80,6 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return Now("key:" + name); }
 		public static bool GetKeyDown(string name) { return Now("key:" + name) && !Was("key:" + name); }
 		public static bool GetKeyUp(string name) { return !Now("key:" + name) && Was("key:" + name); }
-		public static bool GetMouseButton(int button) { return Now("mouse:" + button); }
 		public static bool GetMouseButtonDown(int button) { return Now("mouse:" + button) && !Was("mouse:" + button); }
 		public static bool GetMouseButtonUp(int button) { return !Now("mouse:" + button) && Was("mouse:" + button); }
 		public static string[] GetJoystickNames() { return joysticks.ToArray(); }

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, All = 2, AllBuffered = 6 }
+	public enum RPCMode { Server = 0, All = 2, AllBuffered = 6 }
 	public enum NetworkPeerType { Disconnected = 0, Server = 1, Client = 2, Connecting = 3 }
 
 	[AttributeUsage(AttributeTargets.Method)]
@@ -28,14 +28,12 @@ namespace UnityEngine
 
 	public class NetworkView : Behaviour
 	{
-		public Component observed;
 		// stand-in: a view is this machine's; the host marks a copy that the other peer owns.
 		public bool isMine = true;
 
 		/// <summary>Runs an [RPC] method here, for every mode that reaches this machine.</summary>
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
-			if (mode == RPCMode.Others || mode == RPCMode.OthersBuffered) return;
 			if (mode == RPCMode.Server && Network.isClient) return;
 			bool found = false;
 			foreach (var b in gameObject.components.OfType<MonoBehaviour>().ToList())
@@ -81,8 +79,5 @@ namespace UnityEngine
 		}
 	}
 
-	public struct NetworkMessageInfo
-	{
-		public double timestamp;
-	}
+	public struct NetworkMessageInfo { }
 }

@@ -55,8 +55,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
@@ -71,7 +69,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -101,7 +98,6 @@ namespace UnityEngine
 			get { var p = transform.parent; return activeFlag && !inAsset && (ReferenceEquals(p, null) || p.gameObject.activeInHierarchy); }
 		}
 		internal bool inAsset { get { return transform.root.gameObject.isPrefab; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -111,8 +107,6 @@ namespace UnityEngine
 			if (value) Engine.Activate(this);
 			else foreach (var g in before) Engine.Deactivate(g);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		internal Component AddComponentSilently(Type type)
 		{
@@ -183,25 +177,11 @@ namespace UnityEngine
 		{
 			return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			go.AddComponent<Renderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object
@@ -212,7 +192,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
@@ -241,15 +220,8 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider collider { get { return owner.collider; } }
-		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
 		public GUITexture guiTexture { get { return owner.guiTexture; } }
-		public GUIText guiText { get { return owner.guiText; } }
-		public NetworkView networkView { get { return owner.networkView; } }
-		public AudioSource audio { get { return owner.audio; } }
-		public Animation animation { get { return owner.animation; } }
-		public Light light { get { return owner.light; } }
-		public Camera camera { get { return owner.camera; } }
 	}
 
 	public class Behaviour : Component
@@ -268,43 +240,13 @@ namespace UnityEngine
 				if (awakened && !destroyed && gameObject.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName, value, value != null);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			return Engine.StartCoroutine(this, routine, methodName);
-		}
-		public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == (object)this && c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == (object)this && c.stack.Contains(routine)); }
-		public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == (object)this); }
-
-		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = -1 }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

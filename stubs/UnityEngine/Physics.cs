@@ -109,7 +109,7 @@ namespace UnityEngine
 				var b = bounds;
 				Engine.Event(gameObject, "OnControllerColliderHit", new ControllerColliderHit
 				{
-					controller = this, collider = c, moveDirection = motion.normalized, moveLength = motion.magnitude,
+					controller = this, collider = c, moveDirection = motion.normalized,
 					point = c.bounds.center + Vector3.Scale(Sign(b.center - c.bounds.center), c.bounds.extents),
 					normal = Sign(b.center - c.bounds.center)
 				});
@@ -130,7 +130,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1;
 	}
 
 	public class ControllerColliderHit
@@ -138,7 +137,6 @@ namespace UnityEngine
 		public CharacterController controller;
 		public Collider collider;
 		public Vector3 point, normal, moveDirection;
-		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
@@ -147,7 +145,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
@@ -184,16 +181,8 @@ namespace UnityEngine
 		{
 			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			return Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers);
-		}
 		/// <summary>The nearest box that the ray enters within the distance; a box holding the origin is not hit.</summary>
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
@@ -341,29 +330,24 @@ namespace UnityEngine
 					else if ((a.attachedRigidbody != null || b.attachedRigidbody != null) && Overlap(a.bounds, b.bounds, -1, -Skin * 2))
 						contactsNow.Add(Pair(a, b));
 				}
-			foreach (var p in triggersNow) Send(p, triggerPairs.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter", null);
+			foreach (var p in triggersNow) Send(p, triggerPairs.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter", false);
 			foreach (var p in triggerPairs.Where(p => !triggersNow.Contains(p)).ToList())
-				if (p.Item1.Live && p.Item2.Live) Send(p, "OnTriggerExit", null);
+				if (p.Item1.Live && p.Item2.Live) Send(p, "OnTriggerExit", false);
 			triggerPairs = triggersNow;
-			foreach (var p in contactsNow.Where(p => !contactPairs.Contains(p)).ToList()) Send(p, "OnCollisionEnter", new Collision());
+			foreach (var p in contactsNow.Where(p => !contactPairs.Contains(p)).ToList()) Send(p, "OnCollisionEnter", true);
 			contactPairs = contactsNow;
 		}
 
-		static void Send((Collider, Collider) p, string message, Collision collision)
+		static void Send((Collider, Collider) p, string message, bool collision)
 		{
 			Deliver(p.Item1, p.Item2, message, collision);
 			Deliver(p.Item2, p.Item1, message, collision);
 		}
 
-		static void Deliver(Collider to, Collider other, string message, Collision collision)
+		static void Deliver(Collider to, Collider other, string message, bool collision)
 		{
 			if (to.destroyed || other.destroyed) return;
-			object arg = other;
-			if (collision != null)
-			{
-				var rb = other.attachedRigidbody;
-				arg = new Collision { collider = other, relativeVelocity = rb != null ? rb.velocity : Vector3.zero };
-			}
+			object arg = collision ? new Collision { collider = other } : (object)other;
 			Engine.Event(to.gameObject, message, arg);
 			var body = to.attachedRigidbody;
 			if (body != null && body.gameObject != to.gameObject) Engine.Event(body.gameObject, message, arg);

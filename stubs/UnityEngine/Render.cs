@@ -4,14 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width = 1, height = 1;
-	}
+	public class Texture : Object { }
 	/// <summary>A blank placeholder stands for missing art.</summary>
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Material : Object
@@ -28,21 +25,18 @@ namespace UnityEngine
 			foreach (var p in source.properties) properties[p.Key] = p.Value;
 		}
 		public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; else properties[propertyName] = value; }
-		public Color GetColor(string propertyName) { return propertyName == "_Color" ? color : properties.TryGetValue(propertyName, out var v) ? (Color)v : Color.white; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { properties[propertyName + "_offset"] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { return properties.TryGetValue(propertyName + "_offset", out var v) ? (Vector2)v : Vector2.zero; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		private Material[] mats;
+		private Material mat;
 		public Material material
 		{
-			get { if (mats == null || mats.Length == 0) mats = new[] { new Material() }; return mats[0]; }
-			set { if (mats == null || mats.Length == 0) mats = new[] { value }; else mats[0] = value; }
+			get { if (mat == null) mat = new Material(); return mat; }
+			set { mat = value; }
 		}
-		public Material[] materials { get { if (mats == null) mats = new[] { material }; return mats; } set { mats = value; } }
 	}
 
 	public class GUITexture : Behaviour
@@ -68,29 +62,12 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public static Camera main
-		{
-			get
-			{
-				foreach (var g in GameObject.FindGameObjectsWithTag("MainCamera"))
-				{
-					var c = g.GetComponent<Camera>();
-					if (c != null && c.enabled) return c;
-				}
-				return null;
-			}
-		}
 		/// <summary>An orthographic view centred on the camera, orthographicSize high.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			float h = orthographicSize * 2, w = h * Screen.width / Screen.height;
 			Vector3 d = position - transform.position;
 			return new Vector3((d.x / w + 0.5f) * Screen.width, (d.y / h + 0.5f) * Screen.height, d.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			float h = orthographicSize * 2, w = h * Screen.width / Screen.height;
-			return transform.position + new Vector3((position.x / Screen.width - 0.5f) * w, (position.y / Screen.height - 0.5f) * h, position.z);
 		}
 	}
 
@@ -102,17 +79,13 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool playOnAwake = true;
 		public float startSize = 1;
 		[NonSerialized] private bool playing;
-		[NonSerialized] private bool paused;
-		[NonSerialized] public int emitted;
-		public bool isPlaying { get { return playing && !paused; } }
-		public bool isPaused { get { return paused; } }
-		public void Play() { playing = true; paused = false; }
-		public void Stop() { playing = false; paused = false; }
-		public void Pause() { paused = true; }
-		public void Emit(int count) { emitted += count; }
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+		public void Emit(int count) { }
 	}
 
 	public class AnimationState
@@ -125,9 +98,7 @@ namespace UnityEngine
 		[NonSerialized] private string playing;
 		public AnimationState this[string clip] { get { if (!states.TryGetValue(clip, out var s)) states[clip] = s = new AnimationState(); return s; } }
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string clip) { return playing == clip; }
 		public bool Play() { playing = "default"; return true; }
-		public bool Play(string clip) { playing = clip; return true; }
 		public void Stop() { playing = null; }
 	}
 
