@@ -27,11 +27,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, (Vector3?)position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null, null); }
-
-		static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original is GameObject g ? g : original is Component c ? c.gameObject : null;
@@ -39,8 +35,8 @@ namespace UnityEngine
 			var map = new Dictionary<object, object>();
 			GameObject clone = Engine.CloneTree(source, null, map);
 			clone.name = source.name + "(Clone)";
-			if (position.HasValue) clone.transform.position = position.Value;
-			if (rotation.HasValue) clone.transform.rotation = rotation.Value;
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
 			Engine.Activate(clone);
 			return (Object)map[original];
 		}
