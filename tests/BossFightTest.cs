@@ -39,8 +39,6 @@ public class BossFightTest : GameTest
 		return c;
 	}
 
-	static Texture[] Frames(int n) { return Enumerable.Range(0, n).Select(i => (Texture)new Texture2D(1, 1)).ToArray(); }
-
 	/// <summary>A boss prefab: body, contact trigger, sprite, sound and its aggro trigger, with the behaviour T.</summary>
 	static T Boss<T>(string name, Vector3 body, float aggroWidth) where T : MonoBehaviour
 	{
@@ -121,9 +119,9 @@ public class BossFightTest : GameTest
 		Level(-16, "turtleDefeated");
 		var turtle = Boss<turtleBossBehavior>("turtle-boss", new Vector3(2, 2, 1), 30);
 		var animator = turtle.gameObject.AddComponent<turtleBossAnimator>();
-		animator.walkTextures = Frames(4);
-		animator.hideTextures = Frames(4);
-		animator.attackTextures = Frames(4);
+		animator.walkTextures = Scenes.Blank(4);
+		animator.hideTextures = Scenes.Blank(4);
+		animator.attackTextures = Scenes.Blank(4);
 		animator.headTrigger = Child(turtle.gameObject, "headTrigger", Vector3.zero, Vector3.one * 0.5f);
 		var bite = Child(turtle.gameObject, "bite", new Vector3(1.5f, 0, 0), new Vector3(0.8f, 1, 1));
 		bite.GetComponent<Collider>().enabled = false;
@@ -159,9 +157,9 @@ public class BossFightTest : GameTest
 	{
 		var cobra = Boss<cobraBehavior>("cobra-boss", new Vector3(2, 2, 1), 30);
 		var animator = cobra.gameObject.AddComponent<cobraAnimator>();
-		animator.walkTextures = Frames(4);
-		animator.attackTextures = Frames(4);
-		animator.dazedTextures = Frames(10);
+		animator.walkTextures = Scenes.Blank(4);
+		animator.attackTextures = Scenes.Blank(4);
+		animator.dazedTextures = Scenes.Blank(10);
 		cobra.bite = Child(cobra.gameObject, "bite", new Vector3(1.5f, 0, 0), new Vector3(0.8f, 1, 1));
 		cobra.bite.GetComponent<Collider>().enabled = false;
 		cobra.headTrigger = animator.headTrigger = Child(cobra.gameObject, "headTrigger", new Vector3(0.055f, 0.24f, 0), new Vector3(3, 2, 1));
@@ -221,8 +219,8 @@ public class BossFightTest : GameTest
 		Level(-16, "toadDefeated");
 		var toad = Boss<toadBehavior>("toad-boss", new Vector3(2, 2, 1), 30);
 		var animator = toad.gameObject.AddComponent<toadAnimator>();
-		animator.idleTextures = Frames(4);
-		animator.attackTextures = Frames(8);
+		animator.idleTextures = Scenes.Blank(4);
+		animator.attackTextures = Scenes.Blank(8);
 		Child(toad.gameObject, "hitBox", Vector3.zero, new Vector3(2.4f, 2, 1)).AddComponent<bossHitBox>().tag = "Enemy";
 		toad.tonguePoint = Child(toad.gameObject, "tonguePoint", new Vector3(-1, 0.5f, 0), Vector3.one);
 		toad.tongue = Child(toad.gameObject, "tongue", new Vector3(-1, 0.5f, 0), Vector3.one);
@@ -238,7 +236,7 @@ public class BossFightTest : GameTest
 		baby.AddComponent<BoxCollider>().isTrigger = true;
 		baby.AddComponent<Renderer>();
 		baby.AddComponent<AudioSource>();
-		baby.AddComponent<babyToad>().textures = Frames(8);
+		baby.AddComponent<babyToad>().textures = Scenes.Blank(8);
 		toad.babyToad = toad.babyToad2 = baby;
 		toad.health = 5;
 		toad.blood = Scenes.Prefab("blood");
@@ -273,9 +271,9 @@ public class BossFightTest : GameTest
 		Level(24, "wolverineDefeated");
 		var wolverine = Boss<wolverineBehavior>("wolverine-boss", new Vector3(2, 2, 1), 72);
 		var animator = wolverine.gameObject.AddComponent<wolverineAnimator>();
-		animator.idleTextures = Frames(4);
-		animator.runTextures = Frames(4);
-		animator.jumpTextures = Frames(8);
+		animator.idleTextures = Scenes.Blank(4);
+		animator.runTextures = Scenes.Blank(4);
+		animator.jumpTextures = Scenes.Blank(8);
 		animator.stompParticle = Scenes.Prefab("stompParticle");
 		wolverine.bite = Child(wolverine.gameObject, "bite", new Vector3(1.5f, 0, 0), new Vector3(0.8f, 1, 1));
 		wolverine.bite.GetComponent<Collider>().enabled = false;
@@ -332,7 +330,7 @@ public class BossFightTest : GameTest
 		Level(-16, "eagleEye");
 		var eagle = Boss<eagleBehavior>("eagle-boss", new Vector3(1, 1, 1), 30);
 		var animator = eagle.gameObject.AddComponent<eagleAnimator>();
-		animator.textures = Frames(4);
+		animator.textures = Scenes.Blank(4);
 		Child(eagle.gameObject, "grabTrigger", new Vector3(0, -5, 0), new Vector3(10, 10, 5)).AddComponent<eagleGrabTrigger>().eagle = eagle.gameObject;
 		eagle.nestPointOne = new GameObject("nestPointOne").transform;
 		eagle.nestPointOne.position = new Vector3(10, 12, 0);

@@ -29,7 +29,7 @@ public class CompanionsTest : GameTest
 		var bird = prefab.AddComponent<cardinalBehavior>();
 		bird.canAttack = true;
 		bird.attackAmount = 1;
-		prefab.AddComponent<cardinalAnimator>().textures = Creatures.Frames(6);
+		prefab.AddComponent<cardinalAnimator>().textures = Scenes.Blank(6);
 		Lookout(prefab, 24);
 		var cardinal = Creatures.Spawn(prefab, 3);
 		RunAway();
@@ -63,7 +63,7 @@ public class CompanionsTest : GameTest
 		health.damageOnTouch = true;
 		health.healthAmount = 10;
 		var anim = prefab.GetComponent<groundEnemyAnimator>();
-		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Creatures.Frames(2);
+		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Scenes.Blank(2);
 		Lookout(prefab, 16);
 		var friend = Creatures.Spawn(prefab, 0);
 		RunAway();

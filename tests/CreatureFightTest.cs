@@ -8,11 +8,11 @@ public class CreatureFightTest : GameTest
 	{
 		var wolf = Creatures.Prefab("Wolf", typeof(groundEnemyBehavior), typeof(groundEnemyAnimator));
 		var anim = wolf.GetComponent<groundEnemyAnimator>();
-		anim.walkTextures = Creatures.Frames(4);
-		anim.runTextures = Creatures.Frames(4);
-		anim.jumpTextures = Creatures.Frames(4);
-		anim.attackTextures = Creatures.Frames(4);
-		anim.idleTextures = Creatures.Frames(2);
+		anim.walkTextures = Scenes.Blank(4);
+		anim.runTextures = Scenes.Blank(4);
+		anim.jumpTextures = Scenes.Blank(4);
+		anim.attackTextures = Scenes.Blank(4);
+		anim.idleTextures = Scenes.Blank(2);
 		anim.frozenTexture = new Texture2D(1, 1);
 		anim.frozenParticle = Scenes.Prefab("frozenParticle");
 		var ai = wolf.GetComponent<groundEnemyBehavior>();
@@ -25,7 +25,7 @@ public class CreatureFightTest : GameTest
 		bar.transform.parent = wolf.transform;
 		var health = wolf.GetComponent<enemyHealth>();
 		health.healthBar = bar;
-		health.barTextures = Creatures.Frames(2);
+		health.barTextures = Scenes.Blank(2);
 		return wolf;
 	}
 
@@ -68,7 +68,7 @@ public class CreatureFightTest : GameTest
 		prefab.GetComponent<groundEnemyBehavior>().friendlyFollow = true;
 		prefab.GetComponent<enemyHealth>().healthAmount = 1;
 		var anim = prefab.GetComponent<groundEnemyAnimator>();
-		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Creatures.Frames(2);
+		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Scenes.Blank(2);
 		var friend = Creatures.Spawn(prefab, 0);
 		Seconds(5);
 		Assert.Equal("Friendly", friend.tag);

@@ -178,33 +178,25 @@ public class EndingTest : GameTest
 		return manager;
 	}
 
-	static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Step();
-		Input.SetButton(button, false);
-		Step();
-	}
-
 	[Fact]
 	public void ChoosingTheDeerByKeyboardLoadsTheMainLevel()
 	{
 		var choice = Choice();
 		// Nothing can be chosen in the first 8 s, and a confirm with no side selected does nothing.
 		Seconds(5);
-		Press("key1left");
-		Press("p1jump");
+		Scenes.Press("key1left");
+		Scenes.Press("p1jump");
 		Seconds(3.1f);
 		Assert.InRange(choice.cam.transform.position.z, -54f, -27f);
-		Press("p1jump");
+		Scenes.Press("p1jump");
 		Seconds(5);
 		Assert.Empty(loads);
 		Assert.Equal(0, PlayerPrefs.GetInt("gameFinished0"));
 
-		Press("key1left");
+		Scenes.Press("key1left");
 		Assert.Equal(Color.white, choice.deerBlock.GetComponent<Renderer>().material.color);
 		Assert.Equal(Color.black, choice.humanBlock.GetComponent<Renderer>().material.color);
-		Press("p1jump");
+		Scenes.Press("p1jump");
 		Assert.Equal(5, PlayerPrefs.GetInt("deerType0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("gameFinished0"));
 		Seconds(2.1f);

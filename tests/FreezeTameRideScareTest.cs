@@ -25,7 +25,7 @@ public class FreezeTameRideScareTest : GameTest
 		ice.AddComponent<Renderer>();
 		var ball = ice.AddComponent<iceandfireball>();
 		ball.isIce = true;
-		ball.chargeTextures = ball.blastTextures = Creatures.Frames(2);
+		ball.chargeTextures = ball.blastTextures = Scenes.Blank(2);
 		Seconds(5);
 		Creatures.Approach(deer, wolf, 7);
 		Assert.True(Creatures.Until(() => wolf.transform.position.x - deer.transform.position.x < 4, 3));
@@ -85,7 +85,7 @@ public class FreezeTameRideScareTest : GameTest
 		var prefab = Creatures.Prefab("Tortoise", typeof(groundEnemyBehavior), typeof(groundEnemyAnimator), typeof(turtlePlatform));
 		Object.DestroyImmediate(prefab.transform.Find("aggroCollider").gameObject);
 		var anim = prefab.GetComponent<groundEnemyAnimator>();
-		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Creatures.Frames(2);
+		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Scenes.Blank(2);
 		var ai = prefab.GetComponent<groundEnemyBehavior>();
 		ai.isTortoise = true;
 		ai.canAggro = false;

@@ -19,15 +19,6 @@ public class JournalTest : GameTest
 		return button;
 	}
 
-	static void Click(GUITexture button)
-	{
-		Input.mousePosition = new Vector3(button.GetScreenRect().x + 32, button.GetScreenRect().y + 32, 0);
-		Input.SetMouseButton(0, true);
-		Step();
-		Input.SetMouseButton(0, false);
-		Step();
-	}
-
 	/// <summary>"GUI" with the pause menu, the journal button and the journal, as the game level holds them.</summary>
 	static (GUITexture button, journalManager journal) Gui()
 	{
@@ -72,7 +63,7 @@ public class JournalTest : GameTest
 		Input.SetKey(KeyCode.Escape, false);
 		Assert.Equal(0f, Time.timeScale);
 
-		Click(button);
+		MainMenu.Click(button);
 		Assert.True(journal.titles[0].enabled);
 		Assert.Equal("Elder of Wind", journal.titles[0].text);
 		Assert.Equal("Elder of Agility", journal.titles[2].text);
@@ -87,7 +78,7 @@ public class JournalTest : GameTest
 		journal.titles[2].gameObject.SendMessage("OnMouseEnter");
 		Assert.StartsWith("The Elder of Agility gave me", journal.info[0].text);
 
-		Click(journal.closeButton);
+		MainMenu.Click(journal.closeButton);
 		Assert.False(journal.titles[0].enabled);
 		Assert.False(journal.GetComponent<GUITexture>().enabled);
 		Input.SetKey(KeyCode.Escape, true);

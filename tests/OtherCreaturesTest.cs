@@ -11,7 +11,7 @@ public class OtherCreaturesTest : GameTest
 		Seconds(5);
 		var prefab = Creatures.Prefab("Owl", typeof(owlBehavior), typeof(owlAnimator));
 		prefab.GetComponent<owlBehavior>().bloodAnimation = Scenes.Prefab("blood");
-		var frames = prefab.GetComponent<owlAnimator>().textures = Creatures.Frames(7);
+		var frames = prefab.GetComponent<owlAnimator>().textures = Scenes.Blank(7);
 		var owl = Creatures.Spawn(prefab, 3, 8);
 		var body = owl.GetComponent<CharacterController>();
 		var look = owl.GetComponent<Renderer>();
@@ -70,7 +70,7 @@ public class OtherCreaturesTest : GameTest
 		coconut.AddComponent<coconutBehavior>().breakParticle = Scenes.Prefab("coconutBreak");
 		var prefab = Creatures.Prefab("Baboon", typeof(baboonBehavior), typeof(baboonAnimator));
 		prefab.transform.Find("aggroCollider").GetComponent<BoxCollider>().size = new Vector3(16, 16, 4);
-		prefab.GetComponent<baboonAnimator>().idleTextures = prefab.GetComponent<baboonAnimator>().throwTextures = Creatures.Frames(3);
+		prefab.GetComponent<baboonAnimator>().idleTextures = prefab.GetComponent<baboonAnimator>().throwTextures = Scenes.Blank(3);
 		prefab.GetComponent<baboonBehavior>().projectile = coconut;
 		prefab.GetComponent<baboonBehavior>().projectilePoint = new GameObject("hand");
 		prefab.GetComponent<baboonBehavior>().projectilePoint.transform.parent = prefab.transform;
@@ -98,7 +98,7 @@ public class OtherCreaturesTest : GameTest
 		prefab.GetComponent<enemyHealth>().damageOnTouch = true;
 		prefab.transform.Find("aggroCollider").GetComponent<BoxCollider>().size = new Vector3(24, 8, 4);
 		var anim = prefab.GetComponent<piranhaAnimator>();
-		anim.swim = anim.attack = anim.attackUp = Creatures.Frames(3);
+		anim.swim = anim.attack = anim.attackUp = Scenes.Blank(3);
 		var piranha = Creatures.Spawn(prefab, 5, 1.5f);
 		var body = piranha.GetComponent<CharacterController>();
 		Seconds(5);
@@ -118,7 +118,7 @@ public class OtherCreaturesTest : GameTest
 		prefab.AddComponent<Renderer>();
 		var sound = prefab.AddComponent<AudioSource>();
 		var frog = prefab.AddComponent<poisonFrog>();
-		frog.idleTextures = frog.jumpTextures = Creatures.Frames(4);
+		frog.idleTextures = frog.jumpTextures = Scenes.Blank(4);
 		frog.jumpSound = new AudioClip();
 		var spawned = Creatures.Spawn(prefab, 0);
 		float highest = 0;

@@ -31,17 +31,6 @@ public class PauseMenuTest : GameTest
 		return button.gameObject.AddComponent<pauseButtons>().gameObject;
 	}
 
-	static void Click(GUITexture button)
-	{
-		var r = button.GetScreenRect();
-		Input.mousePosition = new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0);
-		Step();
-		Input.SetMouseButton(0, true);
-		Step();
-		Input.SetMouseButton(0, false);
-		Step();
-	}
-
 	[Fact]
 	public void EscapePausesTheGameResumeGoesOnAndMenuSavesAndLoadsTheMainMenu()
 	{
@@ -55,25 +44,25 @@ public class PauseMenuTest : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(pause.resume.enabled && pause.menu.enabled && pause.darken.enabled);
 		var inventory = GameObject.Find("GUI/Inventory").GetComponent<inventoryManager>();
-		Click(inventory.GetComponent<GUITexture>());
+		MainMenu.Click(inventory.GetComponent<GUITexture>());
 		Assert.False(inventory.slots[0].enabled);
 		float x = deer.position.x;
 		Step(30);
 		Assert.Equal(x, deer.position.x);
 
-		Click(pause.resume);
+		MainMenu.Click(pause.resume);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(pause.resume.enabled);
 		Step(30);
 		Assert.True(deer.position.x > x + 3);
-		Click(inventory.GetComponent<GUITexture>());
+		MainMenu.Click(inventory.GetComponent<GUITexture>());
 		Assert.True(inventory.slots[0].enabled);
-		Click(inventory.GetComponent<GUITexture>());
+		MainMenu.Click(inventory.GetComponent<GUITexture>());
 
 		Input.SetButton("p1start", true);
 		Step();
 		Assert.Equal(0f, Time.timeScale);
-		Click(pause.menu);
+		MainMenu.Click(pause.menu);
 		Assert.Equal("mainMenu", Application.loadedLevelName);
 		Assert.Equal(42f, PlayerPrefs.GetFloat("saveX0"));
 		Assert.False(Application.hasQuit);
@@ -87,7 +76,7 @@ public class PauseMenuTest : GameTest
 		Seconds(4.5f);
 		Input.SetKey(KeyCode.Escape, true);
 		Step();
-		Click(pause.quit);
+		MainMenu.Click(pause.quit);
 		Assert.True(Application.hasQuit);
 		Assert.Equal(42f, PlayerPrefs.GetFloat("saveX0"));
 		Assert.Empty(Debug.errors);

@@ -30,8 +30,8 @@ public class RangedCreaturesTest : GameTest
 		var deer = Creatures.Player(-14);
 		var prefab = Creatures.Prefab("HunterBlue", typeof(hunterBehavior), typeof(hunterAnimator));
 		var anim = prefab.GetComponent<hunterAnimator>();
-		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Creatures.Frames(4);
-		anim.attackTextures = Creatures.Frames(7);
+		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Scenes.Blank(4);
+		anim.attackTextures = Scenes.Blank(7);
 		var hunter = prefab.GetComponent<hunterBehavior>();
 		hunter.bullet = Bolt("bullet");
 		hunter.firePosition = Muzzle(prefab, 1, 0.3f);
@@ -51,7 +51,7 @@ public class RangedCreaturesTest : GameTest
 	{
 		var prefab = Creatures.Prefab(name, typeof(projectileEnemyBehavior), typeof(projectileEnemyAnimator));
 		var anim = prefab.GetComponent<projectileEnemyAnimator>();
-		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.attackTextures = anim.idleTextures = Creatures.Frames(4);
+		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.attackTextures = anim.idleTextures = Scenes.Blank(4);
 		var shooter = prefab.GetComponent<projectileEnemyBehavior>();
 		shooter.projectile = projectile;
 		shooter.projectilePosition = Muzzle(prefab, 0.8f, 0.3f);
@@ -65,7 +65,7 @@ public class RangedCreaturesTest : GameTest
 		var deer = Creatures.Player(0);
 		var skeleton = Creatures.Spawn(Shooter("Skeleton", Bolt("bone")), 14);
 		var prefab = Creatures.Prefab("Spider", typeof(spiderBehavior), typeof(spiderAnimator));
-		prefab.GetComponent<spiderAnimator>().textures = Creatures.Frames(50);
+		prefab.GetComponent<spiderAnimator>().textures = Scenes.Blank(50);
 		prefab.GetComponent<spiderBehavior>().spiderSpit = Bolt("spit");
 		prefab.GetComponent<spiderBehavior>().straightShot = true;
 		var spider = Creatures.Spawn(prefab, -14);

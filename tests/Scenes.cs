@@ -522,13 +522,6 @@ public static class Creatures
 		return child;
 	}
 
-	public static Texture[] Frames(int n)
-	{
-		var frames = new Texture[n];
-		for (int i = 0; i < n; i++) frames[i] = new Texture2D(1, 1);
-		return frames;
-	}
-
 	/// <summary>Steps the loop frame by frame until the condition holds, for at most the given seconds.</summary>
 	public static bool Until(System.Func<bool> condition, float seconds)
 	{
