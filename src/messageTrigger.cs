@@ -7,7 +7,7 @@ public GameObject targetObject;
 public bool oneTimeUse = true;
 
 public void OnTriggerEnter(Collider other) {
-	if(other.tag == "Player" || other.tag == "invisible") {
+	if((other.tag == "Player" || other.tag == "invisible") && (enabled || !oneTimeUse)) {
 	// message is a method name on targetObject. No error if nothing receives it.
 	if(targetObject != null)
 	targetObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);

@@ -1,4 +1,4 @@
-// Traps: the pressure plate's arrows, the stalactite that the ice-fall trigger drops, and the thorns.
+// Traps: the pressure plate's and the one-time trigger's arrows, the stalactite that the ice-fall trigger drops, and the thorns.
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +36,29 @@ public class TrapsTest : GameTest
 		Scenes.Walk(-1, 30);
 		Scenes.Walk(1, 30);
 		Assert.Equal(4, Scenes.Count("arrow(Clone)"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AOneTimeMessageTriggerFiresTheArrowTrapOnlyOnTheFirstStep()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		Scenes.ReadyDeer(-6);
+		var arrow = Scenes.Prefab("arrow");
+		arrow.AddComponent<Rigidbody>().useGravity = false;
+		var trap = new GameObject("trap", typeof(AudioSource), typeof(arrowShot));
+		trap.transform.position = new Vector3(20, 1, 0.5f);
+		trap.GetComponent<arrowShot>().arrow = arrow;
+		var step = Scenes.Box("step", new Vector3(0, 1, 0.5f), new Vector3(1, 2, 5), true, typeof(messageTrigger));
+		step.GetComponent<messageTrigger>().targetObject = trap;
+		step.GetComponent<messageTrigger>().message = "shootArrow";
+
+		Scenes.Walk(1, 30);
+		Assert.Equal(2, Scenes.Count("arrow(Clone)"));
+		Scenes.Walk(-1, 30);
+		Scenes.Walk(1, 30);
+		Assert.Equal(2, Scenes.Count("arrow(Clone)"));
 		Assert.Empty(Debug.errors);
 	}
 
