@@ -403,9 +403,6 @@ public class wolverineBehavior : MonoBehaviour {
 		// 0.2 seconds.
 		if(canHurt == true)
 	{
-		if(hurtSound != null)
-		GetComponent<AudioSource>().PlayOneShot(hurtSound);
-		
 		canHurt = false;
 		health -= amount;
 		

@@ -42,17 +42,17 @@ public class AchievementTest : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("trainRider"));
 		Assert.True(Reported("trainRider"));
 
-		// Fifteen days without killing. The day clock that tells the day banner of each new day is not in src/, so the test does it.
+		// Fifteen days without killing, each a second long, told to the day banner by the day clock.
 		var banner = new GameObject("dayText", typeof(GUIText));
+		banner.transform.parent = GameObject.Find("GUI").transform;
 		banner.AddComponent<dayGUIFader>().blackText = new GameObject("dayShadow", typeof(GUIText)).GetComponent<GUIText>();
-		Step();
-		for (int day = 1; day <= 15; day++)
-		{
-			Assert.Equal(0, PlayerPrefs.GetInt("goodyTwoShoes"));
-			banner.SendMessage("addDay");
-			Step();
-		}
+		var clock = new GameObject("sky", typeof(dayNightManager)).GetComponent<dayNightManager>();
+		clock.dayLength = clock.nightLength = 0.5f;
+		Seconds(14.5f);
+		Assert.Equal(0, PlayerPrefs.GetInt("goodyTwoShoes"));
+		Seconds(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("goodyTwoShoes"));
+		Object.Destroy(clock.gameObject);
 		Seconds(4.5f);
 		Assert.True(Reported("goodyTwoShoes"));
 

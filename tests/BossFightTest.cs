@@ -293,7 +293,6 @@ public class BossFightTest : GameTest
 		WalkIntoAggro(-1);
 		for (int i = 0; i < 600 && boss.health == 9; i++) Step();
 		Assert.Equal(1, boss.health);
-		Assert.Contains(wolverine.hurtSound, boss.GetComponent<AudioSource>().oneShots);
 		float hitAt = boss.transform.position.x;
 		Seconds(0.5f);
 		Assert.True(boss.transform.position.x < hitAt - 1); // knocked back off the thorns
