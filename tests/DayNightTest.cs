@@ -69,6 +69,17 @@ public class DayNightTest : GameTest
 		Assert.True(PlayerPrefs.GetFloat("startTime1") < 2);
 		Assert.True(RenderSettings.fogEndDistance < 110);
 		Assert.True(sky.transform.Find("sunLight").GetComponent<Light>().intensity > 0);
+
+		// Loaded at 12.5 h, after nightfall but with the day lights that the sky picks up to 13.2 h: the lights turn to night.
+		Application.onLoadLevel = level => { PlayerPrefs.SetFloat("startTime1", 12.5f); Sky(); };
+		Application.LoadLevel("game");
+		Step(2);
+		sky = GameObject.Find("sky");
+		Assert.InRange(sky.transform.Find("sunLight").GetComponent<Light>().intensity, 2.4f, 2.5f);
+		Seconds(25);
+		Assert.True(PlayerPrefs.GetFloat("startTime1") > 21);
+		Assert.True(sky.transform.Find("sunLight").GetComponent<Light>().intensity < 1);
+		Assert.True(sky.transform.Find("moonLight").GetComponent<Light>().intensity > 0.9f);
 		Assert.Empty(Debug.errors);
 	}
 
