@@ -386,8 +386,8 @@ public class playerControls : MonoBehaviour {
 								goTime = 0;
 							}
 						}
-						// With a gamepad connected, all axes at zero also count as a release.
-						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0))) {
+						// With a gamepad connected, all axes at zero also count as a release, unless a key is held.
+						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right")))) {
 							if(vel.x != 0) {
 								soundPlaying = false;
 								runCounter = 0;
@@ -704,11 +704,11 @@ public class playerControls : MonoBehaviour {
 							}
 							//exit joystick if no more touches
 							if(!connected) {
-								// The joystick counts as released when there are no touches, or
-								// one touch lies right of the first third (Unity reports the first
-								// touch as mousePosition). Movement stops and the knob recenters.
-								// Skipped during attacks, so a dash keeps its speed.
-								if((Input.touchCount == 0 && vel.x != 0) || (Input.touchCount == 1 && (Input.mousePosition.x > Screen.width/3 && vel.x != 0))) {
+								// The joystick counts as released when there are no touches and no
+								// key held, or one touch lies right of the first third (Unity reports
+								// the first touch as mousePosition). Movement stops and the knob
+								// recenters. Skipped during attacks, so a dash keeps its speed.
+								if((Input.touchCount == 0 && vel.x != 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right")) || (Input.touchCount == 1 && (Input.mousePosition.x > Screen.width/3 && vel.x != 0))) {
 									if(!isAttacking) {
 										Color inColor = joyIn.GetComponent<GUITexture>().color;
 										inColor.a = 0;

@@ -26,6 +26,30 @@ public class DeerMovementTest : GameTest
 		Assert.Empty(Debug.errors);
 	}
 
+	[Fact]
+	public void TheDeerWalksOnTheKeysWithAndWithoutAPad()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		foreach (var pad in new[] { new string[0], new[] { "pad" } })
+		{
+			Input.SetJoystickNames(pad);
+			Seconds(2.5f); // the deer polls the pads every 2 s
+			float x = deer.transform.position.x;
+			Input.SetButton("key1right", true);
+			Step(30);
+			Assert.True(controller.velocity.x > 10);
+			Assert.True(deer.transform.position.x > x + 3);
+			Input.SetButton("key1right", false);
+			Step(20);
+			Assert.Equal(0f, controller.velocity.x, 1);
+		}
+		Assert.Empty(Debug.errors);
+	}
+
 	static void Fingers(params (float x, float y, TouchPhase phase)[] fingers)
 	{
 		var touches = new Touch[fingers.Length];
@@ -59,6 +83,8 @@ public class DeerMovementTest : GameTest
 		var energyBar = GameObject.Find("GUI/Bars/energy").transform;
 		Seconds(4.5f);
 
+		// A click on the right half of the screen before the first touch.
+		Input.mousePosition = new Vector3(1000, 400, 0);
 		Fingers((200, 150, TouchPhase.Began));
 		Fingers((260, 150, TouchPhase.Moved));
 		Step(30);

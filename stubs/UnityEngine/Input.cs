@@ -48,8 +48,12 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		// stand-in: the host holds or releases a mouse button.
 		public static void SetMouseButton(int button, bool down) { held["mouse:" + button] = down; }
-		// stand-in: the host sets the touches of the coming frames.
-		public static void SetTouches(params Touch[] touches) { touchList = touches; }
+		// stand-in: the host sets the touches of the coming frames; the first touch is also the mouse position, as the engine reports it.
+		public static void SetTouches(params Touch[] touches)
+		{
+			touchList = touches;
+			if (touches.Length > 0) mousePosition = touches[0].position;
+		}
 		// stand-in: the host names the connected joysticks.
 		public static void SetJoystickNames(params string[] names) { joysticks = names; }
 		// stand-in: releases everything.
