@@ -79,15 +79,19 @@ public class FreezeTameRideScareTest : GameTest
 	}
 
 	[Fact]
-	public void TheDeerRidesATortoise()
+	public void TheDeerRidesATortoiseOverSpikesWhichKillOtherCreatures()
 	{
 		var deer = Creatures.Player(0);
+		new GameObject("achievementManager", typeof(achievementManager));
+		var spikes = Scenes.Box("spikes", new Vector3(10, 0.5f, 0.5f), new Vector3(3, 1, 5), true, typeof(spikeTrigger));
+		spikes.tag = "spikes";
 		var prefab = Creatures.Prefab("Tortoise", typeof(groundEnemyBehavior), typeof(groundEnemyAnimator), typeof(turtlePlatform));
 		Object.DestroyImmediate(prefab.transform.Find("aggroCollider").gameObject);
 		var anim = prefab.GetComponent<groundEnemyAnimator>();
 		anim.walkTextures = anim.runTextures = anim.jumpTextures = anim.idleTextures = Scenes.Blank(2);
 		var ai = prefab.GetComponent<groundEnemyBehavior>();
 		ai.isTortoise = true;
+		prefab.GetComponent<enemyHealth>().spikesDontHurt = true;
 		ai.canAggro = false;
 		ai.runSpeed = 6;
 		var platform = Creatures.Child(prefab, "platform", new Vector3(2, 3, 2));
@@ -103,6 +107,15 @@ public class FreezeTameRideScareTest : GameTest
 		Assert.True(tortoise.transform.position.x - start > 12);
 		Assert.Equal(seat, deer.transform.position.x - tortoise.transform.position.x, 2);
 		Assert.True(deer.GetComponent<CharacterController>().isGrounded);
+		Assert.True(tortoise != null);
+		Assert.Equal(1, PlayerPrefs.GetInt("tortoiseMaster"));
+		Assert.Single(Social.reportedProgress, p => p.Key == "tortoiseMaster");
+
+		var wolf = Creatures.Spawn(CreatureFightTest.Wolf(), 7);
+		wolf.transform.position = spikes.transform.position;
+		Step(2);
+		Assert.True(wolf == null);
+		Assert.Equal(1, Scenes.Count("death(Clone)"));
 		Assert.Empty(Debug.errors);
 	}
 
