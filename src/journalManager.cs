@@ -166,6 +166,8 @@ public class journalManager : MonoBehaviour
     public virtual void turnOnJournal()
     {
         journalOn = true;
+        // The pause menu beside the journal reads no input while it is open.
+        transform.parent.BroadcastMessage("pauseOff", SendMessageOptions.DontRequireReceiver);
         // Setting the time scale to 0 pauses gameplay while the journal is open. Update still runs
         // and reads input, because GetAxis and GetButtonDown ignore the time scale. The scale is
         // not restored here, so whatever receives the close messages has to restart play.
@@ -201,6 +203,7 @@ public class journalManager : MonoBehaviour
     public virtual void turnOffJournal()
     {
         journalOn = false;
+        transform.parent.BroadcastMessage("pauseOn", SendMessageOptions.DontRequireReceiver);
         int num = 0;
         while (num < titles.Length)
         {

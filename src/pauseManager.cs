@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Boo.Lang.Runtime;
 
@@ -225,8 +226,10 @@ public class pauseManager : MonoBehaviour
 		print("quit happened");
 	}
 
-	public virtual void pauseOn()
+	// Waits a frame, so that the key which closed the journal is not read here as well.
+	public virtual IEnumerator pauseOn()
 	{
+		yield return null;
 		canUse = true;
 	}
 

@@ -1,4 +1,4 @@
-// The journal: opened from the pause menu, it lists the quests reached and shows the chosen one's entries.
+// The journal: opened from the pause menu, it lists the quests reached and shows the chosen one's entries, and closes back to the pause menu.
 using UnityEngine;
 using Xunit;
 
@@ -23,12 +23,7 @@ public class JournalTest : GameTest
 	static (GUITexture button, journalManager journal) Gui()
 	{
 		var gui = Make("GUI");
-		var pause = Part<pauseManager>(gui, "pause", 0, 0);
-		pause.resume = Part<GUITexture>(gui, "resume", 0.5f, 0.6f);
-		pause.menu = Part<GUITexture>(gui, "menu", 0.5f, 0.5f);
-		pause.quit = Part<GUITexture>(gui, "quit", 0.5f, 0.4f);
-		pause.darken = Part<GUITexture>(gui, "darken", 0, 0);
-
+		// The journal before the pause menu, so that its Update, which reads the closing key, runs first.
 		var journal = Part<journalManager>(gui, "journal", 0, 0);
 		journal.gameObject.AddComponent<GUITexture>();
 		journal.titles = new GUIText[14];
@@ -45,6 +40,12 @@ public class JournalTest : GameTest
 		journal.itemInfo = Part<GUIText>(journal.gameObject, "itemInfo", 0.8f, 0.1f);
 		journal.itemTextures = new Texture[11];
 		journal.selector = Part<GUITexture>(journal.gameObject, "selector", 0.2f, 0.8f);
+
+		var pause = Part<pauseManager>(gui, "pause", 0, 0);
+		pause.resume = Part<GUITexture>(gui, "resume", 0.5f, 0.6f);
+		pause.menu = Part<GUITexture>(gui, "menu", 0.5f, 0.5f);
+		pause.quit = Part<GUITexture>(gui, "quit", 0.5f, 0.4f);
+		pause.darken = Part<GUITexture>(gui, "darken", 0, 0);
 
 		var button = Button(gui, "journalButton", 0.1f, 0.9f);
 		button.gameObject.AddComponent<journalButton>().journal = journal.gameObject;
@@ -78,12 +79,31 @@ public class JournalTest : GameTest
 		journal.titles[2].gameObject.SendMessage("OnMouseEnter");
 		Assert.StartsWith("The Elder of Agility gave me", journal.info[0].text);
 
+		// Each close, by key1skill, p1power or the close button, leaves the game paused on the pause menu,
+		// which neither moved with the journal's key1down and stick nor reads the key that closed it.
+		var resume = GameObject.Find("GUI/resume").GetComponent<GUITexture>();
+		Scenes.Press("key1skill");
+		Assert.False(journal.titles[0].enabled);
+		MainMenu.Click(button);
+		Input.SetAxis("p1vertical", 1);
+		Step();
+		Input.SetAxis("p1vertical", 0);
+		Step();
+		Assert.StartsWith("The Elder of Agility gave me", journal.info[0].text);
+		Scenes.Press("p1power");
+		Assert.False(journal.titles[0].enabled);
+		Assert.True(resume.enabled);
+		MainMenu.Click(button);
 		MainMenu.Click(journal.closeButton);
 		Assert.False(journal.titles[0].enabled);
 		Assert.False(journal.GetComponent<GUITexture>().enabled);
-		Input.SetKey(KeyCode.Escape, true);
-		Step();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(resume.enabled);
+		Assert.NotEqual("mainMenu", Application.loadedLevelName);
+
+		Scenes.Press("key1skill");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.False(resume.enabled);
 		Assert.Empty(Debug.errors);
 	}
 }
