@@ -387,6 +387,11 @@ public class playerHealth : MonoBehaviour {
 							// The stored distance is 20 units ahead of where this player died.
 							PlayerPrefs.SetFloat("playerDistance",transform.position.x + 20);
 							Network.Instantiate(deathParticle,transform.position,Quaternion.Euler(0,0,0),0);
+							// This deer is "invisible" since it died: with no "Player" left, the last deer is gone
+							// and every peer fades to the game over.
+							if(GameObject.FindWithTag("Player") == null){
+								fader.GetComponent<NetworkView>().RPC("networkFade",RPCMode.All);
+							}
 							Network.Destroy(gameObject);
 						}
 					}

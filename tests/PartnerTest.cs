@@ -47,6 +47,41 @@ public class PartnerTest : GameTest
 	}
 
 	[Fact]
+	public void OneDeerDyingLeavesItsPartnerPlayingAndTheSecondDeathEndsTheGame()
+	{
+		Network.peerType = NetworkPeerType.Server;
+		Input.SetJoystickNames("pad");
+		Scenes.Ground(0, 0);
+		var first = Scenes.DeerWithStats();
+		PlayerPrefs.SetInt("health0", 1);
+		PlayerPrefs.SetFloat("hunger0", 0);
+		GameObject.Find("GUI/Fader").AddComponent<NetworkView>();
+		var spectating = new GameObject("spectating", typeof(GUIText)).GetComponent<GUIText>();
+		spectating.transform.parent = new GameObject("multiplayerGUI").transform;
+		spectating.enabled = false;
+		var second = Scenes.Deer(20);
+		second.AddComponent<NetworkView>();
+		second.AddComponent<playerHealth>();
+		foreach (var deer in new[] { first, second })
+			deer.GetComponent<playerHealth>().deathParticle = Scenes.Prefab("deathParticle");
+		var thorns = new GameObject("thorns", typeof(BoxCollider), typeof(hurtTrigger));
+		thorns.GetComponent<BoxCollider>().isTrigger = true;
+		thorns.transform.position = new Vector3(0, 1, 0.5f);
+		Step();
+		second.GetComponent<playerHealth>().hunger = 10; // the partner has eaten and does not starve
+
+		Seconds(9);
+		Assert.True(first == null);
+		Assert.True(spectating.enabled);
+		Seconds(15);
+		Assert.Equal("", Application.loadedLevelName);
+
+		thorns.transform.position = second.transform.position;
+		Assert.True(Creatures.Until(() => Application.loadedLevelName == "mp-gameover", 25));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void TheServerScoresTheGameAndShowsItUntilAPressReturnsToTheMenu()
 	{
 		Network.peerType = NetworkPeerType.Server;
