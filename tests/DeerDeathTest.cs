@@ -4,7 +4,7 @@ using Xunit;
 public class DeerDeathTest : GameTest
 {
 	/// <summary>A starving deer (so it heals no more) with one health left, walking on the pad, and thorns at x.</summary>
-	static GameObject DyingDeer(float thornsX)
+	internal static GameObject DyingDeer(float thornsX)
 	{
 		Input.SetJoystickNames("pad");
 		Scenes.Ground(0, 0);

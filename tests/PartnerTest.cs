@@ -50,11 +50,8 @@ public class PartnerTest : GameTest
 	public void OneDeerDyingLeavesItsPartnerPlayingAndTheSecondDeathEndsTheGame()
 	{
 		Network.peerType = NetworkPeerType.Server;
-		Input.SetJoystickNames("pad");
-		Scenes.Ground(0, 0);
-		var first = Scenes.DeerWithStats();
-		PlayerPrefs.SetInt("health0", 1);
-		PlayerPrefs.SetFloat("hunger0", 0);
+		var first = DeerDeathTest.DyingDeer(0);
+		var thorns = GameObject.Find("thorns");
 		GameObject.Find("GUI/Fader").AddComponent<NetworkView>();
 		var spectating = new GameObject("spectating", typeof(GUIText)).GetComponent<GUIText>();
 		spectating.transform.parent = new GameObject("multiplayerGUI").transform;
@@ -64,9 +61,6 @@ public class PartnerTest : GameTest
 		second.AddComponent<playerHealth>();
 		foreach (var deer in new[] { first, second })
 			deer.GetComponent<playerHealth>().deathParticle = Scenes.Prefab("deathParticle");
-		var thorns = new GameObject("thorns", typeof(BoxCollider), typeof(hurtTrigger));
-		thorns.GetComponent<BoxCollider>().isTrigger = true;
-		thorns.transform.position = new Vector3(0, 1, 0.5f);
 		Step();
 		second.GetComponent<playerHealth>().hunger = 10; // the partner has eaten and does not starve
 

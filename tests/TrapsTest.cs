@@ -4,17 +4,24 @@ using Xunit;
 
 public class TrapsTest : GameTest
 {
-	[Fact]
-	public void APressurePlateFiresTheArrowTrapsOncePerStepAndRearms()
+	/// <summary>The ground, the deer ready at x -6, and an arrow trap at x 20 whose arrows fly level.</summary>
+	static GameObject ArrowTrap()
 	{
 		Scenes.GameGui();
 		Scenes.Ground(0, 0);
-		var deer = Scenes.ReadyDeer(-6);
+		Scenes.ReadyDeer(-6);
 		var arrow = Scenes.Prefab("arrow");
 		arrow.AddComponent<Rigidbody>().useGravity = false;
 		var trap = new GameObject("trap", typeof(AudioSource), typeof(arrowShot));
 		trap.transform.position = new Vector3(20, 1, 0.5f);
 		trap.GetComponent<arrowShot>().arrow = arrow;
+		return trap;
+	}
+
+	[Fact]
+	public void APressurePlateFiresTheArrowTrapsOncePerStepAndRearms()
+	{
+		var trap = ArrowTrap();
 		var plate = Scenes.Box("plate", new Vector3(0, 0.25f, 0.5f), new Vector3(3, 0.5f, 5), true, typeof(AudioSource), typeof(pressurePlate));
 		plate.GetComponent<pressurePlate>().targets = new[] { trap };
 		plate.GetComponent<pressurePlate>().triggerSound = new AudioClip();
@@ -42,14 +49,7 @@ public class TrapsTest : GameTest
 	[Fact]
 	public void AOneTimeMessageTriggerFiresTheArrowTrapOnlyOnTheFirstStep()
 	{
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		Scenes.ReadyDeer(-6);
-		var arrow = Scenes.Prefab("arrow");
-		arrow.AddComponent<Rigidbody>().useGravity = false;
-		var trap = new GameObject("trap", typeof(AudioSource), typeof(arrowShot));
-		trap.transform.position = new Vector3(20, 1, 0.5f);
-		trap.GetComponent<arrowShot>().arrow = arrow;
+		var trap = ArrowTrap();
 		var step = Scenes.Box("step", new Vector3(0, 1, 0.5f), new Vector3(1, 2, 5), true, typeof(messageTrigger));
 		step.GetComponent<messageTrigger>().targetObject = trap;
 		step.GetComponent<messageTrigger>().message = "shootArrow";
