@@ -176,6 +176,10 @@ public class xmlManager : MonoBehaviour {
                 PlayerPrefs.SetInt("saveBlock" + saveNum,PlayerPrefs.GetInt("playerBlock" + saveNum));
             }
         }
+        // Before Start has read the file there is nothing to write, and writing would empty it.
+        if(terrainContent == null){
+            return;
+        }
         StreamWriter TC_Writer = null;
 
         string _FileLoc = _FileLocation + "/" + _FileName;

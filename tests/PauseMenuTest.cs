@@ -4,13 +4,14 @@ using Xunit;
 public class PauseMenuTest : GameTest
 {
 	/// <summary>The game level with the deer on a pad, and the pause menu under "GUI": resume, menu and
-	/// quit buttons stacked in the middle of the screen, and the darkening overlay.</summary>
-	static pauseManager Level()
+	/// quit buttons stacked in the middle of the screen, and the darkening overlay. With world, the level
+	/// also holds the world generator and the terrain.</summary>
+	static pauseManager Level(bool world = false)
 	{
 		PlayerPrefs.SetInt("gameMode0", 1);
 		PlayerPrefs.SetFloat("playerX0", 42);
 		Input.SetJoystickNames("pad");
-		Scenes.InventoryLevel();
+		if (world) Scenes.WorldLevel(); else Scenes.InventoryLevel();
 		var pause = new GameObject("pause").AddComponent<pauseManager>();
 		pause.transform.parent = GameObject.Find("GUI").transform;
 		pause.resume = Button("resume", 0.6f, pause).GetComponent<GUITexture>();
@@ -79,6 +80,21 @@ public class PauseMenuTest : GameTest
 		MainMenu.Click(pause.quit);
 		Assert.True(Application.hasQuit);
 		Assert.Equal(42f, PlayerPrefs.GetFloat("saveX0"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void PausingAsTheLevelOpensKeepsTheWorldsSave()
+	{
+		Scenes.NewGame(0);
+		string file = Application.persistentDataPath + "/SaveData0.xml";
+		string saved = System.IO.File.ReadAllText(file);
+		Level(true);
+		// Escape as the level opens: the pause saves before the world has read its file.
+		Input.SetKey(KeyCode.Escape, true);
+		Step();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(saved, System.IO.File.ReadAllText(file));
 		Assert.Empty(Debug.errors);
 	}
 }
