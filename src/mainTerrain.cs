@@ -815,9 +815,13 @@ using UnityScript.Lang;
 		    else {
 		        // No prefab was placed on this pass (wrong type, a filter hit, or a dash or match
 		        // gate blocked it). The biome counter is restored and the whole choice is retried
-		        // with the same id. The recursion only ends once some roll yields a block, so a
-		        // biome with no matching prefabs can recurse without end.
-		        biomeCount++;
+		        // with the same id. An entrance or exit that was due but that the biome has no
+		        // prefab for is passed over: its count is kept, so the retry takes another block.
+		        // The recursion only ends once some roll yields a block, so a biome with no other
+		        // matching prefabs can recurse without end.
+		        if (biomeCount != 0 && biomeCount != origBiomeCount - 1) {
+		            biomeCount++;
+		        }
 		        spawnNewBlock(withId);
 		    }
 		}
