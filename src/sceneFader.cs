@@ -66,7 +66,7 @@ public class sceneFader : MonoBehaviour
 					{
 						// Without a flag this plain fade loads the death scene; flags choose
 						// punish, menu, ending save or deer return.
-						if (!isGameOver && !isPunished)
+						if (!isGameOver && !isPunished && !isEndGame && !deerReturn)
 						{
 							PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", saveNum), 0);
 							PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", saveNum), 0);
