@@ -814,7 +814,7 @@ using UnityScript.Lang;
 		    }
 		    else {
 		        // No prefab was placed on this pass (wrong type, a filter hit, or a dash or match
-		        // gate blocked it). The biome counter is restored and the whole choice is retried
+		        // gate blocked it). The counters are restored and the whole choice is retried
 		        // with the same id. An entrance or exit that was due but that the biome has no
 		        // prefab for is passed over: its count is kept, so the retry takes another block.
 		        // The recursion only ends once some roll yields a block, so a biome with no other
@@ -822,6 +822,11 @@ using UnityScript.Lang;
 		        if (biomeCount != 0 && biomeCount != origBiomeCount - 1) {
 		            biomeCount++;
 		        }
+		        elderCount++;
+		        saveCount++;
+		        uncommonCount++;
+		        questCount++;
+		        altarCount++;
 		        spawnNewBlock(withId);
 		    }
 		}
