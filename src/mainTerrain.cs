@@ -881,11 +881,11 @@ using UnityScript.Lang;
 				i = allTerrain.Length;
 			}
 		}
-		// When no prefab name matches, blockNumber stays -1, and the allTerrain index below will
-		// throw for a new id.
+		// When no prefab name matches, blockNumber stays -1 and the record is skipped.
 		if (blockNumber == -1) 
 		{
 			print("NO BLOCK WAS FOUND WHEN LOOKING TO LOAD A NEW BLOCK");
+			yield break;
 		}
 		var x1 = blockInfo.IndexOf("<x>");
 		var x2 = blockInfo.IndexOf("</x>");
