@@ -90,8 +90,8 @@ public class heart : MonoBehaviour {
 				if(this.GetComponent<Renderer>().material.mainTexture != textures[4])
 					this.GetComponent<Renderer>().material.mainTexture = textures[4];
 			
-			// Past five seconds of fill the ray is spawned every frame until spawnBaby sets
-			// isFinished; on a network client that never happens here, so the ray keeps spawning.
+			// Past five seconds of fill the ray is spawned once: spawnBaby sets isFinished, and a
+			// network client sets it here.
 			if(counter > 5)
 			{
 				Instantiate(lightRay, this.transform.position, Quaternion.Euler(90,0,0));
@@ -102,6 +102,8 @@ public class heart : MonoBehaviour {
 					spawnBaby();
 				else if(Network.isServer)
 					spawnBaby();
+				else
+					isFinished = true;
 					
 				this.GetComponent<ParticleSystem>().Stop();
 				this.GetComponent<Renderer>().enabled = false;

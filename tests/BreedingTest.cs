@@ -58,6 +58,22 @@ public class BreedingTest : GameTest
 	}
 
 	[Fact]
+	public void OnAClientTheFilledHeartShowsItsLightRayOnceAndLeavesTheBabyToTheServer()
+	{
+		PlayerPrefs.SetInt("deerType0", 2);
+		Network.peerType = NetworkPeerType.Client;
+		Scenes.Ground(0, 0);
+		var deer = Make("Player", typeof(CharacterController));
+		deer.tag = "Player";
+		deer.transform.position = new Vector3(10, 1, 0.5f);
+		FemaleWithHeart(11.5f).gameObject.AddComponent<NetworkView>();
+		Seconds(7);
+		Assert.Equal(1, Scenes.Count("lightRay(Clone)"));
+		Assert.Null(GameObject.Find("babyDeer(Clone)"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void WhenTheDeerDiesItsBabyTakesOverInsteadOfTheSlotBeingDeleted()
 	{
 		PlayerPrefs.SetInt("health0", 1);
