@@ -48,9 +48,10 @@ public class elderDeer : MonoBehaviour {
 		
 		target = GameObject.FindGameObjectWithTag("Player");
 		
-		// The player passes through this deer; Start assumes a Player-tagged object with a
-		// collider exists at that moment.
-		Physics.IgnoreCollision(target.GetComponent<Collider>(), GetComponent<Collider>());
+		// The player passes through this deer. A player spawned after Start is found by Update
+		// instead.
+		if(target != null)
+			Physics.IgnoreCollision(target.GetComponent<Collider>(), GetComponent<Collider>());
 		
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		

@@ -36,20 +36,28 @@ public class ElderTest : GameTest
 		return elder;
 	}
 
-	/// <summary>The level after the Old Hermit's quest (2, stage 3): the deer, the dialogue box and elderManager.</summary>
-	static (GameObject deer, GUIText box) Level()
+	/// <summary>
+	/// The level after the Old Hermit's quest (2, stage 3): the deer, the dialogue box and elderManager.
+	/// A late deer is spawned only once the elder has started, as a networked game spawns its player.
+	/// </summary>
+	static (GameObject deer, GUIText box) Level(bool lateDeer = false)
 	{
 		PlayerPrefs.SetInt("questNum0", 2);
 		PlayerPrefs.SetInt("questStage0", 3);
 		Input.SetJoystickNames("pad");
 		Scenes.GameGui();
 		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
+		var deer = lateDeer ? null : Scenes.Deer();
 		var box = Scenes.DialogueBox();
 		var manager = Make("elderManager").AddComponent<elderManager>();
 		manager.elders = new[] { ElderOfWind() };
 		manager.spawnPoint = Make("elderSpawn");
 		manager.spawnPoint.transform.position = new Vector3(3, 2, 0);
+		if (lateDeer)
+		{
+			Step(2);
+			deer = Scenes.Deer();
+		}
 		Seconds(4.5f);
 		return (deer, box);
 	}
@@ -88,6 +96,18 @@ public class ElderTest : GameTest
 		// An elder who has taught has nothing more to say.
 		Scenes.Press("key1down");
 		Assert.Equal("", box.text);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AnElderStartedBeforeThePlayerSpawnsStillTalksAndTeaches()
+	{
+		var (_, box) = Level(lateDeer: true);
+		Scenes.Press("key1down");
+		Assert.Equal(lines[0], box.text);
+		Scenes.Press("key1down");
+		Scenes.Press("key1down");
+		Assert.Equal(1, PlayerPrefs.GetInt("dashPower0"));
 		Assert.Empty(Debug.errors);
 	}
 
