@@ -55,7 +55,8 @@ private float origX;
 		origPos = transform.position;
 		if (startingDeer)
 		{
-			Physics.IgnoreCollision(target.transform.GetComponent<Collider>(), GetComponent<Collider>());
+			if (target != null)
+				Physics.IgnoreCollision(target.transform.GetComponent<Collider>(), GetComponent<Collider>());
 			// The starting deer appears once per save slot. The flag is written the first time and
 			// destroys it on later loads.
 			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("isBeginning", saveNum)) == 1)

@@ -74,6 +74,23 @@ public class BreedingTest : GameTest
 	}
 
 	[Fact]
+	public void AStartingFemaleThatStartsBeforeThePlayerSpawnsIsGoneOnTheNextLoad()
+	{
+		Application.onLoadLevel = name =>
+		{
+			Scenes.Ground(0, 0);
+			FemaleWithHeart(11.5f).transform.parent.GetComponent<femaleDeer>().startingDeer = true;
+		};
+		Application.onLoadLevel("mainLevel");
+		Step(2);
+		Assert.NotNull(GameObject.Find("female"));
+		Application.LoadLevel("mainLevel");
+		Step(2);
+		Assert.Null(GameObject.Find("female"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void WhenTheDeerDiesItsBabyTakesOverInsteadOfTheSlotBeingDeleted()
 	{
 		PlayerPrefs.SetInt("health0", 1);
