@@ -325,8 +325,10 @@ public class animalPlayerControls : MonoBehaviour {
 			// Touch steering compares the inner knob with the outer ring; any offset, however
 			// small, gives a full run in that direction.
 			if ( joyIn.transform.position.x < joyOut.transform.position.x ) {
-				if ( soundPlaying == false && controller.isGrounded )
-							soundPlaying = true;
+				if ( soundPlaying == false && controller.isGrounded ) {
+					GetComponent<AudioSource>().Play();
+					soundPlaying = true;
+				}
 				if ( left == false ) {
 					left = true;
 					right = false;
@@ -336,8 +338,10 @@ public class animalPlayerControls : MonoBehaviour {
 				}
 			}
 			if ( joyIn.transform.position.x > joyOut.transform.position.x ) {
-				if ( soundPlaying == false && controller.isGrounded )
+				if ( soundPlaying == false && controller.isGrounded ) {
+					GetComponent<AudioSource>().Play();
 					soundPlaying = true;
+				}
 				if ( right == false ) {
 					left = false;
 					right = true;
@@ -384,6 +388,7 @@ public class animalPlayerControls : MonoBehaviour {
 					og2.a = 0;
 					joyOut.GetComponent<GUITexture>().color = og2;
 					usingController = false;
+					GetComponent<AudioSource>().Pause();
 					soundPlaying = false;
 					runCounter = 0;
 					runSpeed = origSpeed;
