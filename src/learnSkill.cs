@@ -210,7 +210,6 @@ public class learnSkill : MonoBehaviour
 
         if (t)
         {
-            Instantiate(lightRay, transform.position, Quaternion.Euler(90, 0, 0));
             learnedSkill();
             GetComponent<ParticleSystem>().Stop();
             GetComponent<Renderer>().enabled = false;
