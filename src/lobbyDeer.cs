@@ -55,7 +55,7 @@ public class lobbyDeer : MonoBehaviour {
 		transform.localScale = scale;
 	}
 	
-	if (controller.velocity.y > 0 )
+	if (controller.velocity.x > 0 )
 	{
 		Vector3 scale = transform.localScale;
 		scale.x = origX;
@@ -153,7 +153,7 @@ public class lobbyDeer : MonoBehaviour {
 	controller.Move (	  	     
 		 					new Vector3 (
 												 Mathf.Lerp(oldVel.x * Time.deltaTime,vel.x * Time.deltaTime,goTime),
-												 vel.y, 0)						
+												 vel.y * Time.deltaTime, 0)						
 		   				);
 	
 	
