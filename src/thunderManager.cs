@@ -53,7 +53,7 @@ public class thunderManager : MonoBehaviour
     public IEnumerator doThunder()
     {
         // flickering
-        for (int i = 0;i < UnityEngine.Random.Range(8, 30); i++)
+        for (int i = 0, flickers = UnityEngine.Random.Range(8, 30); i < flickers; i++)
         {
             lightFloat = UnityEngine.Random.Range(0.3f, 0.6f);
             yield return new WaitForSeconds(0.025f);
