@@ -147,9 +147,9 @@ private float origX;
 				}
 			}
 			int deerType;
-			if (canLove && target != null && target.tag != "invisible")
+			if (target != null)
 			{
-				if (!(distance >= 2f))
+				if (!(distance >= 2f) && canLove && target.tag != "invisible")
 				{
 					oldVel = controller.velocity;
 					vel = new Vector3(0f, 0f, 0f);
