@@ -10,8 +10,8 @@ public class tutorialManager : MonoBehaviour
 	private bool connected;
 
 	/// <summary>
-	/// canFade starts true so the first trigger can show a hint; it goes false while a hint is up
-	/// and only returns to true when the fade-out finishes or forceOff runs.
+	/// canFade starts true so the first trigger can show a hint; it goes false while a hint waits
+	/// or is up and only returns to true when the fade-out finishes or forceOff runs.
 	/// </summary>
 	public tutorialManager()
 	{
@@ -119,12 +119,11 @@ public class tutorialManager : MonoBehaviour
 	{
 		if (canFade && type.x != 0)
 		{
+			// canFade is cleared before the delay, so a hint arriving during it is dropped.
+			canFade = false;
 			if (type.y != 0)
 				yield return new WaitForSeconds(type.y);
 
-			// canFade is checked before the delay but cleared after it, so two hints arriving
-			// during one delay can both pass the check.
-			canFade = false;
 			bool usingSwipe = false;
 			bool usingButton = false;
 			if (PlayerPrefs.GetInt("swipeSet") == 0)
