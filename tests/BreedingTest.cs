@@ -58,6 +58,39 @@ public class BreedingTest : GameTest
 	}
 
 	[Fact]
+	public void OnAClientTheFilledHeartShowsItsLightRayOnceAndLeavesTheBabyToTheServer()
+	{
+		PlayerPrefs.SetInt("deerType0", 2);
+		Network.peerType = NetworkPeerType.Client;
+		Scenes.Ground(0, 0);
+		var deer = Make("Player", typeof(CharacterController));
+		deer.tag = "Player";
+		deer.transform.position = new Vector3(10, 1, 0.5f);
+		FemaleWithHeart(11.5f).gameObject.AddComponent<NetworkView>();
+		Seconds(7);
+		Assert.Equal(1, Scenes.Count("lightRay(Clone)"));
+		Assert.Null(GameObject.Find("babyDeer(Clone)"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AStartingFemaleThatStartsBeforeThePlayerSpawnsIsGoneOnTheNextLoad()
+	{
+		Application.onLoadLevel = name =>
+		{
+			Scenes.Ground(0, 0);
+			FemaleWithHeart(11.5f).transform.parent.GetComponent<femaleDeer>().startingDeer = true;
+		};
+		Application.onLoadLevel("mainLevel");
+		Step(2);
+		Assert.NotNull(GameObject.Find("female"));
+		Application.LoadLevel("mainLevel");
+		Step(2);
+		Assert.Null(GameObject.Find("female"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void WhenTheDeerDiesItsBabyTakesOverInsteadOfTheSlotBeingDeleted()
 	{
 		PlayerPrefs.SetInt("health0", 1);
