@@ -78,6 +78,8 @@ public class babyEagleBehavior : MonoBehaviour {
                     this.oldVel.x = 0;
                     // Zeroing both x values makes the jump vertical.
                     this.vel.x = 0;
+                    this.goingLeft = false;
+                    this.goingRight = false;
                     this.doJump();
                 }
             } else { //Otherwise chase
@@ -103,6 +105,7 @@ public class babyEagleBehavior : MonoBehaviour {
                 } else {
                     if (!this.isAttacking && this.canAttack) {
                         this.isAttacking = true;
+                        this.canAttack = false;
                         StartCoroutine(this.doAttack());
                     }
                 }
@@ -136,6 +139,8 @@ public class babyEagleBehavior : MonoBehaviour {
         //Bypass being unstopped
         this.vel = new Vector3(0, this.vel.y, 0);
         this.goTime = 0;
+        this.goingLeft = false;
+        this.goingRight = false;
         if (this.target.transform.position.x < transform.position.x) { //Attack left!
             // The lunge runs at 4 times speed through oldVel while vel is zero. It therefore fades
             // to a stop over about a third of a second.

@@ -324,6 +324,21 @@ public class BossFightTest : GameTest
 	}
 
 	[Fact]
+	public void AnEagletThatBitTheDeerChasesItWhenItRunsOn()
+	{
+		Level(0, "eagleEye");
+		var baby = Eaglet(8);
+		Seconds(4.5f);
+		Assert.True(Mathf.Abs(baby.transform.position.x - deer.transform.position.x) < 2.5f);
+		Input.SetAxis("p1horizontal", -1);
+		Seconds(1.5f);
+		Input.SetAxis("p1horizontal", 0);
+		Assert.True(baby.transform.position.x - deer.transform.position.x > 5);
+		Assert.True(Creatures.Until(() => baby.transform.position.x - deer.transform.position.x < 2.5f, 4));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void TheEagleCarriesTheDeerToTheNestAndDivesOnceTheBabiesDie()
 	{
 		Level(-16, "eagleEye");
