@@ -207,8 +207,8 @@ public class hunterBehavior : MonoBehaviour {
 		if (tempDistance < 18) {
 			idleCounter -= Time.deltaTime;
 			if (idleCounter < 0) {
-				doIdleSound();
 				idleCounter = 1;
+				doIdleSound();
 			}
 		}
 		

@@ -279,8 +279,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 		if(distFrTarget < 18){
 			idleCount -= Time.deltaTime;
 			if(idleCount < 0){
-				doIdleSound();
 				idleCount = 1;
+				doIdleSound();
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,22 @@ public class RangedCreaturesTest : GameTest
 		Step();
 		Assert.Null(GameObject.Find("bullet(Clone)"));
 		Assert.Equal(2, spawned.GetComponent<enemyHealth>().healthAmount);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AHunterAndASkeletonCallOnlyEveryFiveToTenSeconds()
+	{
+		Scenes.Ground(0, 0);
+		var call = new AudioClip { name = "call" };
+		var hunter = Creatures.Prefab("HunterBlue", typeof(hunterBehavior));
+		hunter.GetComponent<hunterBehavior>().idleSound = call;
+		var skeleton = Shooter("Skeleton", Bolt("bone"));
+		skeleton.GetComponent<projectileEnemyBehavior>().idleSound = call;
+		var creatures = new[] { Creatures.Spawn(hunter, -20), Creatures.Spawn(skeleton, 20) };
+		Seconds(20);
+		foreach (var creature in creatures)
+			Assert.InRange(creature.GetComponent<AudioSource>().oneShots.Count(c => c == call), 1, 4);
 		Assert.Empty(Debug.errors);
 	}
 
