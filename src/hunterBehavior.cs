@@ -266,6 +266,7 @@ public class hunterBehavior : MonoBehaviour {
 			GameObject bulletPrefab = null;
 			if (!Network.isServer && !Network.isClient) bulletPrefab = Instantiate(bullet, firePosition.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
 			else if (Network.isServer) bulletPrefab = Network.Instantiate(bullet, firePosition.transform.position, Quaternion.Euler(0,0,0), 0) as GameObject;
+			else yield break;
 			float xVel = 0;
 			if (target.transform.position.x > transform.position.x) xVel = 40;
 			else xVel = -40;

@@ -296,6 +296,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 		GameObject projPrefab = null;
 		if(!Network.isServer && !Network.isClient) projPrefab = (GameObject) Instantiate (projectile,projectilePosition.transform.position, Quaternion.Euler(0,0,0));
 		else if(Network.isServer) projPrefab = (GameObject) Network.Instantiate (projectile, projectilePosition.transform.position, Quaternion.Euler(0,0,0), 0);
+		else yield break;
 		// Parenting makes the projectile follow the enemy until its velocity is set.
 		projPrefab.transform.parent = transform;
 		projPrefab.SendMessage("getTarget", target, SendMessageOptions.DontRequireReceiver);

@@ -48,6 +48,33 @@ public class ServerPathsTest : GameTest
 	}
 
 	[Fact]
+	public void OnAClientTheServersAttackOfAHunterOrASkeletonFiresNothingThere()
+	{
+		Network.peerType = NetworkPeerType.Client;
+		Scenes.Ground(0, 0);
+		var hunter = NetworkSyncTest.Hunter();
+		Creatures.Child(hunter, "aggroCollider", new Vector3(16, 6, 4)).AddComponent<aggroTarget>().player = true;
+		var skeleton = Creatures.Prefab("Skeleton", typeof(projectileEnemyBehavior));
+		skeleton.AddComponent<NetworkView>();
+		skeleton.GetComponent<projectileEnemyBehavior>().projectile = Scenes.Prefab("bone");
+		skeleton.GetComponent<projectileEnemyBehavior>().projectilePosition = skeleton;
+		var copies = new[] { Creatures.Spawn(hunter, 0), Creatures.Spawn(skeleton, 3) };
+		foreach (var copy in copies) copy.GetComponent<NetworkView>().isMine = false;
+		var partner = new GameObject("Player", typeof(CharacterController)) { tag = "Player" };
+		partner.transform.position = new Vector3(-30, 1, 0.5f);
+		Seconds(4.5f);
+		partner.transform.position = new Vector3(-5, 1, 0.5f);
+		Step();
+
+		// The server's RPC reaches this client's copies; the server alone spawns the shots.
+		foreach (var copy in copies) copy.GetComponent<NetworkView>().RPC("doAttack", RPCMode.All);
+		Seconds(1);
+		Assert.Null(GameObject.Find("bullet(Clone)"));
+		Assert.Null(GameObject.Find("bone(Clone)"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void OnAClientCheckForNetworkRemovesItsObject()
 	{
 		Network.peerType = NetworkPeerType.Client;
