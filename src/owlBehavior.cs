@@ -114,8 +114,8 @@ public class owlBehavior : MonoBehaviour
 			isHome = false;
 		}
 		
-		// The player swapping tag, for example to hide, sends the owl home.
-		if (isAggro && target.transform.tag != "Player") {
+		// The player swapping tag, for example to hide, or gone, sends the owl home.
+		if (isAggro && (target == null || target.transform.tag != "Player")) {
 			isAggro = false;
 			goHome = true;
 		}

@@ -122,8 +122,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 		pos.z = 0.5f;
 		transform.position = pos;
 		
-		//If the player gets away from the enemy while its aggro'd, it will go into patrol mode.
-		if(isAggro && distFrTarget > 22){
+		//If the player gets away from the enemy or is gone while its aggro'd, it will go into patrol mode.
+		if(isAggro && (target == null || distFrTarget > 22)){
 			isAggro = false;
 			onPatrol = true;
 			oldVel = controller.velocity;

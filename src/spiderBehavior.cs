@@ -107,7 +107,7 @@ public class spiderBehavior : MonoBehaviour
 			Vector3 vector2 = (transform.localScale = localScale2);
 		}
 		// Drops aggro if the target no longer carries the Player tag.
-		if (isAggro && target.transform.tag != "Player")
+		if (isAggro && target != null && target.transform.tag != "Player")
 		{
 			isAggro = false;
 		}
@@ -120,8 +120,8 @@ public class spiderBehavior : MonoBehaviour
 		Vector3 position = transform.position;
 		float num4 = position.z = z;
 		Vector3 vector3 = (transform.position = position);
-		// Leash: beyond 16 units the spider stops and forgets the chase.
-		if (isAggro && num > 16f)
+		// Leash: beyond 16 units, or with its target gone, the spider stops and forgets the chase.
+		if (isAggro && (target == null || num > 16f))
 		{
 			isAggro = false;
 			oldVel = controller.velocity;

@@ -36,6 +36,19 @@ public class OtherCreaturesTest : GameTest
 	}
 
 	[Fact]
+	public void AnOwlWhoseDeerIsGoneFliesHome()
+	{
+		var deer = Creatures.Player(0);
+		Seconds(5);
+		var owl = Creatures.Spawn(Creatures.Prefab("Owl", typeof(owlBehavior)), 3, 8);
+		Seconds(1);
+		Assert.True(Vector3.Distance(owl.transform.position, new Vector3(3, 8, 0.5f)) > 2);
+		Object.Destroy(deer);
+		Assert.True(Creatures.Until(() => Vector3.Distance(owl.transform.position, new Vector3(3, 8, 0.5f)) < 0.5f, 8));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void ABatSwoopsFromTheCeilingOntoTheDeer()
 	{
 		var deer = Creatures.Player(-12);

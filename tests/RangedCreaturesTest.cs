@@ -77,11 +77,15 @@ public class RangedCreaturesTest : GameTest
 	}
 
 	[Fact]
-	public void ASkeletonAndASpiderShootAtTheDeer()
+	public void ASkeletonAndASpiderShootAtTheDeerAndStopOnceItIsGone()
 	{
 		var deer = Creatures.Player(0);
-		var skeleton = Creatures.Spawn(Shooter("Skeleton", Bolt("bone")), 14);
+		var shot = new AudioClip { name = "shot" };
+		var skeletonPrefab = Shooter("Skeleton", Bolt("bone"));
+		skeletonPrefab.GetComponent<projectileEnemyBehavior>().attackSound = shot;
+		var skeleton = Creatures.Spawn(skeletonPrefab, 14);
 		var prefab = Creatures.Prefab("Spider", typeof(spiderBehavior), typeof(spiderAnimator));
+		prefab.GetComponent<spiderBehavior>().attackSound = shot;
 		prefab.GetComponent<spiderAnimator>().textures = Scenes.Blank(50);
 		prefab.GetComponent<spiderBehavior>().spiderSpit = Bolt("spit");
 		prefab.GetComponent<spiderBehavior>().straightShot = true;
@@ -95,6 +99,13 @@ public class RangedCreaturesTest : GameTest
 		Assert.True(Creatures.Until(() => GameObject.Find("spit(Clone)") != null, 4));
 		int before = player.health;
 		Assert.True(Creatures.Until(() => player.health == before - 1, 1));
+		// The deer leaves the game: neither shoots on at the place where it stood.
+		Object.Destroy(deer);
+		Seconds(1);
+		int skeletonShots = skeleton.GetComponent<AudioSource>().oneShots.Count, spiderShots = spider.GetComponent<AudioSource>().oneShots.Count;
+		Seconds(4);
+		Assert.Equal(skeletonShots, skeleton.GetComponent<AudioSource>().oneShots.Count);
+		Assert.Equal(spiderShots, spider.GetComponent<AudioSource>().oneShots.Count);
 		Assert.Empty(Debug.errors);
 	}
 
