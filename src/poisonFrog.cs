@@ -53,7 +53,7 @@ public class poisonFrog : MonoBehaviour
 		int i;
 		// The first half of jumpTextures is the rise and the second half the fall, at 12 frames
 		// per second, each half shown once.
-		if (checkGrounded == false && newVel.y > 2) {
+		if (checkGrounded == false && vel.y > 2) {
 			jumpCounter += Time.deltaTime * 12;
 			if (jumpCounter < jumpTextures.Length / 2) {
 				i = Mathf.FloorToInt (jumpCounter);
@@ -61,7 +61,7 @@ public class poisonFrog : MonoBehaviour
 			}
 		}
 
-		if (checkGrounded == false && newVel.y < 2) {
+		if (checkGrounded == false && vel.y < 2) {
 			fallCounter += Time.deltaTime * 12;
 			if (fallCounter < jumpTextures.Length / 2) {
 				i = Mathf.FloorToInt (fallCounter);

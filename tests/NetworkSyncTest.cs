@@ -76,6 +76,45 @@ public class NetworkSyncTest : GameTest
 	}
 
 	[Fact]
+	public void OnAClientAPoisonFrogsCopyShowsTheRiseAndFallFramesOfItsOwnersHop()
+	{
+		Network.peerType = NetworkPeerType.Server;
+		Scenes.Ground(0, 0);
+		var prefab = Scenes.Prefab("PoisonFrog");
+		prefab.AddComponent<CharacterController>();
+		prefab.AddComponent<Renderer>();
+		prefab.AddComponent<AudioSource>();
+		prefab.AddComponent<NetworkView>();
+		prefab.AddComponent<objectNetUpdate>();
+		var frames = prefab.AddComponent<poisonFrog>().jumpTextures = Scenes.Blank(4);
+		var owner = Creatures.Spawn(prefab, 0);
+		// The server's frog hops; its updates are kept to reach the client's copy.
+		var updates = new System.Collections.Generic.List<BitStream>();
+		for (int i = 0; i < 5 * 60; i++)
+		{
+			Step();
+			var stream = new BitStream();
+			owner.GetComponent<objectNetUpdate>().OnSerializeNetworkView(stream, new NetworkMessageInfo());
+			stream.isWriting = false;
+			updates.Add(stream);
+		}
+
+		Network.peerType = NetworkPeerType.Client;
+		Object.Destroy(owner);
+		var copy = Creatures.Spawn(prefab, 0);
+		copy.GetComponent<NetworkView>().isMine = false;
+		var shown = new System.Collections.Generic.HashSet<Texture>();
+		foreach (var stream in updates)
+		{
+			Step();
+			copy.GetComponent<objectNetUpdate>().OnSerializeNetworkView(stream, new NetworkMessageInfo());
+			shown.Add(copy.GetComponent<Renderer>().material.mainTexture);
+		}
+		Assert.Subset(shown, new System.Collections.Generic.HashSet<Texture>(frames));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void OnTheServerThePartnersDeerPushesACrateByItsSyncedVelocity()
 	{
 		Network.peerType = NetworkPeerType.Server;
