@@ -330,6 +330,8 @@ public class owlBehavior : MonoBehaviour
 	public virtual void birdTame ()
 	{
 		canAggro = false;
+		attackDay = false;
+		attackNight = false;
 		goHome = true;
 		goHomeCounter = 0;	
 	}

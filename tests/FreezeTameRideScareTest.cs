@@ -79,6 +79,28 @@ public class FreezeTameRideScareTest : GameTest
 	}
 
 	[Fact]
+	public void AnOwlThatACardinalTamedAttacksNoMoreAtItsHourOfTheDay()
+	{
+		PlayerPrefs.SetFloat("startTime0", 6);
+		var deer = Creatures.Player(0);
+		var player = deer.GetComponent<playerHealth>();
+		var prefab = Creatures.Prefab("Owl", typeof(owlBehavior));
+		prefab.GetComponent<owlBehavior>().attackDay = true;
+		prefab.GetComponent<owlBehavior>().bloodAnimation = Scenes.Prefab("blood");
+		var owl = Creatures.Spawn(prefab, 14, 8);
+		var perch = owl.transform.position;
+		var cardinal = Scenes.Prefab("Cardinal");
+		cardinal.AddComponent<CharacterController>();
+		cardinal.AddComponent<cardinalBehavior>().tameBirds = true;
+		Creatures.Spawn(cardinal, 14, 8);
+		Seconds(5);
+		Creatures.Approach(deer, owl, 2);
+		Assert.False(Creatures.Until(() => player.health < 10, 6));
+		Assert.Equal(perch, owl.transform.position);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void TheDeerRidesATortoiseOverSpikesWhichKillOtherCreatures()
 	{
 		var deer = Creatures.Player(0);
