@@ -77,7 +77,7 @@ public class ghostFireball : MonoBehaviour {
 						if (vel.x == 0 || vel.y == 0) {
 							if (impactParticle != null)
 								Network.Instantiate(impactParticle, transform.position, Quaternion.Euler(0,0,0), 0);
-							Destroy(gameObject);
+							Network.Destroy(gameObject);
 						}
 					}
 				}
