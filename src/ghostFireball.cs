@@ -71,10 +71,10 @@ public class ghostFireball : MonoBehaviour {
 					
 					controller.Move(dir * Time.deltaTime * speed);
 					
-					// After a 0.25 s grace period, a zero x or y velocity is treated as having hit
-					// something.
+					// After a 0.25 s grace period, a zero x or y velocity on an axis that the ball flies
+					// along is treated as having hit something.
 					if (shotCounter > 0.25f) {
-						if (vel.x == 0 || vel.y == 0) {
+						if ((vel.x == 0 && dir.x != 0) || (vel.y == 0 && dir.y != 0)) {
 							if (impactParticle != null)
 								Network.Instantiate(impactParticle, transform.position, Quaternion.Euler(0,0,0), 0);
 							Network.Destroy(gameObject);
@@ -90,7 +90,7 @@ public class ghostFireball : MonoBehaviour {
 				controller.Move(dir * Time.deltaTime * speed);
 				
 				if (shotCounter > 0.25f) {
-					if (vel.x == 0 || vel.y == 0) {
+					if ((vel.x == 0 && dir.x != 0) || (vel.y == 0 && dir.y != 0)) {
 						if (impactParticle != null)
 							Instantiate(impactParticle, transform.position, Quaternion.Euler(0,0,0));
 						print("destroyed here");

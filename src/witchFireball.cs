@@ -58,7 +58,7 @@ public class witchFireball : MonoBehaviour {
 			controller.Move(dir*Time.deltaTime* speed);
 			// A blocked move leaves the x or y velocity at zero, which counts as an impact and
 			// destroys the ball.
-			if(controller.velocity.x != 0 && controller.velocity.y != 0){
+			if((controller.velocity.x != 0 || dir.x == 0) && (controller.velocity.y != 0 || dir.y == 0)){
 				// do nothing
 			}
 			else{
