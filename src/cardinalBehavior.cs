@@ -44,7 +44,7 @@ public class cardinalBehavior : MonoBehaviour {
 		if (tameBirds){
 			tameCounter += Time.deltaTime;
 			// After 300 s a taming bird stops following and leaves.
-			if (tameCounter > 300){
+			if (tameCounter > 300 && attackAmount > 0){
 				attackAmount = 0;
 				withPlayer = false;
 				target = null;
