@@ -65,10 +65,11 @@ public class hunterBehavior : MonoBehaviour {
 				vel = new Vector3(0,0,0);
 				goTime = 0;
 			}
-			if (target != null && target.tag == "invisible"){
+			if (target != null && target.tag == "invisible" && isAggro){
 				isAggro = false;
 				BroadcastMessage("endAggro");
 				onPatrol = true;
+				BroadcastMessage("outAggro", SendMessageOptions.DontRequireReceiver);
 			}
 			if (target != null) tempDistance = Vector3.Distance(target.transform.position, transform.position);
 			
