@@ -38,6 +38,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 	Vector3 oldVel;
 	Vector3 vel;
 	private float idleCount;
+	private int idlePicks;
 	private float origScale;
 	private bool onPatrol = true;
 	private float patrolCounter;
@@ -80,7 +81,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 				patrolCounter = UnityEngine.Random.Range(1f,3f);
 				//go left
 				if(pickPatrol == 0){
-					idleCount = 0;
+					idlePicks = 0;
 					goingLeft = true;
 					goingRight = false;
 					oldVel = controller.velocity;
@@ -89,7 +90,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 				}
 				//go right
 				if(pickPatrol == 1){
-					idleCount = 0;
+					idlePicks = 0;
 					goingLeft = false;
 					goingRight = true;
 					oldVel = controller.velocity;
@@ -98,14 +99,14 @@ public class projectileEnemyBehavior : MonoBehaviour
 				}
 				//go nowhere (idle)
 				if(pickPatrol >= 2){
-					idleCount += 1;
+					idlePicks += 1;
 					patrolCounter = UnityEngine.Random.Range(1.5f,4f);
 					oldVel = controller.velocity;
 					vel = new Vector3(0,vel.y,0);
 					goTime = 0;
 					// Every second idle pick in a row plays the idle animation and holds still for
 					// 4 seconds.
-					if(idleCount == 2){
+					if(idlePicks == 2){
 						BroadcastMessage("doIdle", SendMessageOptions.DontRequireReceiver);
 						patrolCounter = 4;
 					}
