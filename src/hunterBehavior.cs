@@ -65,10 +65,11 @@ public class hunterBehavior : MonoBehaviour {
 				vel = new Vector3(0,0,0);
 				goTime = 0;
 			}
-			if (target != null && target.tag == "invisible"){
+			if (target != null && target.tag == "invisible" && isAggro){
 				isAggro = false;
 				BroadcastMessage("endAggro");
 				onPatrol = true;
+				BroadcastMessage("outAggro", SendMessageOptions.DontRequireReceiver);
 			}
 			if (target != null) tempDistance = Vector3.Distance(target.transform.position, transform.position);
 			
@@ -207,8 +208,8 @@ public class hunterBehavior : MonoBehaviour {
 		if (tempDistance < 18) {
 			idleCounter -= Time.deltaTime;
 			if (idleCounter < 0) {
-				doIdleSound();
 				idleCounter = 1;
+				doIdleSound();
 			}
 		}
 		
@@ -266,6 +267,7 @@ public class hunterBehavior : MonoBehaviour {
 			GameObject bulletPrefab = null;
 			if (!Network.isServer && !Network.isClient) bulletPrefab = Instantiate(bullet, firePosition.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
 			else if (Network.isServer) bulletPrefab = Network.Instantiate(bullet, firePosition.transform.position, Quaternion.Euler(0,0,0), 0) as GameObject;
+			else yield break;
 			float xVel = 0;
 			if (target.transform.position.x > transform.position.x) xVel = 40;
 			else xVel = -40;

@@ -38,6 +38,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 	Vector3 oldVel;
 	Vector3 vel;
 	private float idleCount;
+	private int idlePicks;
 	private float origScale;
 	private bool onPatrol = true;
 	private float patrolCounter;
@@ -80,7 +81,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 				patrolCounter = UnityEngine.Random.Range(1f,3f);
 				//go left
 				if(pickPatrol == 0){
-					idleCount = 0;
+					idlePicks = 0;
 					goingLeft = true;
 					goingRight = false;
 					oldVel = controller.velocity;
@@ -89,7 +90,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 				}
 				//go right
 				if(pickPatrol == 1){
-					idleCount = 0;
+					idlePicks = 0;
 					goingLeft = false;
 					goingRight = true;
 					oldVel = controller.velocity;
@@ -98,14 +99,14 @@ public class projectileEnemyBehavior : MonoBehaviour
 				}
 				//go nowhere (idle)
 				if(pickPatrol >= 2){
-					idleCount += 1;
+					idlePicks += 1;
 					patrolCounter = UnityEngine.Random.Range(1.5f,4f);
 					oldVel = controller.velocity;
 					vel = new Vector3(0,vel.y,0);
 					goTime = 0;
 					// Every second idle pick in a row plays the idle animation and holds still for
 					// 4 seconds.
-					if(idleCount == 2){
+					if(idlePicks == 2){
 						BroadcastMessage("doIdle", SendMessageOptions.DontRequireReceiver);
 						patrolCounter = 4;
 					}
@@ -122,8 +123,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 		pos.z = 0.5f;
 		transform.position = pos;
 		
-		//If the player gets away from the enemy while its aggro'd, it will go into patrol mode.
-		if(isAggro && distFrTarget > 22){
+		//If the player gets away from the enemy or is gone while its aggro'd, it will go into patrol mode.
+		if(isAggro && (target == null || distFrTarget > 22)){
 			isAggro = false;
 			onPatrol = true;
 			oldVel = controller.velocity;
@@ -279,8 +280,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 		if(distFrTarget < 18){
 			idleCount -= Time.deltaTime;
 			if(idleCount < 0){
-				doIdleSound();
 				idleCount = 1;
+				doIdleSound();
 			}
 		}
 	}
@@ -296,6 +297,7 @@ public class projectileEnemyBehavior : MonoBehaviour
 		GameObject projPrefab = null;
 		if(!Network.isServer && !Network.isClient) projPrefab = (GameObject) Instantiate (projectile,projectilePosition.transform.position, Quaternion.Euler(0,0,0));
 		else if(Network.isServer) projPrefab = (GameObject) Network.Instantiate (projectile, projectilePosition.transform.position, Quaternion.Euler(0,0,0), 0);
+		else yield break;
 		// Parenting makes the projectile follow the enemy until its velocity is set.
 		projPrefab.transform.parent = transform;
 		projPrefab.SendMessage("getTarget", target, SendMessageOptions.DontRequireReceiver);

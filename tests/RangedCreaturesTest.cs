@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,22 @@ public class RangedCreaturesTest : GameTest
 		Assert.Empty(Debug.errors);
 	}
 
+	[Fact]
+	public void AHunterAndASkeletonCallOnlyEveryFiveToTenSeconds()
+	{
+		Scenes.Ground(0, 0);
+		var call = new AudioClip { name = "call" };
+		var hunter = Creatures.Prefab("HunterBlue", typeof(hunterBehavior));
+		hunter.GetComponent<hunterBehavior>().idleSound = call;
+		var skeleton = Shooter("Skeleton", Bolt("bone"));
+		skeleton.GetComponent<projectileEnemyBehavior>().idleSound = call;
+		var creatures = new[] { Creatures.Spawn(hunter, -20), Creatures.Spawn(skeleton, 20) };
+		Seconds(20);
+		foreach (var creature in creatures)
+			Assert.InRange(creature.GetComponent<AudioSource>().oneShots.Count(c => c == call), 1, 4);
+		Assert.Empty(Debug.errors);
+	}
+
 	static GameObject Shooter(string name, GameObject projectile)
 	{
 		var prefab = Creatures.Prefab(name, typeof(projectileEnemyBehavior), typeof(projectileEnemyAnimator));
@@ -60,11 +77,15 @@ public class RangedCreaturesTest : GameTest
 	}
 
 	[Fact]
-	public void ASkeletonAndASpiderShootAtTheDeer()
+	public void ASkeletonAndASpiderShootAtTheDeerAndStopOnceItIsGone()
 	{
 		var deer = Creatures.Player(0);
-		var skeleton = Creatures.Spawn(Shooter("Skeleton", Bolt("bone")), 14);
+		var shot = new AudioClip { name = "shot" };
+		var skeletonPrefab = Shooter("Skeleton", Bolt("bone"));
+		skeletonPrefab.GetComponent<projectileEnemyBehavior>().attackSound = shot;
+		var skeleton = Creatures.Spawn(skeletonPrefab, 14);
 		var prefab = Creatures.Prefab("Spider", typeof(spiderBehavior), typeof(spiderAnimator));
+		prefab.GetComponent<spiderBehavior>().attackSound = shot;
 		prefab.GetComponent<spiderAnimator>().textures = Scenes.Blank(50);
 		prefab.GetComponent<spiderBehavior>().spiderSpit = Bolt("spit");
 		prefab.GetComponent<spiderBehavior>().straightShot = true;
@@ -78,6 +99,13 @@ public class RangedCreaturesTest : GameTest
 		Assert.True(Creatures.Until(() => GameObject.Find("spit(Clone)") != null, 4));
 		int before = player.health;
 		Assert.True(Creatures.Until(() => player.health == before - 1, 1));
+		// The deer leaves the game: neither shoots on at the place where it stood.
+		Object.Destroy(deer);
+		Seconds(1);
+		int skeletonShots = skeleton.GetComponent<AudioSource>().oneShots.Count, spiderShots = spider.GetComponent<AudioSource>().oneShots.Count;
+		Seconds(4);
+		Assert.Equal(skeletonShots, skeleton.GetComponent<AudioSource>().oneShots.Count);
+		Assert.Equal(spiderShots, spider.GetComponent<AudioSource>().oneShots.Count);
 		Assert.Empty(Debug.errors);
 	}
 
