@@ -322,6 +322,7 @@ public class cobraBehavior : MonoBehaviour
 				//send a message to the achievement manager saying youve gotten the achievement
 				PlayerPrefs.SetInt ("cobraDefeated", 1);
 				GameObject achiever = GameObject.Find ("achievementManager");
+				if (achiever != null)
 				achiever.SendMessage ("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 				
 				// Clients never run the death; the host does it and broadcasts the destroy.

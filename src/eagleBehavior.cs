@@ -258,6 +258,7 @@ public class eagleBehavior : MonoBehaviour {
         }
 		// The boss check comes after "eagleEye" is set, so the eagle can be the fifth boss.
 		GameObject achSet = GameObject.Find("achievementManager");
+		if (achSet != null)
 		achSet.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 
 		Destroy(gameObject);

@@ -281,6 +281,7 @@ public class toadBehavior : MonoBehaviour {
                 PlayerPrefs.SetInt("toadDefeated", 1);
                 
                 GameObject achieveManager = GameObject.Find("achievementManager");
+                if(achieveManager != null)
                 achieveManager.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 				if(!Network.isServer && !Network.isClient) {
 					doDeath();

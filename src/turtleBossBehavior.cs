@@ -263,6 +263,7 @@ public class turtleBossBehavior : MonoBehaviour {
 
 				//if dead tell achievement manager we did and get rid of boss
 				GameObject achieve = GameObject.Find("achievementManager");
+				if(achieve != null)
 				achieve.SendMessage("checkBossesAchieve",SendMessageOptions.DontRequireReceiver);
 
 				//get rid of health bar

@@ -376,8 +376,8 @@ public class wolverineBehavior : MonoBehaviour {
 			
 			//Let the achievement manager check the boss achievements.
 			GameObject theAchieveManager = GameObject.Find("achievementManager");
-			// Find returns null if no achievement manager exists in the scene, which would throw
-			// here.
+			// Find returns null if no achievement manager exists in the scene; then no check is made.
+			if(theAchieveManager != null)
 			theAchieveManager.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 			
 			// In a networked game only the server starts the death, which then runs on every peer
@@ -415,7 +415,7 @@ public class wolverineBehavior : MonoBehaviour {
 		if(health <= 0)
 		{
 			PlayerPrefs.SetInt("wolverineDefeated", 1);
-			GameObject.Find("achievementManager").SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("achievementManager")?.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 			
 			if(!Network.isServer && !Network.isClient)
 			doDeath();

@@ -1,4 +1,4 @@
-// The five boss fights, each from aggro to defeat, in the game level that the test builds.
+// The five boss fights, each from aggro to defeat, in the game level that the test builds, with or without its achievement manager.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,9 +10,12 @@ public class BossFightTest : GameTest
 	AudioSource music;
 	AudioClip bossSong;
 
-	/// <summary>Ground, GUI, the deer at x, "Music" and "achievementManager"; the other four bosses are already beaten.</summary>
-	void Level(float deerX, string boss)
+	bool withManager;
+
+	/// <summary>Ground, GUI, the deer at x, "Music" and, if withManager, "achievementManager"; the other four bosses are already beaten.</summary>
+	void Level(float deerX, string boss, bool withManager)
 	{
+		this.withManager = withManager;
 		Input.SetJoystickNames("pad");
 		Scenes.GameGui();
 		Scenes.Ground(0, 0);
@@ -24,7 +27,7 @@ public class BossFightTest : GameTest
 		manager.bossSong = bossSong = new AudioClip { name = "bossSong" };
 		manager.startDelay = 0.5f;
 		manager.followObj = deer;
-		new GameObject("achievementManager", typeof(achievementManager));
+		if (withManager) new GameObject("achievementManager", typeof(achievementManager));
 		foreach (var flag in bossFlags.Where(f => f != boss)) PlayerPrefs.SetInt(flag, 1);
 	}
 
@@ -100,7 +103,7 @@ public class BossFightTest : GameTest
 		Assert.True(music.isPlaying);
 	}
 
-	/// <summary>Its death gives the reward, sets the flag, clears the bar, ends the music and completes deerBoss.</summary>
+	/// <summary>Its death gives the reward, sets the flag, clears the bar, ends the music and, with the manager, completes deerBoss.</summary>
 	void AssertDefeated(string flag)
 	{
 		Seconds(6.5f);
@@ -108,15 +111,18 @@ public class BossFightTest : GameTest
 		Assert.NotNull(GameObject.Find("reward(Clone)"));
 		Assert.Null(GameObject.Find("bossBar(Clone)"));
 		AssertBossSong(false);
-		Assert.Equal(1, PlayerPrefs.GetInt("deerBoss"));
-		Assert.Contains(Social.reportedProgress, p => p.Key == "deerBoss" && p.Value == 100);
+		if (withManager)
+		{
+			Assert.Equal(1, PlayerPrefs.GetInt("deerBoss"));
+			Assert.Contains(Social.reportedProgress, p => p.Key == "deerBoss" && p.Value == 100);
+		}
 		Assert.Empty(Debug.errors);
 	}
 
-	[Fact]
-	public void TheTurtleLungesAndHidesWhenHit()
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheTurtleLungesAndHidesWhenHit(bool withManager)
 	{
-		Level(-16, "turtleDefeated");
+		Level(-16, "turtleDefeated", withManager);
 		var turtle = Boss<turtleBossBehavior>("turtle-boss", new Vector3(2, 2, 1), 30);
 		var animator = turtle.gameObject.AddComponent<turtleBossAnimator>();
 		animator.walkTextures = Scenes.Blank(4);
@@ -177,10 +183,10 @@ public class BossFightTest : GameTest
 		return cobra;
 	}
 
-	[Fact]
-	public void TheCobraIsHurtOnlyWhileDazedByAStalactite()
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheCobraIsHurtOnlyWhileDazedByAStalactite(bool withManager)
 	{
-		Level(-16, "cobraDefeated");
+		Level(-16, "cobraDefeated", withManager);
 		var cobra = Cobra();
 		cobra.health = 2;
 		var stalactite = Scenes.Prefab("stalactite");
@@ -213,10 +219,10 @@ public class BossFightTest : GameTest
 		AssertDefeated("cobraDefeated");
 	}
 
-	[Fact]
-	public void TheToadIsHurtWhileItsMouthIsOpenForTheTongueOrTheBabies()
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheToadIsHurtWhileItsMouthIsOpenForTheTongueOrTheBabies(bool withManager)
 	{
-		Level(-16, "toadDefeated");
+		Level(-16, "toadDefeated", withManager);
 		var toad = Boss<toadBehavior>("toad-boss", new Vector3(2, 2, 1), 30);
 		var animator = toad.gameObject.AddComponent<toadAnimator>();
 		animator.idleTextures = Scenes.Blank(4);
@@ -265,10 +271,10 @@ public class BossFightTest : GameTest
 		AssertDefeated("toadDefeated");
 	}
 
-	[Fact]
-	public void TheWolverineIsKilledByTheThornsItRunsInto()
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheWolverineIsKilledByTheThornsItRunsInto(bool withManager)
 	{
-		Level(24, "wolverineDefeated");
+		Level(24, "wolverineDefeated", withManager);
 		var wolverine = Boss<wolverineBehavior>("wolverine-boss", new Vector3(2, 2, 1), 72);
 		var animator = wolverine.gameObject.AddComponent<wolverineAnimator>();
 		animator.idleTextures = Scenes.Blank(4);
@@ -323,10 +329,10 @@ public class BossFightTest : GameTest
 		return baby;
 	}
 
-	[Fact]
-	public void TheEagleCarriesTheDeerToTheNestAndDivesOnceTheBabiesDie()
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheEagleCarriesTheDeerToTheNestAndDivesOnceTheBabiesDie(bool withManager)
 	{
-		Level(-16, "eagleEye");
+		Level(-16, "eagleEye", withManager);
 		var eagle = Boss<eagleBehavior>("eagle-boss", new Vector3(1, 1, 1), 30);
 		var animator = eagle.gameObject.AddComponent<eagleAnimator>();
 		animator.textures = Scenes.Blank(4);
