@@ -309,10 +309,11 @@ public class cobraBehavior : MonoBehaviour
 		{
 			canHurt = false;
 			health -= amount;
-			if(Network.isServer == true || Network.isClient == true)
+			// A client has no bossBar: the host's updateHealth reaches its copy of the bar.
+			if(Network.isServer == true)
 			{
 				bossBar.GetComponent<NetworkView> ().RPC ("updateHealth", RPCMode.AllBuffered, health);
-			}else
+			}else if(Network.isClient == false)
 			{
 				bossBar.BroadcastMessage ("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			}

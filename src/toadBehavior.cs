@@ -267,12 +267,13 @@ public class toadBehavior : MonoBehaviour {
 		if(mouthOpen == true && canHurt == true) {
 			canHurt = false;
 			health = health - amount;
-			if(Network.isServer || Network.isClient) {
+			if(Network.isServer) {
 				// bossBar must exist here. It is created when a target is acquired and the mouth
-				// opens only during attacks, which need a target.
+				// opens only during attacks, which need a target. A client has no bossBar: the
+				// host's updateHealth reaches its copy of the bar.
 				bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 			}
-			else {
+			else if(!Network.isClient) {
 				bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			}
 			if(health <= 0) {

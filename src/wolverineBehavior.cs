@@ -365,7 +365,7 @@ public class wolverineBehavior : MonoBehaviour {
 		//Update the boss health bar
 		if(Network.isServer)
 		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
-		else
+		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			
 		//If the boss's dead...
@@ -408,7 +408,7 @@ public class wolverineBehavior : MonoBehaviour {
 		
 		if(Network.isServer)
 		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
-		else
+		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 	
 		

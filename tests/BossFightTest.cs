@@ -219,10 +219,9 @@ public class BossFightTest : GameTest
 		AssertDefeated("cobraDefeated");
 	}
 
-	[Theory, InlineData(true), InlineData(false)]
-	public void TheToadIsHurtWhileItsMouthIsOpenForTheTongueOrTheBabies(bool withManager)
+	/// <summary>A toad prefab with its animator, hit box, tongue, baby toads and particle, and 5 health.</summary>
+	static toadBehavior Toad()
 	{
-		Level(-16, "toadDefeated", withManager);
 		var toad = Boss<toadBehavior>("toad-boss", new Vector3(2, 2, 1), 30);
 		var animator = toad.gameObject.AddComponent<toadAnimator>();
 		animator.idleTextures = Scenes.Blank(4);
@@ -250,6 +249,14 @@ public class BossFightTest : GameTest
 		toad.deathAnimation = Scenes.Prefab("toadDeath");
 		toad.reward = new[] { Scenes.Prefab("reward") };
 		toad.healthBar = BossBar();
+		return toad;
+	}
+
+	[Theory, InlineData(true), InlineData(false)]
+	public void TheToadIsHurtWhileItsMouthIsOpenForTheTongueOrTheBabies(bool withManager)
+	{
+		Level(-16, "toadDefeated", withManager);
+		var toad = Toad();
 		var boss = Spawn(toad.gameObject, 4, 2).GetComponent<toadBehavior>();
 
 		WalkIntoAggro(1);
@@ -269,6 +276,31 @@ public class BossFightTest : GameTest
 		}
 		Assert.True(tongue && babies);
 		AssertDefeated("toadDefeated");
+	}
+
+	[Fact]
+	public void OnAClientThePartnersLightningHurtsTheToadWhileItsMouthIsOpen()
+	{
+		Network.peerType = NetworkPeerType.Client;
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var toad = Toad();
+		toad.gameObject.AddComponent<NetworkView>();
+		toad.health = 8;
+		var boss = Spawn(toad.gameObject, 6, 2).GetComponent<toadBehavior>();
+		Step();
+
+		// The host's tongue attack, then its player's lightning bolt, reach this peer too; the health bar is the host's.
+		boss.GetComponent<NetworkView>().RPC("doTongueAttack", RPCMode.All);
+		var bolt = new GameObject("lightning", typeof(Renderer), typeof(Light));
+		bolt.transform.position = new Vector3(6, 5, 0);
+		var reach = bolt.AddComponent<BoxCollider>();
+		reach.isTrigger = true;
+		reach.size = new Vector3(2, 12, 5);
+		bolt.AddComponent<lightningStrike>().lightningLight = bolt.GetComponent<Light>();
+		Seconds(1);
+		Assert.Equal(3, boss.health);
+		Assert.Empty(Debug.errors);
 	}
 
 	[Theory, InlineData(true), InlineData(false)]
