@@ -222,9 +222,9 @@ public class wolverineBehavior : MonoBehaviour {
 			//Perform the stomp
 			if(isStomping == true)
 			{
-				// targetMagnitude is only nonzero while aggro, so this slam triggers only when the
-				// player is almost directly below.
-				if(targetMagnitude < 0.5f)
+				// targetMagnitude is only measured while aggro with a target, so the target is
+				// checked too; the slam triggers only when the player is almost directly below.
+				if(target != null && targetMagnitude < 0.5f)
 				if(target.transform.position.y < transform.position.y)
 				StartCoroutine(stomp());
 			
