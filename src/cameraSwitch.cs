@@ -27,8 +27,11 @@ public class cameraSwitch : MonoBehaviour {
 		cameras[0].GetComponent<Animation>().Play();
 		setCamera(cameraSetup[i].x);
 		yield return new WaitForSeconds(cameraSetup[i].y);
+		if(i<cameraSetup.Length-1)
+		{
 		i++;
 		StartCoroutine(doSwitch());
+		}
 	}
 	
 	void Update () {
