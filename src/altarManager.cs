@@ -9,6 +9,7 @@ public class altarManager : MonoBehaviour {
 	public GameObject	particles;
 	
 	private int altarStage, relicStage;
+	private bool revealing;
 	
 	private int saveNum;
 	
@@ -41,7 +42,9 @@ public class altarManager : MonoBehaviour {
 			
 			// Only newly collected relics are revealed, from index altarStage up to relicStage
 			// minus one.
-			if(altarStage<relicStage) {
+			// A reveal still running is not started again on a re-entry.
+			if(altarStage<relicStage && !revealing) {
+				revealing = true;
 				StartCoroutine(updateRelics());
 			}
 			
@@ -74,6 +77,7 @@ public class altarManager : MonoBehaviour {
 		// Written only after the reveal finishes, so leaving the scene mid-reveal replays it next
 		// time.
 		PlayerPrefs.SetInt("altarStage"+saveNum, relicStage);
+		revealing = false;
 		
 		// Six collected relics end the game.
 		if(relicStage==6) {
