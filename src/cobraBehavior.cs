@@ -352,13 +352,15 @@ public class cobraBehavior : MonoBehaviour
 		{
 			for (int i = 0; i < reward.Length; i++)
 			{
-				// Force is rolled but not applied to the spawned reward.
+				// Each reward is flung with random horizontal speed -14 to 14 and upward speed 10 to 22.
 				Vector3 force = new Vector3 (Random.Range (-14f, 14f), Random.Range (10f, 22f), 0);
 				GameObject obj = null;
 				
 				if(Network.isServer == false && Network.isClient == false)obj = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
 				
 				else if(Network.isServer == true)obj = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
+				
+				if(obj != null && obj.GetComponent<Rigidbody> () != null)obj.GetComponent<Rigidbody> ().velocity = force;
 			}
 		}
 		//if there is a bossbar, get rid of it

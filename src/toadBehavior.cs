@@ -401,6 +401,8 @@ public class toadBehavior : MonoBehaviour {
 						tempReward = (GameObject)Network.Instantiate(reward[i], transform.position, Quaternion.Euler(0, 0, 0), 0);
 					}
 				}
+				if(tempReward != null && tempReward.GetComponent<Rigidbody>() != null)
+					tempReward.GetComponent<Rigidbody>().velocity = direction;
 			}
 		}
 		// tonguePoint was unparented in Start, so destroying the boss would not remove it.
