@@ -87,7 +87,7 @@ public class wolverineAnimator : MonoBehaviour {
 			}
 
 			//restart
-			if(i >= runTextures.Length)
+			if(i >= runTextures.Length && horz != 0)
 			{
 				counter = 0;
 				i = 0;
@@ -97,7 +97,7 @@ public class wolverineAnimator : MonoBehaviour {
 			if(horz == 0)
 			{
 				// Idle shares i and counter with the run cycle, so the run block above also runs
-				// when speed is zero and only adds nothing to counter.
+				// when speed is zero; it adds nothing to counter and leaves the restart to idle.
 				counter += Time.deltaTime * 8;
 
 				if(counter > i)
