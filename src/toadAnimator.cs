@@ -33,9 +33,9 @@ public class toadAnimator : MonoBehaviour
 				}
 			}
 			
-			// Idle loop restarts after the last texture; an empty idleTextures array keeps it at
-			// the start.
-			if (i >= idleTextures.Length)
+			// Idle loop restarts once the last texture has had its 1/8 second; an empty
+			// idleTextures array keeps it at the start.
+			if (i >= idleTextures.Length && counter > i)
 			{
 				counter = 0;
 				i=0;
