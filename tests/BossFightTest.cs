@@ -1,4 +1,4 @@
-// The five boss fights, each from aggro to defeat, in the game level that the test builds, with or without its achievement manager.
+// The five boss fights, each from aggro to defeat, in the game level that the test builds, with or without its achievement manager; and the toad hurt on a client.
 using System.Linq;
 using UnityEngine;
 using Xunit;
