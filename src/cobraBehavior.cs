@@ -309,10 +309,11 @@ public class cobraBehavior : MonoBehaviour
 		{
 			canHurt = false;
 			health -= amount;
-			if(Network.isServer == true || Network.isClient == true)
+			// A client has no bossBar: the host's updateHealth reaches its copy of the bar.
+			if(Network.isServer == true)
 			{
 				bossBar.GetComponent<NetworkView> ().RPC ("updateHealth", RPCMode.AllBuffered, health);
-			}else
+			}else if(Network.isClient == false)
 			{
 				bossBar.BroadcastMessage ("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			}
@@ -322,6 +323,7 @@ public class cobraBehavior : MonoBehaviour
 				//send a message to the achievement manager saying youve gotten the achievement
 				PlayerPrefs.SetInt ("cobraDefeated", 1);
 				GameObject achiever = GameObject.Find ("achievementManager");
+				if (achiever != null)
 				achiever.SendMessage ("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 				
 				// Clients never run the death; the host does it and broadcasts the destroy.
@@ -350,13 +352,15 @@ public class cobraBehavior : MonoBehaviour
 		{
 			for (int i = 0; i < reward.Length; i++)
 			{
-				// Force is rolled but not applied to the spawned reward.
+				// Each reward is flung with random horizontal speed -14 to 14 and upward speed 10 to 22.
 				Vector3 force = new Vector3 (Random.Range (-14f, 14f), Random.Range (10f, 22f), 0);
 				GameObject obj = null;
 				
 				if(Network.isServer == false && Network.isClient == false)obj = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
 				
 				else if(Network.isServer == true)obj = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
+				
+				if(obj != null && obj.GetComponent<Rigidbody> () != null)obj.GetComponent<Rigidbody> ().velocity = force;
 			}
 		}
 		//if there is a bossbar, get rid of it

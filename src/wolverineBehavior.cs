@@ -222,9 +222,9 @@ public class wolverineBehavior : MonoBehaviour {
 			//Perform the stomp
 			if(isStomping == true)
 			{
-				// targetMagnitude is only nonzero while aggro, so this slam triggers only when the
-				// player is almost directly below.
-				if(targetMagnitude < 0.5f)
+				// targetMagnitude is only measured while aggro with a target, so the target is
+				// checked too; the slam triggers only when the player is almost directly below.
+				if(target != null && targetMagnitude < 0.5f)
 				if(target.transform.position.y < transform.position.y)
 				StartCoroutine(stomp());
 			
@@ -365,7 +365,7 @@ public class wolverineBehavior : MonoBehaviour {
 		//Update the boss health bar
 		if(Network.isServer)
 		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
-		else
+		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			
 		//If the boss's dead...
@@ -376,8 +376,8 @@ public class wolverineBehavior : MonoBehaviour {
 			
 			//Let the achievement manager check the boss achievements.
 			GameObject theAchieveManager = GameObject.Find("achievementManager");
-			// Find returns null if no achievement manager exists in the scene, which would throw
-			// here.
+			// Find returns null if no achievement manager exists in the scene; then no check is made.
+			if(theAchieveManager != null)
 			theAchieveManager.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 			
 			// In a networked game only the server starts the death, which then runs on every peer
@@ -408,14 +408,14 @@ public class wolverineBehavior : MonoBehaviour {
 		
 		if(Network.isServer)
 		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
-		else
+		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 	
 		
 		if(health <= 0)
 		{
 			PlayerPrefs.SetInt("wolverineDefeated", 1);
-			GameObject.Find("achievementManager").SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("achievementManager")?.SendMessage("checkBossesAchieve", SendMessageOptions.DontRequireReceiver);
 			
 			if(!Network.isServer && !Network.isClient)
 			doDeath();
