@@ -37,20 +37,20 @@ public class deerSkull : MonoBehaviour {
 		if(fadeIn == true) {
 			// Alpha rises by 0.5 per second and stops once above 0.5, so from zero the fade-in
 			// takes about one second.
-			float A = guiTexture.color.a + Time.deltaTime/2;
-			Color tempColor = guiTexture.color;
+			float A = GetComponent<GUITexture>().color.a + Time.deltaTime/2;
+			Color tempColor = GetComponent<GUITexture>().color;
 			tempColor.a = A;
-			guiTexture.color = tempColor;
-			if(guiTexture.color.a > 0.5f) {
+			GetComponent<GUITexture>().color = tempColor;
+			if(GetComponent<GUITexture>().color.a > 0.5f) {
 				fadeIn = false;
 			}
 		}
 		if(fadeOut == true) {
-			float A = guiTexture.color.a - Time.deltaTime/2;
-			Color tempColor = guiTexture.color;
+			float A = GetComponent<GUITexture>().color.a - Time.deltaTime/2;
+			Color tempColor = GetComponent<GUITexture>().color;
 			tempColor.a = A;
-			guiTexture.color = tempColor;
-			if(guiTexture.color.a < 0) {
+			GetComponent<GUITexture>().color = tempColor;
+			if(GetComponent<GUITexture>().color.a < 0) {
 				Destroy (gameObject);
 			}
 		}
@@ -72,13 +72,13 @@ public class deerSkull : MonoBehaviour {
 	/// </summary>
 	public IEnumerator glowEyes() {
 		canMove = false;
-		guiTexture.texture = onTxtr;
+		GetComponent<GUITexture>().texture = onTxtr;
 		yield return new WaitForSeconds(1);
 		int checkAmount = PlayerPrefs.GetInt("lifeEssence"+saveNum);
 		if(checkAmount <= 0) {
 			fadeOut = true;
 		}else{
-			guiTexture.texture = offTxtr;
+			GetComponent<GUITexture>().texture = offTxtr;
 		}
 	}
 

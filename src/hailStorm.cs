@@ -38,8 +38,8 @@ public class hailStorm : MonoBehaviour {
 
 	public IEnumerator setForDestroy() {
 		canHail = false;
-		collider.enabled = false;
-		particleSystem.Stop();
+		GetComponent<Collider>().enabled = false;
+		GetComponent<ParticleSystem>().Stop();
 		yield return new WaitForSeconds(2);
 		Destroy (gameObject);
 

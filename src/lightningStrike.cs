@@ -12,7 +12,7 @@ public class lightningStrike : MonoBehaviour {
 		// The strike damages only during the first 0.25 seconds. The object is destroyed after 8
 		// seconds in all.
 		yield return new WaitForSeconds(0.25f);
-		collider.enabled = false;
+		GetComponent<Collider>().enabled = false;
 		yield return new WaitForSeconds(7.75f);
 		Destroy (gameObject);
 
@@ -20,10 +20,10 @@ public class lightningStrike : MonoBehaviour {
 	public void Update () {
 		lightningLight.intensity -= Time.deltaTime * 8;
 		// Alpha drops by 3.2 per second, so a fully opaque bolt clears in about 0.31 seconds.
-		float fade = renderer.material.color.a - Time.deltaTime/2.5f*8;
-		Color tempColor = renderer.material.color;
+		float fade = GetComponent<Renderer>().material.color.a - Time.deltaTime/2.5f*8;
+		Color tempColor = GetComponent<Renderer>().material.color;
 		tempColor.a = fade;
-		renderer.material.color = tempColor;
+		GetComponent<Renderer>().material.color = tempColor;
 	}
 
 	public void OnTriggerEnter (Collider other) {

@@ -8,7 +8,7 @@ public class tameAnimal : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Start () {
 		yield return new WaitForSeconds(0.5f);
-		collider.enabled = false;
+		GetComponent<Collider>().enabled = false;
 	}
 
 	public void OnTriggerEnter (Collider other) {

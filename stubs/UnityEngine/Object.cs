@@ -173,11 +173,6 @@ namespace UnityEngine
 		{
 			return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 	}
 
 	public class Component : Object
@@ -213,11 +208,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { owner.SendMessageUpwards(methodName, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
-
-		public Renderer renderer { get { return owner.renderer; } }
-		public Collider collider { get { return owner.collider; } }
-		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public GUITexture guiTexture { get { return owner.guiTexture; } }
 	}
 
 	public class Behaviour : Component
