@@ -937,10 +937,10 @@ public class playerControls : MonoBehaviour {
 					other.BroadcastMessage("gotHit",damage,SendMessageOptions.DontRequireReceiver);
 				}
 				// The server or an offline game tells the target directly; a client asks the
-				// server by RPC.
+				// server by RPC, through the target's NetworkView if it has one.
 				if(!Network.isClient) {
 					other.BroadcastMessage("hitByTarget",gameObject,SendMessageOptions.DontRequireReceiver);
-				}else {
+				}else if(other.GetComponent<NetworkView>() != null) {
 					other.GetComponent<NetworkView>().RPC("networkTarget",RPCMode.Server);
 				}
 

@@ -107,4 +107,21 @@ public class NetworkSyncTest : GameTest
 		Assert.True(crate.transform.position.x > 4);
 		Assert.Empty(Debug.errors);
 	}
+
+	[Fact]
+	public void OnAClientTheDeersLungeAtACreatureWithoutAViewRaisesNoError()
+	{
+		Network.peerType = NetworkPeerType.Client;
+		Input.SetJoystickNames("pad");
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer(0);
+		deer.AddComponent<NetworkView>();
+		var rock = Scenes.Box("rock", new Vector3(1.5f, 1, 0.5f), new Vector3(1, 2, 2), true);
+		rock.tag = "Enemy";
+		Seconds(4.5f);
+
+		Creatures.Lunge(deer, rock);
+		Assert.Empty(Debug.errors);
+	}
 }
