@@ -469,6 +469,7 @@ public class playerHealth : MonoBehaviour {
 		if((experience >= (100*grow) && grow < 5) || (experience >= (100*grow) && grow < 6 && gotGame == 1)){
 			BroadcastMessage("growUp",SendMessageOptions.DontRequireReceiver);
 			experience = 0;
+			PlayerPrefs.SetInt("experience" + saveNum,experience);
 		}
 	}
 	

@@ -59,6 +59,23 @@ public class DeerStatsTest : GameTest
 	}
 
 	[Fact]
+	public void GrowingAStageSavesTheExperienceAsStartedAgain()
+	{
+		Input.SetJoystickNames("pad");
+		Scenes.Ground(0, 0);
+		var deer = Scenes.DeerWithStats();
+		PlayerPrefs.SetInt("experience0", 99);
+		var stats = deer.GetComponent<playerHealth>();
+		Seconds(4.5f);
+
+		Input.SetButton("p1jump", true);
+		Step();
+		Assert.Equal(0, stats.experience);
+		Assert.Equal(0, PlayerPrefs.GetInt("experience0"));
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void UnderWaterTheDeerSlowsAndItsOxygenRunsOutThenHurts()
 	{
 		Input.SetJoystickNames("pad");
