@@ -86,8 +86,9 @@ public class playerControls : MonoBehaviour {
 	private bool connected;
 	
 	/// <summary>
-	/// Copies owned by a remote peer disable themselves, so only the owner reads input. Control
-	/// arrives after 4.25 s; the touch GUI objects are looked up only then.
+	/// Copies owned by a remote peer disable themselves, so only the owner reads input, takes the
+	/// camera and resets this machine's saved flags. Control arrives after 4.25 s; the touch GUI
+	/// objects are looked up only then.
 	/// </summary>
 	IEnumerator Start (){
 			// swipeSet 0, also the default when never saved, selects swipe skills; any other value
@@ -106,10 +107,14 @@ public class playerControls : MonoBehaviour {
 				enabled = false;
 			}
 			saveNum = PlayerPrefs.GetInt("saveNum");
-			PlayerPrefs.SetInt("isCarnivore" + saveNum,0);
+			if(enabled) {
+				PlayerPrefs.SetInt("isCarnivore" + saveNum,0);
+			}
 			Input.multiTouchEnabled = true;
 			GameObject cam = GameObject.Find("001 - Camera/Gameplay Camera");
-			cam.SendMessage("getTarget",transform,SendMessageOptions.DontRequireReceiver);
+			if(enabled) {
+				cam.SendMessage("getTarget",transform,SendMessageOptions.DontRequireReceiver);
+			}
 			origSpeed = runSpeed;
 
 			controller = (CharacterController)GetComponent(typeof(CharacterController));
@@ -120,8 +125,10 @@ public class playerControls : MonoBehaviour {
 			transform.tag = "Player";
 			checkDeerStats();
 			addPower();
-			PlayerPrefs.SetInt("luck" + saveNum,0);
-			PlayerPrefs.SetInt("killedInSpikes" + saveNum,0);
+			if(enabled) {
+				PlayerPrefs.SetInt("luck" + saveNum,0);
+				PlayerPrefs.SetInt("killedInSpikes" + saveNum,0);
+			}
 			
 			joyOut = GameObject.Find("GUI/joystickouter");
 			joyIn = GameObject.Find("GUI/joystickinner");

@@ -124,4 +124,26 @@ public class NetworkSyncTest : GameTest
 		Creatures.Lunge(deer, rock);
 		Assert.Empty(Debug.errors);
 	}
+
+	[Fact]
+	public void APartnersDeerJoiningLaterLeavesThisMachinesLuckAndSpikesFlag()
+	{
+		Network.peerType = NetworkPeerType.Server;
+		Input.SetJoystickNames("pad");
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		Scenes.Deer(0).AddComponent<NetworkView>();
+		Seconds(4.5f);
+		// This machine's deer has a clover's luck and was killed in spikes.
+		PlayerPrefs.SetInt("luck0", 3);
+		PlayerPrefs.SetInt("killedInSpikes0", 1);
+
+		var copy = Scenes.Deer(4);
+		copy.AddComponent<NetworkView>().isMine = false;
+		Seconds(4.5f);
+		Assert.False(copy.GetComponent<playerControls>().enabled);
+		Assert.Equal(3, PlayerPrefs.GetInt("luck0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("killedInSpikes0"));
+		Assert.Empty(Debug.errors);
+	}
 }
