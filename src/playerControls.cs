@@ -101,6 +101,10 @@ public class playerControls : MonoBehaviour {
 				usingButton = true;
 			}
 
+			// A Mac reads the d-pad as buttons 7 and 8, Windows and Linux as an axis of their own.
+			usingMac = Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor;
+			usingWindows = Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor;
+			usingLinux = Application.platform == RuntimePlatform.LinuxPlayer;
 			StartCoroutine(CheckForControllers());
 
 			if((Network.isServer || Network.isClient) && !GetComponent<NetworkView>().isMine) {
@@ -393,8 +397,8 @@ public class playerControls : MonoBehaviour {
 								goTime = 0;
 							}
 						}
-						// With a gamepad connected, all axes at zero also count as a release, unless a key is held.
-						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right")))) {
+						// With a gamepad connected, all axes at zero also count as a release, unless a key or a Mac's d-pad is held.
+						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right") && !(usingMac && (Input.GetKey(KeyCode.Joystick1Button7) || Input.GetKey(KeyCode.Joystick1Button8)))))) {
 							if(vel.x != 0) {
 								soundPlaying = false;
 								runCounter = 0;

@@ -50,6 +50,33 @@ public class DeerMovementTest : GameTest
 		Assert.Empty(Debug.errors);
 	}
 
+	[Fact]
+	public void TheDeerWalksOnThePadsDpadOnAMacAndOnWindows()
+	{
+		Input.SetJoystickNames("pad");
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		// A Mac reads the d-pad's right as button 8, Windows as its own axis.
+		var platforms = new (RuntimePlatform platform, System.Action<bool> hold)[] {
+			(RuntimePlatform.OSXPlayer, down => Input.SetKey(KeyCode.Joystick1Button8, down)),
+			(RuntimePlatform.WindowsPlayer, down => Input.SetAxis("win-dpad-horiz", down ? 1 : 0)) };
+		foreach (var (platform, hold) in platforms)
+		{
+			Application.platform = platform;
+			var deer = Scenes.Deer();
+			var controller = deer.GetComponent<CharacterController>();
+			Seconds(4.5f);
+			hold(true);
+			Step(30);
+			Assert.True(controller.velocity.x > 10);
+			hold(false);
+			Step(20);
+			Assert.Equal(0f, controller.velocity.x, 1);
+			Object.Destroy(deer);
+		}
+		Assert.Empty(Debug.errors);
+	}
+
 	static void Fingers(params (float x, float y, TouchPhase phase)[] fingers)
 	{
 		var touches = new Touch[fingers.Length];

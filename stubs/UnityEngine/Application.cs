@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
+
 	public static class Application
 	{
 		public static string loadedLevelName = "";
@@ -15,6 +17,14 @@ namespace UnityEngine
 		public static Action<string> onLoadLevel;
 		// stand-in: true once Application.Quit has run.
 		public static bool hasQuit;
+		// stand-in: the platform the game runs on, this machine's unless the host sets another.
+		public static RuntimePlatform platform = ThisMachine();
+
+		static RuntimePlatform ThisMachine()
+		{
+			if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
+			return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
+		}
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void Quit()
@@ -46,6 +56,7 @@ namespace UnityEngine
 			loadedLevel = 0;
 			hasQuit = false;
 			onLoadLevel = null;
+			platform = ThisMachine();
 		}
 	}
 
