@@ -650,6 +650,12 @@ public class playerControls : MonoBehaviour {
 															StartCoroutine(setRazor());
 														}
 													}
+													// A swipe that fires no attack clears the direction it set, so the stick or keys set it
+													// again with its speed.
+													if(!isAttacking) {
+														left = false;
+														right = false;
+													}
 												}
 												
 											}

@@ -141,6 +141,32 @@ public class DeerMovementTest : GameTest
 	}
 
 	[Fact]
+	public void AfterASwipeThatFiresNothingTheStickStillWalksTheDeer()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		// In the air and without the dash, a swipe to the left fires no attack.
+		Input.SetButton("key1jump", true);
+		Step();
+		Input.SetButton("key1jump", false);
+		Step(5);
+		Fingers((700, 400, TouchPhase.Began));
+		Fingers((600, 400, TouchPhase.Ended));
+		Input.SetTouches();
+		Seconds(1.5f);
+		Assert.True(controller.isGrounded);
+
+		Fingers((200, 150, TouchPhase.Began));
+		Fingers((140, 150, TouchPhase.Moved));
+		Step(30);
+		Assert.Equal(-11f, controller.velocity.x, 1);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void WithoutTheDoubleJumpASecondPressInTheAirDoesNothing()
 	{
 		Scenes.GameGui();
