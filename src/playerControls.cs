@@ -663,12 +663,14 @@ public class playerControls : MonoBehaviour {
 									}
 								}
 								if(usingButton) {
+									bool onSkillButton = false;
 									foreach(Touch touch in Input.touches) {
 										if(touch.position.x > Screen.width/6*5) {
 											if(touch.position.y > Screen.height/4) {
 												if(touch.position.y < Screen.height/5*3) {
+													onSkillButton = true;
 													// The latch makes a held touch fire the skill once.
-													// It clears when that touch ends.
+													// It clears when that touch ends, or when no touch is on the button.
 													if(!didSkillButton) {
 														didSkillButton = true;
 														Color skillColor = skillButton.GetComponent<GUITexture>().color;
@@ -698,6 +700,9 @@ public class playerControls : MonoBehaviour {
 												}
 											}
 										}
+									}
+									if(!onSkillButton) {
+										didSkillButton = false;
 									}
 								}
 							}

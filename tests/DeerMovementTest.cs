@@ -167,6 +167,31 @@ public class DeerMovementTest : GameTest
 	}
 
 	[Fact]
+	public void TheSkillButtonFiresAgainAfterAFingerSlidOffIt()
+	{
+		PlayerPrefs.SetInt("swipeSet", 1);
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		Fingers((200, 150, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Moved));
+		Step(30);
+
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 300, TouchPhase.Began));
+		Assert.True(controller.velocity.x > 15);
+		Fingers((260, 150, TouchPhase.Stationary), (900, 300, TouchPhase.Moved));
+		Fingers((260, 150, TouchPhase.Stationary), (900, 300, TouchPhase.Ended));
+		Fingers((260, 150, TouchPhase.Stationary));
+		Step(30);
+		Assert.Equal(11f, controller.velocity.x, 1);
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 300, TouchPhase.Began));
+		Assert.True(controller.velocity.x > 15);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void WithoutTheDoubleJumpASecondPressInTheAirDoesNothing()
 	{
 		Scenes.GameGui();
