@@ -676,22 +676,24 @@ public class playerControls : MonoBehaviour {
 														Color skillColor = skillButton.GetComponent<GUITexture>().color;
 														skillColor.a = .25f;
 														skillButton.GetComponent<GUITexture>().color = skillColor;
-														if(left || right) {
-															didSkillButton = true;
-															if(energy >= 3 && dashPower != 0) {
+														if(!isAttacking && !isToad) {
+															if(left || right) {
+																didSkillButton = true;
+																if(energy >= 3 && dashPower != 0) {
+																	GetComponent<AudioSource>().PlayOneShot(dashSound);
+																	isAttacking = true;
+																	StartCoroutine(setDash());
+																}
+																if(energy >= 2 && dashPower == 0 && controller.isGrounded) {
+																	GetComponent<AudioSource>().PlayOneShot(dashSound);
+																	isAttacking = true;
+																	StartCoroutine(setSmallAttack());
+																}
+															}else if(energy >= 2 && !controller.isGrounded && razorPower != 0){
 																GetComponent<AudioSource>().PlayOneShot(dashSound);
 																isAttacking = true;
-																StartCoroutine(setDash());
+																StartCoroutine(setRazor());
 															}
-															if(energy >= 2 && dashPower == 0 && controller.isGrounded) {
-																GetComponent<AudioSource>().PlayOneShot(dashSound);
-																isAttacking = true;
-																StartCoroutine(setSmallAttack());
-															}
-														}else if(energy >= 2 && !controller.isGrounded && razorPower != 0){
-															GetComponent<AudioSource>().PlayOneShot(dashSound);
-															isAttacking = true;
-															StartCoroutine(setRazor());
 														}
 													}
 													if(touch.phase == TouchPhase.Ended) {
