@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using OuyaSDK;
@@ -24,6 +25,8 @@ public class antlerLight : MonoBehaviour {
 	private int lightPower;
 
 	private int saveNum;
+
+	private List<Collider> scaredEnemies = new List<Collider>();
 
 	public virtual void  Start (){
 		saveNum = PlayerPrefs.GetInt("saveNum");
@@ -80,6 +83,7 @@ public class antlerLight : MonoBehaviour {
 	public virtual void  OnTriggerEnter ( Collider other  ){
 		if(other.tag == "Enemy" && isOn){
 			other.BroadcastMessage("scaredAway", SendMessageOptions.DontRequireReceiver);
+			scaredEnemies.Add(other);
 		}
 	}
 
@@ -92,6 +96,7 @@ public class antlerLight : MonoBehaviour {
 	public virtual void  OnTriggerExit ( Collider other  ){
 		if(other.tag == "Enemy" && isOn){
 			other.BroadcastMessage("scaredEnd", SendMessageOptions.DontRequireReceiver);
+			scaredEnemies.Remove(other);
 		}
 	}
 
@@ -130,8 +135,15 @@ public class antlerLight : MonoBehaviour {
 		newVolume = 0;
 		goTime = 0;
 		
-		// Disabling the collider stops trigger messages while the light is off.
+		// Disabling the collider stops trigger messages while the light is off. The enemies still
+		// in the light get no exit, so they are let go here.
 		GetComponent<Collider>().enabled = false;
+		foreach(Collider enemy in scaredEnemies){
+			if(enemy != null){
+				enemy.BroadcastMessage("scaredEnd", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		scaredEnemies.Clear();
 
 		BroadcastMessage("turnOffFlare", SendMessageOptions.DontRequireReceiver);
 		lightParticles.GetComponent<ParticleSystem>().Stop();

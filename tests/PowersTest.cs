@@ -380,6 +380,12 @@ public class PowersTest : GameTest
 		// It turns round, slowing first, and runs out of the light.
 		Seconds(1);
 		Assert.True(PowerLevel.Gap(fox) > gap + 0.5f);
+		// Out of the light it comes back, and is scared again as it enters. Put out then, the light
+		// lets it go, and it chases the deer again.
+		Assert.True(Creatures.Until(() => PowerLevel.Gap(fox) < 5, 2));
+		Input.SetButton("p1power", false);
+		Seconds(2);
+		Assert.True(PowerLevel.Gap(fox) < 4);
 		Assert.Empty(Debug.errors);
 	}
 
