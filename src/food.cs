@@ -101,6 +101,8 @@ public class food : MonoBehaviour {
 			var isCarn = PlayerPrefs.GetInt("isCarnivore"+saveNum);
 			// Carnivores cannot eat this, and the food stays.
 			if(isCarn == 0){
+				// One meal per food: the other eat inputs of this frame find it eaten.
+				canEat = false;
 				var foodAchieve = PlayerPrefs.GetInt("foodAchieve"+saveNum) + 1;
 				PlayerPrefs.SetInt("foodAchieve"+saveNum,foodAchieve);
 				// Checked on every meal from 100 on; checkFoodAchieve's flag makes the unlock
