@@ -31,10 +31,13 @@ public class growingPlant : MonoBehaviour {
 		depthPos.z = Random.Range(-0.05f,0.05f);
 		transform.position = depthPos;
 		// The raycast runs after the platform is spawned, so a plant with nothing below is
-		// destroyed and its platform stays.
+		// destroyed with its platform.
 		if(Physics.Raycast (transform.position, -transform.up, out hit) == true){
 			//fine
 		} else {
+			if(targetPlatform != null){
+				Destroy(targetPlatform);
+			}
 			Destroy(gameObject);
 		}
 	}
