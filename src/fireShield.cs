@@ -79,6 +79,7 @@ public class fireShield : MonoBehaviour
 		goTime = 0f;
 		base.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
 		isGrowing = true;
+		isShrinking = false;
 	}
 
 	public virtual void Main()
