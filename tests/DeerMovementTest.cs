@@ -179,14 +179,14 @@ public class DeerMovementTest : GameTest
 		Fingers((260, 150, TouchPhase.Moved));
 		Step(30);
 
-		Fingers((260, 150, TouchPhase.Stationary), (1200, 300, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 250, TouchPhase.Began));
 		Assert.True(controller.velocity.x > 15);
-		Fingers((260, 150, TouchPhase.Stationary), (900, 300, TouchPhase.Moved));
-		Fingers((260, 150, TouchPhase.Stationary), (900, 300, TouchPhase.Ended));
+		Fingers((260, 150, TouchPhase.Stationary), (700, 250, TouchPhase.Moved));
+		Fingers((260, 150, TouchPhase.Stationary), (700, 250, TouchPhase.Ended));
 		Fingers((260, 150, TouchPhase.Stationary));
 		Step(30);
 		Assert.Equal(11f, controller.velocity.x, 1);
-		Fingers((260, 150, TouchPhase.Stationary), (1200, 300, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 250, TouchPhase.Began));
 		Assert.True(controller.velocity.x > 15);
 		Assert.Empty(Debug.errors);
 	}
