@@ -86,8 +86,9 @@ public class playerControls : MonoBehaviour {
 	private bool connected;
 	
 	/// <summary>
-	/// Copies owned by a remote peer disable themselves, so only the owner reads input. Control
-	/// arrives after 4.25 s; the touch GUI objects are looked up only then.
+	/// Copies owned by a remote peer disable themselves, so only the owner reads input, takes the
+	/// camera and resets this machine's saved flags. Control arrives after 4.25 s; the touch GUI
+	/// objects are looked up only then.
 	/// </summary>
 	IEnumerator Start (){
 			// swipeSet 0, also the default when never saved, selects swipe skills; any other value
@@ -100,16 +101,24 @@ public class playerControls : MonoBehaviour {
 				usingButton = true;
 			}
 
+			// A Mac reads the d-pad as buttons 7 and 8, Windows and Linux as an axis of their own.
+			usingMac = Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor;
+			usingWindows = Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor;
+			usingLinux = Application.platform == RuntimePlatform.LinuxPlayer;
 			StartCoroutine(CheckForControllers());
 
 			if((Network.isServer || Network.isClient) && !GetComponent<NetworkView>().isMine) {
 				enabled = false;
 			}
 			saveNum = PlayerPrefs.GetInt("saveNum");
-			PlayerPrefs.SetInt("isCarnivore" + saveNum,0);
+			if(enabled) {
+				PlayerPrefs.SetInt("isCarnivore" + saveNum,0);
+			}
 			Input.multiTouchEnabled = true;
 			GameObject cam = GameObject.Find("001 - Camera/Gameplay Camera");
-			cam.SendMessage("getTarget",transform,SendMessageOptions.DontRequireReceiver);
+			if(enabled) {
+				cam.SendMessage("getTarget",transform,SendMessageOptions.DontRequireReceiver);
+			}
 			origSpeed = runSpeed;
 
 			controller = (CharacterController)GetComponent(typeof(CharacterController));
@@ -120,8 +129,10 @@ public class playerControls : MonoBehaviour {
 			transform.tag = "Player";
 			checkDeerStats();
 			addPower();
-			PlayerPrefs.SetInt("luck" + saveNum,0);
-			PlayerPrefs.SetInt("killedInSpikes" + saveNum,0);
+			if(enabled) {
+				PlayerPrefs.SetInt("luck" + saveNum,0);
+				PlayerPrefs.SetInt("killedInSpikes" + saveNum,0);
+			}
 			
 			joyOut = GameObject.Find("GUI/joystickouter");
 			joyIn = GameObject.Find("GUI/joystickinner");
@@ -386,8 +397,8 @@ public class playerControls : MonoBehaviour {
 								goTime = 0;
 							}
 						}
-						// With a gamepad connected, all axes at zero also count as a release, unless a key is held.
-						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right")))) {
+						// With a gamepad connected, all axes at zero also count as a release, unless a key or a Mac's d-pad is held.
+						if(Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || ((Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right") && !(usingMac && (Input.GetKey(KeyCode.Joystick1Button7) || Input.GetKey(KeyCode.Joystick1Button8)))))) {
 							if(vel.x != 0) {
 								soundPlaying = false;
 								runCounter = 0;
@@ -639,6 +650,12 @@ public class playerControls : MonoBehaviour {
 															StartCoroutine(setRazor());
 														}
 													}
+													// A swipe that fires no attack clears the direction it set, so the stick or keys set it
+													// again with its speed.
+													if(!isAttacking) {
+														left = false;
+														right = false;
+													}
 												}
 												
 											}
@@ -646,33 +663,37 @@ public class playerControls : MonoBehaviour {
 									}
 								}
 								if(usingButton) {
+									bool onSkillButton = false;
 									foreach(Touch touch in Input.touches) {
 										if(touch.position.x > Screen.width/6*5) {
 											if(touch.position.y > Screen.height/4) {
 												if(touch.position.y < Screen.height/5*3) {
+													onSkillButton = true;
 													// The latch makes a held touch fire the skill once.
-													// It clears when that touch ends.
+													// It clears when that touch ends, or when no touch is on the button.
 													if(!didSkillButton) {
 														didSkillButton = true;
 														Color skillColor = skillButton.GetComponent<GUITexture>().color;
 														skillColor.a = .25f;
 														skillButton.GetComponent<GUITexture>().color = skillColor;
-														if(left || right) {
-															didSkillButton = true;
-															if(energy >= 3 && dashPower != 0) {
+														if(!isAttacking && !isToad) {
+															if(left || right) {
+																didSkillButton = true;
+																if(energy >= 3 && dashPower != 0) {
+																	GetComponent<AudioSource>().PlayOneShot(dashSound);
+																	isAttacking = true;
+																	StartCoroutine(setDash());
+																}
+																if(energy >= 2 && dashPower == 0 && controller.isGrounded) {
+																	GetComponent<AudioSource>().PlayOneShot(dashSound);
+																	isAttacking = true;
+																	StartCoroutine(setSmallAttack());
+																}
+															}else if(energy >= 2 && !controller.isGrounded && razorPower != 0){
 																GetComponent<AudioSource>().PlayOneShot(dashSound);
 																isAttacking = true;
-																StartCoroutine(setDash());
+																StartCoroutine(setRazor());
 															}
-															if(energy >= 2 && dashPower == 0 && controller.isGrounded) {
-																GetComponent<AudioSource>().PlayOneShot(dashSound);
-																isAttacking = true;
-																StartCoroutine(setSmallAttack());
-															}
-														}else if(energy >= 2 && !controller.isGrounded && razorPower != 0){
-															GetComponent<AudioSource>().PlayOneShot(dashSound);
-															isAttacking = true;
-															StartCoroutine(setRazor());
 														}
 													}
 													if(touch.phase == TouchPhase.Ended) {
@@ -681,6 +702,9 @@ public class playerControls : MonoBehaviour {
 												}
 											}
 										}
+									}
+									if(!onSkillButton) {
+										didSkillButton = false;
 									}
 								}
 							}
@@ -937,10 +961,10 @@ public class playerControls : MonoBehaviour {
 					other.BroadcastMessage("gotHit",damage,SendMessageOptions.DontRequireReceiver);
 				}
 				// The server or an offline game tells the target directly; a client asks the
-				// server by RPC.
+				// server by RPC, through the target's NetworkView if it has one.
 				if(!Network.isClient) {
 					other.BroadcastMessage("hitByTarget",gameObject,SendMessageOptions.DontRequireReceiver);
-				}else {
+				}else if(other.GetComponent<NetworkView>() != null) {
 					other.GetComponent<NetworkView>().RPC("networkTarget",RPCMode.Server);
 				}
 

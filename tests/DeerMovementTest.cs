@@ -50,6 +50,33 @@ public class DeerMovementTest : GameTest
 		Assert.Empty(Debug.errors);
 	}
 
+	[Fact]
+	public void TheDeerWalksOnThePadsDpadOnAMacAndOnWindows()
+	{
+		Input.SetJoystickNames("pad");
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		// A Mac reads the d-pad's right as button 8, Windows as its own axis.
+		var platforms = new (RuntimePlatform platform, System.Action<bool> hold)[] {
+			(RuntimePlatform.OSXPlayer, down => Input.SetKey(KeyCode.Joystick1Button8, down)),
+			(RuntimePlatform.WindowsPlayer, down => Input.SetAxis("win-dpad-horiz", down ? 1 : 0)) };
+		foreach (var (platform, hold) in platforms)
+		{
+			Application.platform = platform;
+			var deer = Scenes.Deer();
+			var controller = deer.GetComponent<CharacterController>();
+			Seconds(4.5f);
+			hold(true);
+			Step(30);
+			Assert.True(controller.velocity.x > 10);
+			hold(false);
+			Step(20);
+			Assert.Equal(0f, controller.velocity.x, 1);
+			Object.Destroy(deer);
+		}
+		Assert.Empty(Debug.errors);
+	}
+
 	static void Fingers(params (float x, float y, TouchPhase phase)[] fingers)
 	{
 		var touches = new Touch[fingers.Length];
@@ -110,6 +137,57 @@ public class DeerMovementTest : GameTest
 		Assert.True(controller.velocity.y < 5);
 		Fingers((260, 150, TouchPhase.Stationary), (1200, 100, TouchPhase.Began));
 		Assert.True(controller.velocity.y > 10);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void AfterASwipeThatFiresNothingTheStickStillWalksTheDeer()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		// In the air and without the dash, a swipe to the left fires no attack.
+		Input.SetButton("key1jump", true);
+		Step();
+		Input.SetButton("key1jump", false);
+		Step(5);
+		Fingers((700, 400, TouchPhase.Began));
+		Fingers((600, 400, TouchPhase.Ended));
+		Input.SetTouches();
+		Seconds(1.5f);
+		Assert.True(controller.isGrounded);
+
+		Fingers((200, 150, TouchPhase.Began));
+		Fingers((140, 150, TouchPhase.Moved));
+		Step(30);
+		Assert.Equal(-11f, controller.velocity.x, 1);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void TheSkillButtonFiresAgainAfterAFingerSlidOffIt()
+	{
+		PlayerPrefs.SetInt("swipeSet", 1);
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var deer = Scenes.Deer();
+		var controller = deer.GetComponent<CharacterController>();
+		Seconds(4.5f);
+		Fingers((200, 150, TouchPhase.Began));
+		Fingers((260, 150, TouchPhase.Moved));
+		Step(30);
+
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 250, TouchPhase.Began));
+		Assert.True(controller.velocity.x > 15);
+		Fingers((260, 150, TouchPhase.Stationary), (700, 250, TouchPhase.Moved));
+		Fingers((260, 150, TouchPhase.Stationary), (700, 250, TouchPhase.Ended));
+		Fingers((260, 150, TouchPhase.Stationary));
+		Step(30);
+		Assert.Equal(11f, controller.velocity.x, 1);
+		Fingers((260, 150, TouchPhase.Stationary), (1200, 250, TouchPhase.Began));
+		Assert.True(controller.velocity.x > 15);
 		Assert.Empty(Debug.errors);
 	}
 
