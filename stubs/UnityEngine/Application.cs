@@ -57,6 +57,8 @@ namespace UnityEngine
 			hasQuit = false;
 			onLoadLevel = null;
 			platform = ThisMachine();
+			Screen.width = 1280;
+			Screen.height = 720;
 		}
 	}
 
