@@ -3,46 +3,48 @@ using Xunit;
 
 public class DeerMovementTest : GameTest
 {
+	/// <summary>The GUI, the ground and the deer standing on it once its control has come; returns its controller.</summary>
+	static CharacterController StandingDeer()
+	{
+		Scenes.GameGui();
+		Scenes.Ground(0, 0);
+		var controller = Scenes.Deer().GetComponent<CharacterController>();
+		Seconds(4.5f);
+		return controller;
+	}
+
 	[Fact]
 	public void TheDeerJumpsOnThePadAndLandsOnTheGround()
 	{
 		Input.SetJoystickNames("pad");
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
-		var controller = deer.GetComponent<CharacterController>();
-		Seconds(4.5f);
+		var controller = StandingDeer();
 		Assert.True(controller.isGrounded);
-		Assert.Equal(1f, deer.transform.position.y, 2);
+		Assert.Equal(1f, controller.transform.position.y, 2);
 
 		Input.SetButton("p1jump", true);
 		Step(10);
 		Assert.False(controller.isGrounded);
-		Assert.True(deer.transform.position.y > 2);
+		Assert.True(controller.transform.position.y > 2);
 		Input.SetButton("p1jump", false);
 		Seconds(2);
 		Assert.True(controller.isGrounded);
-		Assert.Equal(1f, deer.transform.position.y, 2);
+		Assert.Equal(1f, controller.transform.position.y, 2);
 		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]
 	public void TheDeerWalksOnTheKeysWithAndWithoutAPad()
 	{
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
-		var controller = deer.GetComponent<CharacterController>();
-		Seconds(4.5f);
+		var controller = StandingDeer();
 		foreach (var pad in new[] { new string[0], new[] { "pad" } })
 		{
 			Input.SetJoystickNames(pad);
 			Seconds(2.5f); // the deer polls the pads every 2 s
-			float x = deer.transform.position.x;
+			float x = controller.transform.position.x;
 			Input.SetButton("key1right", true);
 			Step(30);
 			Assert.True(controller.velocity.x > 10);
-			Assert.True(deer.transform.position.x > x + 3);
+			Assert.True(controller.transform.position.x > x + 3);
 			Input.SetButton("key1right", false);
 			Step(20);
 			Assert.Equal(0f, controller.velocity.x, 1);
@@ -143,11 +145,7 @@ public class DeerMovementTest : GameTest
 	[Fact]
 	public void AfterASwipeThatFiresNothingTheStickStillWalksTheDeer()
 	{
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
-		var controller = deer.GetComponent<CharacterController>();
-		Seconds(4.5f);
+		var controller = StandingDeer();
 		// In the air and without the dash, a swipe to the left fires no attack.
 		Input.SetButton("key1jump", true);
 		Step();
@@ -170,11 +168,7 @@ public class DeerMovementTest : GameTest
 	public void TheSkillButtonFiresAgainAfterAFingerSlidOffIt()
 	{
 		PlayerPrefs.SetInt("swipeSet", 1);
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
-		var controller = deer.GetComponent<CharacterController>();
-		Seconds(4.5f);
+		var controller = StandingDeer();
 		Fingers((200, 150, TouchPhase.Began));
 		Fingers((260, 150, TouchPhase.Moved));
 		Step(30);
@@ -194,11 +188,7 @@ public class DeerMovementTest : GameTest
 	[Fact]
 	public void WithoutTheDoubleJumpASecondPressInTheAirDoesNothing()
 	{
-		Scenes.GameGui();
-		Scenes.Ground(0, 0);
-		var deer = Scenes.Deer();
-		var controller = deer.GetComponent<CharacterController>();
-		Seconds(4.5f);
+		var controller = StandingDeer();
 		Input.SetButton("key1jump", true);
 		Step();
 		Input.SetButton("key1jump", false);
