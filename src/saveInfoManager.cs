@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -28,10 +27,6 @@ public class saveInfoManager : MonoBehaviour
 	public GUIText warningInfo;
 
 	private int saveType;
-
-	public saveInfoManager()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -98,74 +93,72 @@ public class saveInfoManager : MonoBehaviour
 
 	public virtual void updateInfo()
 	{
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("choseHuman", saveType));
-		int num2 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", saveType));
+		int choseHuman = PlayerPrefs.GetInt("choseHuman" + saveType);
+		int playerBlock = PlayerPrefs.GetInt("playerBlock" + saveType);
 		// A block of 0 or -1, or choseHuman set, counts as an empty slot.
-		if (num2 != 0 && num2 != -1 && num != 1)
+		if (playerBlock != 0 && playerBlock != -1 && choseHuman != 1)
 		{
 			saveNum.text = transform.name;
-			int num3 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveType));
-			if (num3 == 0)
+			int deerType = PlayerPrefs.GetInt("deerType" + saveType);
+			if (deerType == 0)
 			{
 				growthText.text = "Fawn";
 			}
-			if (num3 == 1)
+			if (deerType == 1)
 			{
 				growthText.text = "Young Teen";
 			}
-			if (num3 == 2)
+			if (deerType == 2)
 			{
 				growthText.text = "Teen";
 			}
-			if (num3 == 3)
+			if (deerType == 3)
 			{
 				growthText.text = "Young Adult";
 			}
-			if (num3 == 4)
+			if (deerType == 4)
 			{
 				growthText.text = "Adult";
 			}
-			if (num3 == 5)
+			if (deerType == 5)
 			{
 				growthText.text = "Elder";
 			}
 			// deerType indexes deerTextures directly, so the array needs one texture per stage
 			// 0..5.
-			deerImage.texture = deerTextures[(int)num3];
+			deerImage.texture = deerTextures[deerType];
 			// Progress uses questNum - 1 clamped at 0 over 13 quests, e.g. questNum 7 gives 6/13 =
 			// 46%.
-			float num4 = (float)(PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveType)) - 1);
-			if (num4 < 0f)
+			float questsDone = PlayerPrefs.GetInt("questNum" + saveType) - 1;
+			if (questsDone < 0f)
 			{
-				num4 = 0f;
+				questsDone = 0f;
 			}
-			int num5 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameFinished", saveType));
-			if (num5 == 0)
+			int gameFinished = PlayerPrefs.GetInt("gameFinished" + saveType);
+			if (gameFinished == 0)
 			{
-				float f = num4 / 13f * 100f;
-				int num6 = Mathf.RoundToInt(f);
-				progressText.text = RuntimeServices.op_Addition(num6.ToString(), "% Complete");
+				progressText.text = Mathf.RoundToInt(questsDone / 13f * 100f) + "% Complete";
 			}
 			else
 			{
 				progressText.text = "100% Complete";
 			}
-			int num7 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("days", saveType));
+			int days = PlayerPrefs.GetInt("days" + saveType);
 			// Singular only for exactly 1; 0 shows "0 Days".
-			if (num7 == 1)
+			if (days == 1)
 			{
-				dayText.text = RuntimeServices.op_Addition(num7.ToString(), " Day");
+				dayText.text = days.ToString() + " Day";
 			}
 			else
 			{
-				dayText.text = RuntimeServices.op_Addition(num7.ToString(), " Days");
+				dayText.text = days.ToString() + " Days";
 			}
-			int num8 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", saveType));
-			if (num8 == 0)
+			int gameMode = PlayerPrefs.GetInt("gameMode" + saveType);
+			if (gameMode == 0)
 			{
 				gameTypeText.text = "Hardcore Mode";
 			}
-			if (num8 == 1)
+			if (gameMode == 1)
 			{
 				gameTypeText.text = "Normal Mode";
 			}
