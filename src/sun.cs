@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript;
 using UnityScript.Lang;
 
@@ -27,7 +24,7 @@ public class sun : MonoBehaviour
 		maxHeight = 20f;
 	}
 
-	public new virtual void Start()
+	public virtual void Start()
 	{
 		saveNum = PlayerPrefs.GetInt("saveNum");
 		float savedY = default(float);
@@ -36,7 +33,7 @@ public class sun : MonoBehaviour
 		if (!invert)
 		{
 			// Keys are suffixed with the save slot so each slot keeps its own sun and moon state.
-			savedY = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("sunPos", saveNum));
+			savedY = PlayerPrefs.GetFloat("sunPos" + saveNum);
 			// A stored zero is treated as nothing saved, so a real position of exactly zero is not
 			// restored.
 			if (savedY != 0)
@@ -45,22 +42,22 @@ public class sun : MonoBehaviour
 				localPosition.y = savedY;
 				transform.localPosition = localPosition;
 			}
-			goTime = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("sunGoTime", saveNum));
-			dayText = PlayerPrefs.GetString(RuntimeServices.op_Addition("sunDay", saveNum));
-			nightText = PlayerPrefs.GetString(RuntimeServices.op_Addition("sunNight", saveNum));
+			goTime = PlayerPrefs.GetFloat("sunGoTime" + saveNum);
+			dayText = PlayerPrefs.GetString("sunDay" + saveNum);
+			nightText = PlayerPrefs.GetString("sunNight" + saveNum);
 		}
 		else
 		{
-			savedY = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("moonPos", saveNum));
+			savedY = PlayerPrefs.GetFloat("moonPos" + saveNum);
 			if (savedY != 0)
 			{
 				Vector3 localPosition = transform.localPosition;
 				localPosition.y = savedY;
 				transform.localPosition = localPosition;
 			}
-			goTime = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("moonGoTime", saveNum));
-			dayText = PlayerPrefs.GetString(RuntimeServices.op_Addition("moonDay", saveNum));
-			nightText = PlayerPrefs.GetString(RuntimeServices.op_Addition("moonNight", saveNum));
+			goTime = PlayerPrefs.GetFloat("moonGoTime" + saveNum);
+			dayText = PlayerPrefs.GetString("moonDay" + saveNum);
+			nightText = PlayerPrefs.GetString("moonNight" + saveNum);
 		}
 		// Flags are saved as bool.ToString text; any other string, including a missing key, leaves
 		// the flag at its default false.
@@ -124,17 +121,17 @@ public class sun : MonoBehaviour
 		{
 			if (!invert)
 			{
-				PlayerPrefs.SetFloat(RuntimeServices.op_Addition("sunPos", saveNum), transform.localPosition.y);
-				PlayerPrefs.SetFloat(RuntimeServices.op_Addition("sunGoTime", saveNum), goTime);
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("sunDay", saveNum), doingDay.ToString());
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("sunNight", saveNum), doingNight.ToString());
+				PlayerPrefs.SetFloat("sunPos" + saveNum, transform.localPosition.y);
+				PlayerPrefs.SetFloat("sunGoTime" + saveNum, goTime);
+				PlayerPrefs.SetString("sunDay" + saveNum, doingDay.ToString());
+				PlayerPrefs.SetString("sunNight" + saveNum, doingNight.ToString());
 			}
 			else
 			{
-				PlayerPrefs.SetFloat(RuntimeServices.op_Addition("moonPos", saveNum), transform.localPosition.y);
-				PlayerPrefs.SetFloat(RuntimeServices.op_Addition("moonGoTime", saveNum), goTime);
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("moonDay", saveNum), doingDay.ToString());
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("moonNight", saveNum), doingNight.ToString());
+				PlayerPrefs.SetFloat("moonPos" + saveNum, transform.localPosition.y);
+				PlayerPrefs.SetFloat("moonGoTime" + saveNum, goTime);
+				PlayerPrefs.SetString("moonDay" + saveNum, doingDay.ToString());
+				PlayerPrefs.SetString("moonNight" + saveNum, doingNight.ToString());
 			}
 			posCounter = 0;
 		}
