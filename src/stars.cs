@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript;
 using UnityScript.Lang;
 
@@ -16,7 +14,7 @@ public class stars : MonoBehaviour
 		speed = 32f;
 	}
 
-	public new virtual void Start()
+	public virtual void Start()
 	{
 	}
 
