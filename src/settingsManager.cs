@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class settingsManager : MonoBehaviour
@@ -19,10 +18,6 @@ public class settingsManager : MonoBehaviour
 
 	private float volumeSet;
 
-	public settingsManager()
-	{
-	}
-
 	public virtual void Start()
 	{
 		dofEffect = (DepthOfFieldScatter)GetComponent(typeof(DepthOfFieldScatter));
@@ -32,7 +27,7 @@ public class settingsManager : MonoBehaviour
 		vignetteEffect = (ScreenOverlay)GetComponent(typeof(ScreenOverlay));
 		grainEffect = (NoiseAndGrain)GetComponent(typeof(NoiseAndGrain));
 		volumeSet = PlayerPrefs.GetFloat("volumeSet");
-		if (!RuntimeServices.EqualityOperator(typeof(AudioListener), null))
+		if (typeof(AudioListener) != null)
 		{
 			updateVolume(volumeSet);
 		}
