@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Back button on the options screen. Pressing it darkens the button, and releasing it over the
@@ -10,8 +9,6 @@ using Boo.Lang.Runtime;
 public class optionsBackMouse : MonoBehaviour
 {
     private bool over;
-
-    public optionsBackMouse() { }
 
     public virtual void OnMouseEnter()
     {
@@ -28,15 +25,15 @@ public class optionsBackMouse : MonoBehaviour
         // The pressed colour doubles as a flag: release only restores the normal colour if the
         // press began over this button.
         if (Input.GetMouseButtonDown(0) && over)
-            ((Component)this).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+            GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
         if (Input.GetMouseButtonUp(0))
         {
-            if (((Component)this).GetComponent<GUITexture>().color == (Color)new Vector4(0.25f, 0.25f, 0.25f, 0.5f))
-                ((Component)this).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+            if (GetComponent<GUITexture>().color == (Color)new Vector4(0.25f, 0.25f, 0.25f, 0.5f))
+                GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
             // The message is sent on release while hovering, even when the press started
             // elsewhere.
             if (over)
-                ((Component)this).SendMessageUpwards("backToMenu", SendMessageOptions.DontRequireReceiver);
+                SendMessageUpwards("backToMenu", SendMessageOptions.DontRequireReceiver);
         }
     }
 
