@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Hides the cursor after the mouse sits idle and shows it again on movement. It survives scene
@@ -22,7 +21,7 @@ public class mouseManager : MonoBehaviour
     {
         // Without this the idle timer would reset on each scene load, and a hidden cursor could
         // stay hidden.
-        UnityEngine.Object.DontDestroyOnLoad(((Component)this).gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(gameObject);
     }
 
     public virtual void Update()
