@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class sceneFader : MonoBehaviour
@@ -25,10 +24,6 @@ public class sceneFader : MonoBehaviour
 
 	private int saveNum;
 
-	public sceneFader()
-	{
-	}
-
 	public virtual void Start()
 	{
 		saveNum = PlayerPrefs.GetInt("saveNum");
@@ -43,10 +38,10 @@ public class sceneFader : MonoBehaviour
 		{
 			if (fadingOut)
 			{
-				float num = GetComponent<GUITexture>().color.a - Time.deltaTime / 5f;
+				float alpha = GetComponent<GUITexture>().color.a - Time.deltaTime / 5f;
 				Color color = GetComponent<GUITexture>().color;
-				float num3 = (color.a = num);
-				Color color3 = (GetComponent<GUITexture>().color = color);
+				color.a = alpha;
+				GetComponent<GUITexture>().color = color;
 				if (!(GetComponent<GUITexture>().color.a > 0f))
 				{
 					fadingOut = false;
@@ -55,10 +50,10 @@ public class sceneFader : MonoBehaviour
 			if (fadingIn)
 			{
 				// Darkens at 1/9 alpha per second, so reaching 0.5 from 0 takes about 4.5 seconds.
-				float num5 = GetComponent<GUITexture>().color.a + Time.deltaTime / 9f;
-				Color color5 = GetComponent<GUITexture>().color;
-				float num8 = (color5.a = num5);
-				Color color8 = (GetComponent<GUITexture>().color = color5);
+				float alpha = GetComponent<GUITexture>().color.a + Time.deltaTime / 9f;
+				Color color = GetComponent<GUITexture>().color;
+				color.a = alpha;
+				GetComponent<GUITexture>().color = color;
 				if (!(GetComponent<GUITexture>().color.a < 0.5f))
 				{
 					fadingIn = false;
@@ -68,8 +63,8 @@ public class sceneFader : MonoBehaviour
 						// punish, menu, ending save or deer return.
 						if (!isGameOver && !isPunished && !isEndGame && !deerReturn)
 						{
-							PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", saveNum), 0);
-							PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", saveNum), 0);
+							PlayerPrefs.GetInt("darkPowerRank" + saveNum, 0);
+							PlayerPrefs.GetInt("lightPowerRank" + saveNum, 0);
 							Application.LoadLevel("deathScene");
 						}
 						if (isPunished)
