@@ -1,16 +1,11 @@
 using System;
 
 using UnityEngine;
-using Boo.Lang;
 
 [System.Serializable]
 public class goToMenu : MonoBehaviour
 	{
 		bool over;
-		
-		public goToMenu ()
-		{
-		}
 		
 		public virtual void OnMouseEnter ()
 		{
