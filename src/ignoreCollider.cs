@@ -1,16 +1,11 @@
 using System;
 
 using UnityEngine;
-using Boo.Lang;
 
 [System.Serializable]
 public class ignoreCollider : MonoBehaviour
 	{
 		public GameObject target;
-		
-		public ignoreCollider ()
-		{
-		}
 		
 		public virtual void Start ()
 		{
