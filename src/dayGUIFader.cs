@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class dayGUIFader : MonoBehaviour {
+public class dayGUIFader : MonoBehaviour {
 	public GUIText blackText;
 
 	private bool fadeIn;
@@ -17,14 +17,12 @@ public partial class dayGUIFader : MonoBehaviour {
 		// The day count is stored per save slot, keyed as "days" followed by the slot number.
 		dayAmount = PlayerPrefs.GetInt(("days" + saveNum));
 		
-		var off = 0;
 		var colorChange = GetComponent<GUIText>().color;
-		colorChange.a = off;
+		colorChange.a = 0;
 		GetComponent<GUIText>().color = colorChange;
 		
-		off = 0;
 		var colorChange2 = blackText.color;
-		colorChange2.a = off;
+		colorChange2.a = 0;
 		blackText.color = colorChange2;
 	}
 
@@ -43,9 +41,8 @@ public partial class dayGUIFader : MonoBehaviour {
 			colorChange2.a = fadeStep2;
 			blackText.GetComponent<GUIText>().color = colorChange2;
 			
-			var checkMax = 1;
 			// Reaching full alpha holds the text 2 seconds, then starts the 3 second fade out.
-			if(GetComponent<GUIText>().color.a >= checkMax) {
+			if(GetComponent<GUIText>().color.a >= 1) {
 				fadeIn = false;
 				StartCoroutine(waitForFadeOut());
 			}
