@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class buttonFader : MonoBehaviour {
+public class buttonFader : MonoBehaviour {
 	public float minimum = 0.075f;
 	public float maximum = 0.25f;
 	public bool skillButton;
@@ -28,9 +28,8 @@ public partial class buttonFader : MonoBehaviour {
 			
 			//check it below min
 			if(GetComponent<GUITexture>().color.a < minimum) {
-				var min = minimum;
 				var colorMin = GetComponent<GUITexture>().color;
-				colorMin.a = min;
+				colorMin.a = minimum;
 				GetComponent<GUITexture>().color = colorMin;
 			}
 		}
@@ -45,9 +44,8 @@ public partial class buttonFader : MonoBehaviour {
 		// the fade in Update.
 		for(var i = 0; i < 8; i++) {
 			//jog on
-			var checkMax2 = 0.75f;
 			var jogOn = GetComponent<GUITexture>().color;
-			jogOn.a = checkMax2;
+			jogOn.a = 0.75f;
 			GetComponent<GUITexture>().color = jogOn;
 			
 			yield return new WaitForSeconds(0.5f);
@@ -62,9 +60,8 @@ public partial class buttonFader : MonoBehaviour {
 		
 		for(var i = 0; i < 8; i++) {
 			//jog on
-			var checkMax2 = 0.75f;
 			var jogOn = GetComponent<GUITexture>().color;
-			jogOn.a = checkMax2;
+			jogOn.a = 0.75f;
 			GetComponent<GUITexture>().color = jogOn;
 			
 			yield return new WaitForSeconds(0.5f);
