@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class checkboxMouse : MonoBehaviour {
+public class checkboxMouse : MonoBehaviour {
 	public int controllerPos;
 	
 	private bool over;
