@@ -22,16 +22,14 @@ public class guiFader : MonoBehaviour
 	{
 		if(isText == false)
 		{
-			float a = 0;
 			Color c = GetComponent<GUITexture>().color;
-			c.a = a;
+			c.a = 0;
 			GetComponent<GUITexture>().color = c;
 		}
 		else
 		{
-			float a2 = 0;
 			Color c2 = GetComponent<GUIText>().color;
-			c2.a = a2;
+			c2.a = 0;
 			GetComponent<GUIText>().color = c2;
 		}
 		yield return new WaitForSeconds(startDelay);
