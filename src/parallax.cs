@@ -39,12 +39,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 		if (canScroll)
 		{
 			// Negative scrollSpeed drifts left; -0.5 moves half a unit per second.
-			float _tmp0 = transform.position.x + (scrollSpeed * UnityEngine.Time.deltaTime);
-			UnityEngine.Vector3 _tmp1 = transform.position;
-			float _tmp2;
-			float _tmp3 = _tmp2 = _tmp0;
-_tmp1.x = _tmp2;
-			transform.position = _tmp1;
+			UnityEngine.Vector3 position = transform.position;
+			position.x = transform.position.x + (scrollSpeed * UnityEngine.Time.deltaTime);
+			transform.position = position;
 		}
 		if (target != null)
 		{
@@ -52,20 +49,14 @@ _tmp1.x = _tmp2;
 			{
 				// Unlocked layers move at a third less than the camera for depth; a camera at y 15
 				// puts the layer at origY + 10.
-				float _tmp4 = (target.transform.position.y / 1.5f) + origY;
-				UnityEngine.Vector3 _tmp5 = transform.position;
-				float _tmp6;
-				float _tmp7 = _tmp6 = _tmp4;
-_tmp5.y = _tmp6;
-				transform.position = _tmp5;
+				UnityEngine.Vector3 position = transform.position;
+				position.y = (target.transform.position.y / 1.5f) + origY;
+				transform.position = position;
 			} else
 			{
-				float _tmp8 = target.transform.position.y + origY;
-				UnityEngine.Vector3 _tmp9 = transform.position;
-				float _tmp10;
-				float _tmp11 = _tmp10 = _tmp8;
-_tmp9.y = _tmp10;
-				transform.position = _tmp9;
+				UnityEngine.Vector3 position = transform.position;
+				position.y = target.transform.position.y + origY;
+				transform.position = position;
 			}
 		}
 		if (!(lockX))
@@ -76,12 +67,9 @@ _tmp9.y = _tmp10;
 				// keep covering the view; each jump can pick a new texture.
 				if (!(((transform.position.x - target.transform.position.x) >= -400)))
 				{
-					float _tmp12 = transform.position.x + 800;
-					UnityEngine.Vector3 _tmp13 = transform.position;
-					float _tmp14;
-					float _tmp15 = _tmp14 = _tmp12;
-_tmp13.x = _tmp14;
-					transform.position = _tmp13;
+					UnityEngine.Vector3 position = transform.position;
+					position.x = transform.position.x + 800;
+					transform.position = position;
 					if (((System.Array) randomTextures).Length > 0)
 					{
 						randomTex1 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
@@ -90,12 +78,9 @@ _tmp13.x = _tmp14;
 				}
 				if (!(((transform.position.x - target.transform.position.x) <= 400)))
 				{
-					float _tmp16 = transform.position.x - 800;
-					UnityEngine.Vector3 _tmp17 = transform.position;
-					float _tmp18;
-					float _tmp19 = _tmp18 = _tmp16;
-_tmp17.x = _tmp18;
-					transform.position = _tmp17;
+					UnityEngine.Vector3 position = transform.position;
+					position.x = transform.position.x - 800;
+					transform.position = position;
 					if (((System.Array) randomTextures).Length > 0)
 					{
 						randomTex2 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
@@ -107,12 +92,9 @@ _tmp17.x = _tmp18;
 				// With no camera found the wrap is measured from world x 0.
 				if (!(((transform.position.x) >= -400)))
 				{
-					float _tmp20 = transform.position.x + 800;
-					UnityEngine.Vector3 _tmp21 = transform.position;
-					float _tmp22;
-					float _tmp23 = _tmp22 = _tmp20;
-_tmp21.x = _tmp22;
-					transform.position = _tmp21;
+					UnityEngine.Vector3 position = transform.position;
+					position.x = transform.position.x + 800;
+					transform.position = position;
 					if (((System.Array) randomTextures).Length > 0)
 					{
 						randomTex3 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
@@ -121,12 +103,9 @@ _tmp21.x = _tmp22;
 				}
 				if (!(((transform.position.x) <= 400)))
 				{
-					float _tmp24 = transform.position.x - 800;
-					UnityEngine.Vector3 _tmp25 = transform.position;
-					float _tmp26;
-					float _tmp27 = _tmp26 = _tmp24;
-_tmp25.x = _tmp26;
-					transform.position = _tmp25;
+					UnityEngine.Vector3 position = transform.position;
+					position.x = transform.position.x - 800;
+					transform.position = position;
 					if (((System.Array) randomTextures).Length > 0)
 					{
 						randomTex4 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
@@ -138,12 +117,9 @@ _tmp25.x = _tmp26;
 		{
 			// This branch reads target without a null check, so a locked layer needs the camera to
 			// exist.
-			float _tmp28 = target.transform.position.x;
-			UnityEngine.Vector3 _tmp29 = transform.position;
-			float _tmp30;
-			float _tmp31 = _tmp30 = _tmp28;
-_tmp29.x = _tmp30;
-			transform.position = _tmp29;
+			UnityEngine.Vector3 position = transform.position;
+			position.x = target.transform.position.x;
+			transform.position = position;
 		}
 	}
 	
