@@ -651,7 +651,7 @@ using UnityScript.Lang;
 							}
 						}
 						noblock = true;
-						notrain = (int) 0;
+						notrain = 0;
 						thechosenOne = null;
 						// This is rolled before the length checks. Random.Range(0, 0) returns 0,
 						// and that value is only used when there are at least 2 entries.
