@@ -18,11 +18,10 @@ public class objectFader : MonoBehaviour {
 
 	IEnumerator Start () {
 		//first hides it
-		var alpha = 0f;
 		// Alpha goes to zero before the delay, so the object stays hidden until startDelay has
 		// passed.
 		var tempColor = GetComponent<Renderer>().material.color;
-		tempColor.a = alpha;
+		tempColor.a = 0f;
 		GetComponent<Renderer>().material.color = tempColor;
 		
 		//then shows it
