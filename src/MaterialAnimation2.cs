@@ -25,19 +25,18 @@ public class MaterialAnimation2 : MonoBehaviour {
     }
 
     public virtual void  Update() {
-        bool isOn = true;
         // The % 1 wraps only this frame's step, not the running total, so offset keeps growing for
         // as long as the object scrolls.
         this.offset = this.offset + (((this.scrollSpeed * Time.smoothDeltaTime)) % 1);
         // With both u and v set, the texture scrolls diagonally by the same amount on each axis.
         // With neither set, no offset is ever applied.
-        if (this.u == isOn && this.v == isOn) {
+        if (this.u && this.v) {
             this.cachedMaterial.SetTextureOffset("_MainTex", new Vector2(this.offset, this.offset));
         } else {
-            if (this.u == isOn) {
+            if (this.u) {
                 this.cachedMaterial.SetTextureOffset("_MainTex", new Vector2(this.offset, 0));
             } else {
-                if (this.v == isOn) {
+                if (this.v) {
                     this.cachedMaterial.SetTextureOffset("_MainTex", new Vector2(0, this.offset));
                 }
             }
