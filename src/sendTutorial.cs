@@ -8,14 +8,10 @@ public class sendTutorial : MonoBehaviour
 
 	public float delay;
 
-	public sendTutorial()
-	{
-	}
-
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("tutorialBox");
-		if(gameObject != null)
-			gameObject.SendMessage("setTutorial", new Vector2(tutorialType, delay), SendMessageOptions.DontRequireReceiver);
+		GameObject tutorialBox = GameObject.Find("tutorialBox");
+		if(tutorialBox != null)
+			tutorialBox.SendMessage("setTutorial", new Vector2(tutorialType, delay), SendMessageOptions.DontRequireReceiver);
 	}
 }
