@@ -17,11 +17,11 @@ public class tutorialTrigger : MonoBehaviour
 		// trigger destroys itself.
 		if (other.tag == "Player" || other.tag == "invisible")
 		{
-			GameObject temp = GameObject.Find("tutorialBox");
+			GameObject tutorialBox = GameObject.Find("tutorialBox");
 			// If there is no box, the trigger stays in place and can fire again later.
-			if (temp != null)
+			if (tutorialBox != null)
 			{
-				temp.SendMessage("setTutorial",new Vector2(tutorialType,delay), SendMessageOptions.DontRequireReceiver); //start tutorial
+				tutorialBox.SendMessage("setTutorial",new Vector2(tutorialType,delay), SendMessageOptions.DontRequireReceiver); //start tutorial
 				Destroy(gameObject);
 			}
 		}
