@@ -10,10 +10,6 @@ public class saveSlotMouse : MonoBehaviour
 
 	private int slotNum;
 
-	public saveSlotMouse()
-	{
-	}
-
 	public virtual void Start()
 	{
 		if (transform.name == "Save 1")
