@@ -160,8 +160,8 @@ public class xmlManager : MonoBehaviour {
     /// written.
     /// </summary>
     public void saveTerrainData(bool savePos){
-        inventoryManager distWarrior = (inventoryManager)GameObject.Find("GUI/Inventory").GetComponent(typeof(inventoryManager));
-        float distanceTraveled = distWarrior.getDistanceTraveled();
+        inventoryManager inventory = (inventoryManager)GameObject.Find("GUI/Inventory").GetComponent(typeof(inventoryManager));
+        float distanceTraveled = inventory.getDistanceTraveled();
         GameObject achieveObj = GameObject.Find("achievementManager");
         if(achieveObj != null){
             achieveObj.SendMessage("updateDistanceLeaderboard",distanceTraveled);
