@@ -23,9 +23,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 		target = UnityEngine.GameObject.Find("001 - Camera/Gameplay Camera");
 		origY = transform.position.y;
 		int randTex;
-		if (((System.Array) randomTextures).Length > 0)
+		if (randomTextures.Length > 0)
 		{
-			randTex = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
+			randTex = UnityEngine.Random.Range(0, randomTextures.Length);
 			GetComponent<UnityEngine.Renderer>().material.mainTexture = randomTextures[randTex];
 		}
 	}
@@ -70,9 +70,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = transform.position;
 					position.x = transform.position.x + 800;
 					transform.position = position;
-					if (((System.Array) randomTextures).Length > 0)
+					if (randomTextures.Length > 0)
 					{
-						randomTex1 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
+						randomTex1 = UnityEngine.Random.Range(0, randomTextures.Length);
 						GetComponent<UnityEngine.Renderer>().material.mainTexture = randomTextures[randomTex1];
 					}
 				}
@@ -81,9 +81,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = transform.position;
 					position.x = transform.position.x - 800;
 					transform.position = position;
-					if (((System.Array) randomTextures).Length > 0)
+					if (randomTextures.Length > 0)
 					{
-						randomTex2 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
+						randomTex2 = UnityEngine.Random.Range(0, randomTextures.Length);
 						GetComponent<UnityEngine.Renderer>().material.mainTexture = randomTextures[randomTex2];
 					}
 				}
@@ -95,9 +95,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = transform.position;
 					position.x = transform.position.x + 800;
 					transform.position = position;
-					if (((System.Array) randomTextures).Length > 0)
+					if (randomTextures.Length > 0)
 					{
-						randomTex3 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
+						randomTex3 = UnityEngine.Random.Range(0, randomTextures.Length);
 						GetComponent<UnityEngine.Renderer>().material.mainTexture = randomTextures[randomTex3];
 					}
 				}
@@ -106,9 +106,9 @@ public class parallax : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = transform.position;
 					position.x = transform.position.x - 800;
 					transform.position = position;
-					if (((System.Array) randomTextures).Length > 0)
+					if (randomTextures.Length > 0)
 					{
-						randomTex4 = UnityEngine.Random.Range(0, ((System.Array) randomTextures).Length);
+						randomTex4 = UnityEngine.Random.Range(0, randomTextures.Length);
 						GetComponent<UnityEngine.Renderer>().material.mainTexture = randomTextures[randomTex4];
 					}
 				}
