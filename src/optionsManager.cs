@@ -115,11 +115,10 @@ public class optionsManager : MonoBehaviour
             volumeSet = PlayerPrefs.GetFloat("volumeSet");
         }
 
-        float val = volumeSet;
         Vector3 v = ((Component)volumeSlider).transform.localPosition;
         // The slider's local x position is the stored volume itself, so no scaling is applied
         // here.
-        v.x = val;
+        v.x = volumeSet;
         ((Component)volumeSlider).transform.localPosition = v;
 
         // lastVolumePos is seeded from the slider position so the first Update does not rewrite or
@@ -184,16 +183,14 @@ public class optionsManager : MonoBehaviour
             // steps from one end to the other.
             if (Input.GetButtonDown("key1left") && controllerPos == 7)
             {
-                float val = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
                 Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
+                v.x = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
                 ((Component)volumeSlider).transform.localPosition = v;
             }
             if (Input.GetButtonDown("key1right") && controllerPos == 7)
             {
-                float val = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
                 Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
+                v.x = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
                 ((Component)volumeSlider).transform.localPosition = v;
             }
             if (Input.GetAxis("p1horizontal") < 0 && canMoveLeft)
@@ -201,9 +198,8 @@ public class optionsManager : MonoBehaviour
                 canMoveLeft = false;
                 if (controllerPos == 7)
                 {
-                    float val = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
                     Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = val;
+                    v.x = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
                     ((Component)volumeSlider).transform.localPosition = v;
                 }
             }
@@ -214,9 +210,8 @@ public class optionsManager : MonoBehaviour
                 canMoveRight = false;
                 if (controllerPos == 7)
                 {
-                    float val = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
                     Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = val;
+                    v.x = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
                     ((Component)volumeSlider).transform.localPosition = v;
                 }
             }
@@ -226,16 +221,14 @@ public class optionsManager : MonoBehaviour
             // outside -0.225 to 0.225.
             if (((Component)volumeSlider).transform.localPosition.x > 0.225f)
             {
-                float val = 0.225f;
                 Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
+                v.x = 0.225f;
                 ((Component)volumeSlider).transform.localPosition = v;
             }
             if (((Component)volumeSlider).transform.localPosition.x < -0.225f)
             {
-                float val = -0.225f;
                 Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
+                v.x = -0.225f;
                 ((Component)volumeSlider).transform.localPosition = v;
             }
             volumePos = ((Component)volumeSlider).transform.localPosition.x;
