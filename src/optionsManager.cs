@@ -115,15 +115,15 @@ public class optionsManager : MonoBehaviour
             volumeSet = PlayerPrefs.GetFloat("volumeSet");
         }
 
-        Vector3 v = ((Component)volumeSlider).transform.localPosition;
+        Vector3 v = volumeSlider.transform.localPosition;
         // The slider's local x position is the stored volume itself, so no scaling is applied
         // here.
         v.x = volumeSet;
-        ((Component)volumeSlider).transform.localPosition = v;
+        volumeSlider.transform.localPosition = v;
 
         // lastVolumePos is seeded from the slider position so the first Update does not rewrite or
         // rebroadcast an unchanged volume.
-        lastVolumePos = ((Component)volumeSlider).transform.localPosition.x;
+        lastVolumePos = volumeSlider.transform.localPosition.x;
 
         // Checkbox textures are drawn before hiding so they are correct when the screen is first
         // shown.
@@ -183,24 +183,24 @@ public class optionsManager : MonoBehaviour
             // steps from one end to the other.
             if (Input.GetButtonDown("key1left") && controllerPos == 7)
             {
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = volumeSlider.transform.localPosition.x - 0.045f;
+                volumeSlider.transform.localPosition = v;
             }
             if (Input.GetButtonDown("key1right") && controllerPos == 7)
             {
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = volumeSlider.transform.localPosition.x + 0.045f;
+                volumeSlider.transform.localPosition = v;
             }
             if (Input.GetAxis("p1horizontal") < 0 && canMoveLeft)
             {
                 canMoveLeft = false;
                 if (controllerPos == 7)
                 {
-                    Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
-                    ((Component)volumeSlider).transform.localPosition = v;
+                    Vector3 v = volumeSlider.transform.localPosition;
+                    v.x = volumeSlider.transform.localPosition.x - 0.045f;
+                    volumeSlider.transform.localPosition = v;
                 }
             }
             if (!(Input.GetAxis("p1horizontal") < 0))
@@ -210,28 +210,28 @@ public class optionsManager : MonoBehaviour
                 canMoveRight = false;
                 if (controllerPos == 7)
                 {
-                    Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
-                    ((Component)volumeSlider).transform.localPosition = v;
+                    Vector3 v = volumeSlider.transform.localPosition;
+                    v.x = volumeSlider.transform.localPosition.x + 0.045f;
+                    volumeSlider.transform.localPosition = v;
                 }
             }
             if (!(Input.GetAxis("p1horizontal") > 0))
                 canMoveRight = true;
             // The clamp runs after all movement in the same frame, so the slider never rests
             // outside -0.225 to 0.225.
-            if (((Component)volumeSlider).transform.localPosition.x > 0.225f)
+            if (volumeSlider.transform.localPosition.x > 0.225f)
             {
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
+                Vector3 v = volumeSlider.transform.localPosition;
                 v.x = 0.225f;
-                ((Component)volumeSlider).transform.localPosition = v;
+                volumeSlider.transform.localPosition = v;
             }
-            if (((Component)volumeSlider).transform.localPosition.x < -0.225f)
+            if (volumeSlider.transform.localPosition.x < -0.225f)
             {
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
+                Vector3 v = volumeSlider.transform.localPosition;
                 v.x = -0.225f;
-                ((Component)volumeSlider).transform.localPosition = v;
+                volumeSlider.transform.localPosition = v;
             }
-            volumePos = ((Component)volumeSlider).transform.localPosition.x;
+            volumePos = volumeSlider.transform.localPosition.x;
             // The value is saved and broadcast only when it changes, which avoids a PlayerPrefs
             // write and a message on every frame.
             if (volumePos != lastVolumePos)
@@ -313,25 +313,25 @@ public class optionsManager : MonoBehaviour
         ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
         ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
         ((Component)back).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)this).GetComponent<GUITexture>().enabled = true;
+        GetComponent<GUITexture>().enabled = true;
         ((Component)optionsTitle).GetComponent<GUIText>().enabled = true;
-        ((Behaviour)sunshaft).enabled = true;
-        ((Behaviour)sunshaftBox).enabled = true;
-        ((Behaviour)bloom).enabled = true;
-        ((Behaviour)bloomBox).enabled = true;
-        ((Behaviour)vignette).enabled = true;
-        ((Behaviour)vignetteBox).enabled = true;
-        ((Behaviour)swipe).enabled = true;
-        ((Behaviour)swipeBox).enabled = true;
-        ((Behaviour)button).enabled = true;
-        ((Behaviour)buttonBox).enabled = true;
-        ((Behaviour)tutorial).enabled = true;
-        ((Behaviour)tutorialBox).enabled = true;
-        ((Behaviour)volumeText).enabled = true;
-        ((Behaviour)volumeBg).enabled = true;
-        ((Behaviour)volumeSlider).enabled = true;
-        ((Behaviour)version).enabled = true;
-        ((Behaviour)back).enabled = true;
+        sunshaft.enabled = true;
+        sunshaftBox.enabled = true;
+        bloom.enabled = true;
+        bloomBox.enabled = true;
+        vignette.enabled = true;
+        vignetteBox.enabled = true;
+        swipe.enabled = true;
+        swipeBox.enabled = true;
+        button.enabled = true;
+        buttonBox.enabled = true;
+        tutorial.enabled = true;
+        tutorialBox.enabled = true;
+        volumeText.enabled = true;
+        volumeBg.enabled = true;
+        volumeSlider.enabled = true;
+        version.enabled = true;
+        back.enabled = true;
     }
 
     /// <summary>
@@ -341,25 +341,25 @@ public class optionsManager : MonoBehaviour
     {
         usingOptions = false;
         controllerPos = 1;
-        ((Component)this).GetComponent<GUITexture>().enabled = false;
+        GetComponent<GUITexture>().enabled = false;
         ((Component)optionsTitle).GetComponent<GUIText>().enabled = false;
-        ((Behaviour)sunshaft).enabled = false;
-        ((Behaviour)sunshaftBox).enabled = false;
-        ((Behaviour)bloom).enabled = false;
-        ((Behaviour)bloomBox).enabled = false;
-        ((Behaviour)vignette).enabled = false;
-        ((Behaviour)vignetteBox).enabled = false;
-        ((Behaviour)swipe).enabled = false;
-        ((Behaviour)swipeBox).enabled = false;
-        ((Behaviour)button).enabled = false;
-        ((Behaviour)buttonBox).enabled = false;
-        ((Behaviour)tutorial).enabled = false;
-        ((Behaviour)tutorialBox).enabled = false;
-        ((Behaviour)volumeText).enabled = false;
-        ((Behaviour)volumeBg).enabled = false;
-        ((Behaviour)volumeSlider).enabled = false;
-        ((Behaviour)version).enabled = false;
-        ((Behaviour)back).enabled = false;
+        sunshaft.enabled = false;
+        sunshaftBox.enabled = false;
+        bloom.enabled = false;
+        bloomBox.enabled = false;
+        vignette.enabled = false;
+        vignetteBox.enabled = false;
+        swipe.enabled = false;
+        swipeBox.enabled = false;
+        button.enabled = false;
+        buttonBox.enabled = false;
+        tutorial.enabled = false;
+        tutorialBox.enabled = false;
+        volumeText.enabled = false;
+        volumeBg.enabled = false;
+        volumeSlider.enabled = false;
+        version.enabled = false;
+        back.enabled = false;
     }
 
     /// <summary>
