@@ -297,24 +297,24 @@ public class optionsManager : MonoBehaviour
     {
         usingOptions = true;
         controllerPos = 1;
-        ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)bloom).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)vignette).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)swipe).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)button).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
-        ((Component)back).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        sunshaft.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        bloom.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        bloomBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        vignette.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        vignetteBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        swipe.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        swipeBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        button.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        buttonBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        tutorial.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        tutorialBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeText.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        volumeBg.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeSlider.GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+        back.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
         GetComponent<GUITexture>().enabled = true;
-        ((Component)optionsTitle).GetComponent<GUIText>().enabled = true;
+        optionsTitle.GetComponent<GUIText>().enabled = true;
         sunshaft.enabled = true;
         sunshaftBox.enabled = true;
         bloom.enabled = true;
@@ -342,7 +342,7 @@ public class optionsManager : MonoBehaviour
         usingOptions = false;
         controllerPos = 1;
         GetComponent<GUITexture>().enabled = false;
-        ((Component)optionsTitle).GetComponent<GUIText>().enabled = false;
+        optionsTitle.GetComponent<GUIText>().enabled = false;
         sunshaft.enabled = false;
         sunshaftBox.enabled = false;
         bloom.enabled = false;
@@ -367,61 +367,61 @@ public class optionsManager : MonoBehaviour
     /// </summary>
     public virtual void updatePos()
     {
-        ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)bloom).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)vignette).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)swipe).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)button).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
-        ((Component)back).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        sunshaft.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        bloom.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        bloomBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        vignette.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        vignetteBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        swipe.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        swipeBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        button.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        buttonBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        tutorial.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        tutorialBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeText.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        volumeBg.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeSlider.GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+        back.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
         if (controllerPos == 1)
         {
-            ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            sunshaft.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 2)
         {
-            ((Component)bloom).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            bloom.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            bloomBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 3)
         {
-            ((Component)vignette).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            vignette.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            vignetteBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 4)
         {
-            ((Component)swipe).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            swipe.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            swipeBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 5)
         {
-            ((Component)button).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            button.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            buttonBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 6)
         {
-            ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            tutorial.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            tutorialBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         // The volume row also tints the slider handle, so it differs from the plain highlight.
         if (controllerPos == 7)
         {
-            ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
-            ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0, 0.125f, 0.25f, 0.5f);
+            volumeText.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            volumeBg.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            volumeSlider.GetComponent<GUITexture>().color = new Vector4(0, 0.125f, 0.25f, 0.5f);
         }
         if (controllerPos == 8)
-            ((Component)back).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            back.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
     }
 
     /// <summary>
