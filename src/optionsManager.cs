@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -117,16 +115,15 @@ public class optionsManager : MonoBehaviour
             volumeSet = PlayerPrefs.GetFloat("volumeSet");
         }
 
-        float val = volumeSet;
-        Vector3 v = ((Component)volumeSlider).transform.localPosition;
+        Vector3 v = volumeSlider.transform.localPosition;
         // The slider's local x position is the stored volume itself, so no scaling is applied
         // here.
-        v.x = val;
-        ((Component)volumeSlider).transform.localPosition = v;
+        v.x = volumeSet;
+        volumeSlider.transform.localPosition = v;
 
         // lastVolumePos is seeded from the slider position so the first Update does not rewrite or
         // rebroadcast an unchanged volume.
-        lastVolumePos = ((Component)volumeSlider).transform.localPosition.x;
+        lastVolumePos = volumeSlider.transform.localPosition.x;
 
         // Checkbox textures are drawn before hiding so they are correct when the screen is first
         // shown.
@@ -186,27 +183,24 @@ public class optionsManager : MonoBehaviour
             // steps from one end to the other.
             if (Input.GetButtonDown("key1left") && controllerPos == 7)
             {
-                float val = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = volumeSlider.transform.localPosition.x - 0.045f;
+                volumeSlider.transform.localPosition = v;
             }
             if (Input.GetButtonDown("key1right") && controllerPos == 7)
             {
-                float val = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = volumeSlider.transform.localPosition.x + 0.045f;
+                volumeSlider.transform.localPosition = v;
             }
             if (Input.GetAxis("p1horizontal") < 0 && canMoveLeft)
             {
                 canMoveLeft = false;
                 if (controllerPos == 7)
                 {
-                    float val = ((Component)volumeSlider).transform.localPosition.x - 0.045f;
-                    Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = val;
-                    ((Component)volumeSlider).transform.localPosition = v;
+                    Vector3 v = volumeSlider.transform.localPosition;
+                    v.x = volumeSlider.transform.localPosition.x - 0.045f;
+                    volumeSlider.transform.localPosition = v;
                 }
             }
             if (!(Input.GetAxis("p1horizontal") < 0))
@@ -216,31 +210,28 @@ public class optionsManager : MonoBehaviour
                 canMoveRight = false;
                 if (controllerPos == 7)
                 {
-                    float val = ((Component)volumeSlider).transform.localPosition.x + 0.045f;
-                    Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                    v.x = val;
-                    ((Component)volumeSlider).transform.localPosition = v;
+                    Vector3 v = volumeSlider.transform.localPosition;
+                    v.x = volumeSlider.transform.localPosition.x + 0.045f;
+                    volumeSlider.transform.localPosition = v;
                 }
             }
             if (!(Input.GetAxis("p1horizontal") > 0))
                 canMoveRight = true;
             // The clamp runs after all movement in the same frame, so the slider never rests
             // outside -0.225 to 0.225.
-            if (((Component)volumeSlider).transform.localPosition.x > 0.225f)
+            if (volumeSlider.transform.localPosition.x > 0.225f)
             {
-                float val = 0.225f;
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = 0.225f;
+                volumeSlider.transform.localPosition = v;
             }
-            if (((Component)volumeSlider).transform.localPosition.x < -0.225f)
+            if (volumeSlider.transform.localPosition.x < -0.225f)
             {
-                float val = -0.225f;
-                Vector3 v = ((Component)volumeSlider).transform.localPosition;
-                v.x = val;
-                ((Component)volumeSlider).transform.localPosition = v;
+                Vector3 v = volumeSlider.transform.localPosition;
+                v.x = -0.225f;
+                volumeSlider.transform.localPosition = v;
             }
-            volumePos = ((Component)volumeSlider).transform.localPosition.x;
+            volumePos = volumeSlider.transform.localPosition.x;
             // The value is saved and broadcast only when it changes, which avoids a PlayerPrefs
             // write and a message on every frame.
             if (volumePos != lastVolumePos)
@@ -306,41 +297,41 @@ public class optionsManager : MonoBehaviour
     {
         usingOptions = true;
         controllerPos = 1;
-        ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)bloom).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)vignette).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)swipe).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)button).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
-        ((Component)back).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)this).GetComponent<GUITexture>().enabled = true;
-        ((Component)optionsTitle).GetComponent<GUIText>().enabled = true;
-        ((Behaviour)sunshaft).enabled = true;
-        ((Behaviour)sunshaftBox).enabled = true;
-        ((Behaviour)bloom).enabled = true;
-        ((Behaviour)bloomBox).enabled = true;
-        ((Behaviour)vignette).enabled = true;
-        ((Behaviour)vignetteBox).enabled = true;
-        ((Behaviour)swipe).enabled = true;
-        ((Behaviour)swipeBox).enabled = true;
-        ((Behaviour)button).enabled = true;
-        ((Behaviour)buttonBox).enabled = true;
-        ((Behaviour)tutorial).enabled = true;
-        ((Behaviour)tutorialBox).enabled = true;
-        ((Behaviour)volumeText).enabled = true;
-        ((Behaviour)volumeBg).enabled = true;
-        ((Behaviour)volumeSlider).enabled = true;
-        ((Behaviour)version).enabled = true;
-        ((Behaviour)back).enabled = true;
+        sunshaft.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        bloom.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        bloomBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        vignette.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        vignetteBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        swipe.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        swipeBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        button.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        buttonBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        tutorial.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        tutorialBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeText.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        volumeBg.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeSlider.GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+        back.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        GetComponent<GUITexture>().enabled = true;
+        optionsTitle.GetComponent<GUIText>().enabled = true;
+        sunshaft.enabled = true;
+        sunshaftBox.enabled = true;
+        bloom.enabled = true;
+        bloomBox.enabled = true;
+        vignette.enabled = true;
+        vignetteBox.enabled = true;
+        swipe.enabled = true;
+        swipeBox.enabled = true;
+        button.enabled = true;
+        buttonBox.enabled = true;
+        tutorial.enabled = true;
+        tutorialBox.enabled = true;
+        volumeText.enabled = true;
+        volumeBg.enabled = true;
+        volumeSlider.enabled = true;
+        version.enabled = true;
+        back.enabled = true;
     }
 
     /// <summary>
@@ -350,25 +341,25 @@ public class optionsManager : MonoBehaviour
     {
         usingOptions = false;
         controllerPos = 1;
-        ((Component)this).GetComponent<GUITexture>().enabled = false;
-        ((Component)optionsTitle).GetComponent<GUIText>().enabled = false;
-        ((Behaviour)sunshaft).enabled = false;
-        ((Behaviour)sunshaftBox).enabled = false;
-        ((Behaviour)bloom).enabled = false;
-        ((Behaviour)bloomBox).enabled = false;
-        ((Behaviour)vignette).enabled = false;
-        ((Behaviour)vignetteBox).enabled = false;
-        ((Behaviour)swipe).enabled = false;
-        ((Behaviour)swipeBox).enabled = false;
-        ((Behaviour)button).enabled = false;
-        ((Behaviour)buttonBox).enabled = false;
-        ((Behaviour)tutorial).enabled = false;
-        ((Behaviour)tutorialBox).enabled = false;
-        ((Behaviour)volumeText).enabled = false;
-        ((Behaviour)volumeBg).enabled = false;
-        ((Behaviour)volumeSlider).enabled = false;
-        ((Behaviour)version).enabled = false;
-        ((Behaviour)back).enabled = false;
+        GetComponent<GUITexture>().enabled = false;
+        optionsTitle.GetComponent<GUIText>().enabled = false;
+        sunshaft.enabled = false;
+        sunshaftBox.enabled = false;
+        bloom.enabled = false;
+        bloomBox.enabled = false;
+        vignette.enabled = false;
+        vignetteBox.enabled = false;
+        swipe.enabled = false;
+        swipeBox.enabled = false;
+        button.enabled = false;
+        buttonBox.enabled = false;
+        tutorial.enabled = false;
+        tutorialBox.enabled = false;
+        volumeText.enabled = false;
+        volumeBg.enabled = false;
+        volumeSlider.enabled = false;
+        version.enabled = false;
+        back.enabled = false;
     }
 
     /// <summary>
@@ -376,61 +367,61 @@ public class optionsManager : MonoBehaviour
     /// </summary>
     public virtual void updatePos()
     {
-        ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)bloom).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)vignette).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)swipe).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)button).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
-        ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-        ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
-        ((Component)back).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        sunshaft.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        bloom.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        bloomBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        vignette.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        vignetteBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        swipe.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        swipeBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        button.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        buttonBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        tutorial.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        tutorialBox.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeText.GetComponent<GUIText>().color = new Vector4(1f, 1f, 1f, 1f);
+        volumeBg.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+        volumeSlider.GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+        back.GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
         if (controllerPos == 1)
         {
-            ((Component)sunshaft).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)sunshaftBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            sunshaft.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            sunshaftBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 2)
         {
-            ((Component)bloom).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)bloomBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            bloom.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            bloomBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 3)
         {
-            ((Component)vignette).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)vignetteBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            vignette.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            vignetteBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 4)
         {
-            ((Component)swipe).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)swipeBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            swipe.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            swipeBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 5)
         {
-            ((Component)button).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)buttonBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            button.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            buttonBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         if (controllerPos == 6)
         {
-            ((Component)tutorial).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)tutorialBox).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            tutorial.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            tutorialBox.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
         }
         // The volume row also tints the slider handle, so it differs from the plain highlight.
         if (controllerPos == 7)
         {
-            ((Component)volumeText).GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
-            ((Component)volumeBg).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
-            ((Component)volumeSlider).GetComponent<GUITexture>().color = new Vector4(0, 0.125f, 0.25f, 0.5f);
+            volumeText.GetComponent<GUIText>().color = new Vector4(0, 0.5f, 1f, 1f);
+            volumeBg.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            volumeSlider.GetComponent<GUITexture>().color = new Vector4(0, 0.125f, 0.25f, 0.5f);
         }
         if (controllerPos == 8)
-            ((Component)back).GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
+            back.GetComponent<GUITexture>().color = new Vector4(0, 0.25f, 1f, 0.5f);
     }
 
     /// <summary>
