@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class pauseManager : MonoBehaviour
@@ -203,24 +202,24 @@ public class pauseManager : MonoBehaviour
 	{
 		// In mode 1 the current position is copied into the save keys before leaving; other modes
 		// leave them untouched.
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", saveNum));
+		int num = PlayerPrefs.GetInt("gameMode" + saveNum);
 		if (num == 1)
 		{
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveX", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerX", saveNum)));
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveY", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerY", saveNum)));
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("saveBlock", saveNum), PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", saveNum)));
+			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
+			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
+			PlayerPrefs.SetInt("saveBlock" + saveNum, PlayerPrefs.GetInt("playerBlock" + saveNum));
 		}
 		Application.LoadLevel("mainMenu");
 	}
 
 	public virtual void quitGame()
 	{
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", saveNum));
+		int num = PlayerPrefs.GetInt("gameMode" + saveNum);
 		if (num == 1)
 		{
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveX", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerX", saveNum)));
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveY", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerY", saveNum)));
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("saveBlock", saveNum), PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", saveNum)));
+			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
+			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
+			PlayerPrefs.SetInt("saveBlock" + saveNum, PlayerPrefs.GetInt("playerBlock" + saveNum));
 		}
 		Application.Quit();
 		print("quit happened");
