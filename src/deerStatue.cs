@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Grants statuePower after the player charges it for over 2 seconds, records the new rank in the
@@ -30,8 +29,8 @@ public class deerStatue : MonoBehaviour
         // saveNum picks the save slot. Every per-slot key below is its name followed by this
         // number, so slot 2 reads "darkPowerRank2".
         this.saveNum = PlayerPrefs.GetInt("saveNum");
-        int darkRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum));
-        int lightRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum));
+        int darkRank = PlayerPrefs.GetInt("darkPowerRank" + this.saveNum);
+        int lightRank = PlayerPrefs.GetInt("lightPowerRank" + this.saveNum);
         // Fire to lightning map to darkPowerRank 1 to 5, and light to tame map to lightPowerRank 1
         // to 5. A statue whose rank is already reached starts disabled. An unlisted statuePower
         // never disables it.
@@ -117,20 +116,20 @@ public class deerStatue : MonoBehaviour
         {
             int powerIndex;
             powerIndex = default(int);
-            int darkRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum));
-            int lightRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum));
+            int darkRank = PlayerPrefs.GetInt("darkPowerRank" + this.saveNum);
+            int lightRank = PlayerPrefs.GetInt("lightPowerRank" + this.saveNum);
             // The tutorial shows only before any power is held, once per slot. The flag is set
             // only when tutorialBox is found, so without it the tutorial is tried again next time.
             if ((darkRank == 0) && (lightRank == 0))
             {
-                int firstPower = PlayerPrefs.GetInt(RuntimeServices.op_Addition("firstPower", this.saveNum));
+                int firstPower = PlayerPrefs.GetInt("firstPower" + this.saveNum);
                 if (firstPower == 0)
                 {
                     GameObject tutorialBox = GameObject.Find("tutorialBox");
                     if (tutorialBox != (UnityEngine.Object) null)
                     {
                         tutorialBox.BroadcastMessage("setTutorial", new Vector2(9f, 4f), SendMessageOptions.DontRequireReceiver);
-                        PlayerPrefs.SetInt(RuntimeServices.op_Addition("firstPower", this.saveNum), 1);
+                        PlayerPrefs.SetInt("firstPower" + this.saveNum, 1);
                     }
                 }
             }
@@ -138,79 +137,79 @@ public class deerStatue : MonoBehaviour
             if (this.statuePower == "fire")
             {
                 powerIndex = 1;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum), 1);
+                PlayerPrefs.SetInt("darkPowerRank" + this.saveNum, 1);
                 MonoBehaviour.print("got fire");
             }
             if (this.statuePower == "ice")
             {
                 powerIndex = 2;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum), 2);
+                PlayerPrefs.SetInt("darkPowerRank" + this.saveNum, 2);
                 MonoBehaviour.print("got ice");
             }
             if (this.statuePower == "hailstorm")
             {
                 powerIndex = 3;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum), 3);
+                PlayerPrefs.SetInt("darkPowerRank" + this.saveNum, 3);
                 MonoBehaviour.print("got hail");
             }
             if (this.statuePower == "fireshield")
             {
                 powerIndex = 4;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum), 4);
+                PlayerPrefs.SetInt("darkPowerRank" + this.saveNum, 4);
                 MonoBehaviour.print("got shield");
             }
             if (this.statuePower == "lightning")
             {
                 powerIndex = 5;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum), 5);
+                PlayerPrefs.SetInt("darkPowerRank" + this.saveNum, 5);
                 MonoBehaviour.print("got lightning");
             }
             if (this.statuePower == "light")
             {
                 powerIndex = 6;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum), 1);
+                PlayerPrefs.SetInt("lightPowerRank" + this.saveNum, 1);
                 MonoBehaviour.print("got light");
             }
             if (this.statuePower == "vine")
             {
                 powerIndex = 7;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum), 2);
+                PlayerPrefs.SetInt("lightPowerRank" + this.saveNum, 2);
                 MonoBehaviour.print("got vine");
             }
             if (this.statuePower == "teleport")
             {
                 powerIndex = 8;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum), 3);
+                PlayerPrefs.SetInt("lightPowerRank" + this.saveNum, 3);
                 MonoBehaviour.print("got teleport");
             }
             if (this.statuePower == "divine")
             {
                 powerIndex = 9;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum), 4);
+                PlayerPrefs.SetInt("lightPowerRank" + this.saveNum, 4);
                 MonoBehaviour.print("got divine");
             }
             if (this.statuePower == "tame")
             {
                 powerIndex = 10;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum), 5);
+                PlayerPrefs.SetInt("lightPowerRank" + this.saveNum, 5);
                 MonoBehaviour.print("got tame");
             }
             GameObject icon = (GameObject) UnityEngine.Object.Instantiate(this.addPowerGUI, new Vector3(0.5f, 0.15f, 0f), Quaternion.Euler(0f, 0f, 0f));
             // updateIcon gets 0 to 9. An unlisted statuePower leaves powerIndex at 0 and sends -1.
             icon.SendMessage("updateIcon", powerIndex - 1, SendMessageOptions.DontRequireReceiver);
-            int gameMode = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", this.saveNum));
+            int gameMode = PlayerPrefs.GetInt("gameMode" + this.saveNum);
             // In gameMode 1 the statue is also a checkpoint: the current player position and block
             // become the save point.
             if (gameMode == 1)
             {
-                PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveX", this.saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerX", this.saveNum)));
-                PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveY", this.saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerY", this.saveNum)));
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition("saveBlock", this.saveNum), PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", this.saveNum)));
+                PlayerPrefs.SetFloat("saveX" + this.saveNum, PlayerPrefs.GetFloat("playerX" + this.saveNum));
+                PlayerPrefs.SetFloat("saveY" + this.saveNum, PlayerPrefs.GetFloat("playerY" + this.saveNum));
+                PlayerPrefs.SetInt("saveBlock" + this.saveNum, PlayerPrefs.GetInt("playerBlock" + this.saveNum));
                 GameObject gui = GameObject.Find("GUI");
                 gui.BroadcastMessage("savedGameFade", SendMessageOptions.DontRequireReceiver);
             }
-            int newDarkRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", this.saveNum));
-            int newLightRank = PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", this.saveNum));
+            int newDarkRank = PlayerPrefs.GetInt("darkPowerRank" + this.saveNum);
+            int newLightRank = PlayerPrefs.GetInt("lightPowerRank" + this.saveNum);
             int totalRank = newDarkRank + newLightRank;
             // Ten is reached only when both ranks are 5.
             if (totalRank == 10)
