@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript;
 using UnityScript.Lang;
 
@@ -52,7 +50,7 @@ public class animalPlayerAnimator : MonoBehaviour
 	{
 		saveNum = PlayerPrefs.GetInt("saveNum");
 		// Read and stored but not used in the shown code.
-		deerType = PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveNum));
+		deerType = PlayerPrefs.GetInt("deerType" + saveNum);
 		cam = GameObject.Find("001 - Camera/Gameplay Camera");
 		xScale = transform.localScale.x;
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
