@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class itemDropper : UnityEngine.MonoBehaviour
@@ -12,7 +11,7 @@ public class itemDropper : UnityEngine.MonoBehaviour
     
     public virtual void dropItem(int type)
     {
-        UnityEngine.MonoBehaviour.print(RuntimeServices.op_Addition("received item to drop: ", type));
+        UnityEngine.MonoBehaviour.print("received item to drop: " + type);
         // Zero and negatives mean no item; type N maps to items[N-1], so type must not exceed
         // items.Length.
         if (type > 0)
