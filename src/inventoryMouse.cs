@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Sends removePower with this object's name to ancestors on press, and again on release while the

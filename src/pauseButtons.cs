@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// A pause-menu button. The isResume, isMenu and isQuit flags pick which message it sends upward
