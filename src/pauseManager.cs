@@ -27,10 +27,6 @@ public class pauseManager : MonoBehaviour
 
 	private bool usingPause;
 
-	public pauseManager()
-	{
-	}
-
 	public virtual void Start()
 	{
 		// Slot number is appended to every PlayerPrefs key, e.g. saveNum 2 reads "gameMode2".
