@@ -13,8 +13,6 @@ public class pauseButtons : MonoBehaviour
     public bool isQuit;
     private bool over;
 
-    public pauseButtons() { }
-
     public virtual void OnMouseEnter()
     {
         over = true;
