@@ -9,10 +9,6 @@ public class inventoryMouse : UnityEngine.MonoBehaviour
 {
     private bool over;
     
-    public inventoryMouse()
-    {
-    }
-    
     public virtual void OnMouseEnter()
     {
         over = true;
