@@ -5,10 +5,6 @@ public class itemBarMouse : UnityEngine.MonoBehaviour
 {
     private bool over;
     
-    public itemBarMouse()
-    {
-    }
-    
     public virtual void OnMouseEnter()
     {
         over = true;
