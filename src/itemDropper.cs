@@ -5,10 +5,6 @@ public class itemDropper : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject[] items;
     
-    public itemDropper()
-    {
-    }
-    
     public virtual void dropItem(int type)
     {
         UnityEngine.MonoBehaviour.print("received item to drop: " + type);
