@@ -5,10 +5,6 @@ public class itemSelect : UnityEngine.MonoBehaviour
 {
     private bool over;
     
-    public itemSelect()
-    {
-    }
-    
     public virtual void OnMouseEnter()
     {
         over = true;
