@@ -8,10 +8,6 @@ public class powerSelect : MonoBehaviour
 
 	private bool over;
 
-	public powerSelect()
-	{
-	}
-
 	public virtual void OnMouseEnter()
 	{
 		over = true;
