@@ -26,22 +26,22 @@ public class pauseButtons : MonoBehaviour
     public virtual void Update()
     {
         if (Input.GetMouseButtonDown(0) && over)
-            ((Component)this).GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
+            GetComponent<GUITexture>().color = new Vector4(0.25f, 0.25f, 0.25f, 0.5f);
         // Any mouse release anywhere restores this button's normal colour, so a press that ends
         // off the button still clears its pressed look.
         if (Input.GetMouseButtonUp(0))
         {
-            ((Component)this).GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+            GetComponent<GUITexture>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
             if (over)
             {
                 // The checks are separate ifs, so a button with several flags set sends several
                 // messages in this order.
                 if (isResume)
-                    ((Component)this).SendMessageUpwards("resumeGame", SendMessageOptions.DontRequireReceiver);
+                    SendMessageUpwards("resumeGame", SendMessageOptions.DontRequireReceiver);
                 if (isMenu)
-                    ((Component)this).SendMessageUpwards("loadMenu", SendMessageOptions.DontRequireReceiver);
+                    SendMessageUpwards("loadMenu", SendMessageOptions.DontRequireReceiver);
                 if (isQuit)
-                    ((Component)this).SendMessageUpwards("quitGame", SendMessageOptions.DontRequireReceiver);
+                    SendMessageUpwards("quitGame", SendMessageOptions.DontRequireReceiver);
             }
         }
     }
