@@ -122,8 +122,8 @@ public class animalPlayerControls : MonoBehaviour {
 		jumpButton = GameObject.Find("GUI/jump-mobile");
 		skillButton = GameObject.Find("GUI/skill-mobile");
 		StartCoroutine ( CheckForControllers() );
-		var chk = PlayerPrefs.GetInt("reincarnationType"+saveNum);
-		StartCoroutine ( checkReincarnationAchievement(chk) );
+		var reincarnationType = PlayerPrefs.GetInt("reincarnationType"+saveNum);
+		StartCoroutine ( checkReincarnationAchievement(reincarnationType) );
 		
 		var cam = GameObject.Find("001 - Camera/Gameplay Camera");
 		cam.SendMessage("getTarget",transform,SendMessageOptions.DontRequireReceiver);
@@ -295,28 +295,28 @@ public class animalPlayerControls : MonoBehaviour {
 					if ( Input.touches[i].position.x < Screen.width/2.5f && Input.touches[i].position.y < Screen.height/2 ) {
 						usingController = true;
 						if ( Input.touches[i].phase == TouchPhase.Began ) {
-							var tg = joyOut.transform.position;
-							tg.x = Input.touches[i].position.x/Screen.width;
-							joyOut.transform.position = tg;
+							var outPos = joyOut.transform.position;
+							outPos.x = Input.touches[i].position.x/Screen.width;
+							joyOut.transform.position = outPos;
 							
-							var og = joyOut.transform.position;
-							og.y = Input.touches[i].position.y/Screen.height;
-							joyOut.transform.position = og;
+							var outPos2 = joyOut.transform.position;
+							outPos2.y = Input.touches[i].position.y/Screen.height;
+							joyOut.transform.position = outPos2;
 						
-							var ig = joyIn.GetComponent<GUITexture>().color;
-							ig.a = 0.25f;
-							joyIn.GetComponent<GUITexture>().color = ig;
+							var inColor = joyIn.GetComponent<GUITexture>().color;
+							inColor.a = 0.25f;
+							joyIn.GetComponent<GUITexture>().color = inColor;
 							
-							var og2 = joyOut.GetComponent<GUITexture>().color;
-							og2.a = 0.25f;
-							joyOut.GetComponent<GUITexture>().color = og2;
+							var outColor = joyOut.GetComponent<GUITexture>().color;
+							outColor.a = 0.25f;
+							joyOut.GetComponent<GUITexture>().color = outColor;
 						}
-						var hg = joyIn.transform.position;
-						hg.x = Input.touches[i].position.x/Screen.width;
-						joyIn.transform.position = hg;
-						var ipg = joyIn.transform.position;
-						ipg.y = Input.touches[i].position.y/Screen.height;
-						joyIn.transform.position = ipg;
+						var inPos = joyIn.transform.position;
+						inPos.x = Input.touches[i].position.x/Screen.width;
+						joyIn.transform.position = inPos;
+						var inPos2 = joyIn.transform.position;
+						inPos2.y = Input.touches[i].position.y/Screen.height;
+						joyIn.transform.position = inPos2;
 					}
 				
 				}
@@ -357,9 +357,9 @@ public class animalPlayerControls : MonoBehaviour {
 					if ( Input.touches[k].position.x > Screen.width/6*5 && Input.touches[k].position.y < ( Screen.height/4 ) ) {
 						if ( Input.touches[k].phase == TouchPhase.Began ) {
 							holdingJump = true;
-							var jg = jumpButton.GetComponent<GUITexture>().color;
-							jg.a = 0.25f;
-							jumpButton.GetComponent<GUITexture>().color = jg;
+							var jumpColor = jumpButton.GetComponent<GUITexture>().color;
+							jumpColor.a = 0.25f;
+							jumpButton.GetComponent<GUITexture>().color = jumpColor;
 							if ( ( canDoubleJump == true && canSecondJump == true ) || underwaterHeight != 1 ) {
 								jump();
 								canSecondJump = false;
@@ -380,13 +380,13 @@ public class animalPlayerControls : MonoBehaviour {
 			// mobile.
 			if ( Input.touchCount == 0 || ( Input.touchCount == 1 && Input.mousePosition.x > Screen.width/3 ) ) {
 				if ( vel.x != 0 ) {
-					var ig2 = joyIn.GetComponent<GUITexture>().color;
-					ig2.a = 0;
-					joyIn.GetComponent<GUITexture>().color = ig2;
+					var inColor = joyIn.GetComponent<GUITexture>().color;
+					inColor.a = 0;
+					joyIn.GetComponent<GUITexture>().color = inColor;
 					
-					var og2 = joyOut.GetComponent<GUITexture>().color;
-					og2.a = 0;
-					joyOut.GetComponent<GUITexture>().color = og2;
+					var outColor = joyOut.GetComponent<GUITexture>().color;
+					outColor.a = 0;
+					joyOut.GetComponent<GUITexture>().color = outColor;
 					usingController = false;
 					GetComponent<AudioSource>().Pause();
 					soundPlaying = false;
@@ -399,15 +399,13 @@ public class animalPlayerControls : MonoBehaviour {
 					vel = new Vector3(0, vel.y ,0);
 					goTime = 0;
 					
-					var hg2 = joyOut.transform.position.x;
-					var ih2 = joyIn.transform.position;
-					ih2.x = hg2;
-					joyIn.transform.position = ih2;
+					var inPos = joyIn.transform.position;
+					inPos.x = joyOut.transform.position.x;
+					joyIn.transform.position = inPos;
 					
-					var hg3 = joyOut.transform.position.y;
-					var ih3 = joyIn.transform.position;
-					ih3.y = hg3;
-					joyIn.transform.position = ih3;
+					var inPos2 = joyIn.transform.position;
+					inPos2.y = joyOut.transform.position.y;
+					joyIn.transform.position = inPos2;
 					
 				}
 			}
@@ -432,26 +430,26 @@ public class animalPlayerControls : MonoBehaviour {
 							// than a third of the screen width; a drop of over 100 px down clears
 							// the direction, so the attack becomes a still attack or none.
 							if ( touchCounter < 0.2f ) {
-								var thor = endTouch.x-startTouch.x;
-								if ( thor < 0 ) thor *= -1;
-								bool gettedSwipe = false;
-								if ( endTouch.x < startTouch.x-75 && thor < Screen.width/3 ) {
-									gettedSwipe = true;
+								var changeX = endTouch.x-startTouch.x;
+								if ( changeX < 0 ) changeX *= -1;
+								bool gotSwipe = false;
+								if ( endTouch.x < startTouch.x-75 && changeX < Screen.width/3 ) {
+									gotSwipe = true;
 									left = true;
 									right = false;
 								}
-								if ( endTouch.x > startTouch.x+75 && thor < Screen.width/3 ) {
-									gettedSwipe = true;
+								if ( endTouch.x > startTouch.x+75 && changeX < Screen.width/3 ) {
+									gotSwipe = true;
 									left = false;
 									right = true;
 								}
 								if ( endTouch.y < startTouch.y-100 ) {
 									print("got swipe down");
-									gettedSwipe = true;
+									gotSwipe = true;
 									left = false;
 									right = false;
 								}
-								if ( gettedSwipe == true && isAttacking == false ) {
+								if ( gotSwipe == true && isAttacking == false ) {
 									
 								if ( ( stillAttack == false && left == true ) || ( stillAttack == false && right == true ) ) {
 									if ( energy >= 3 ) {
@@ -479,9 +477,9 @@ public class animalPlayerControls : MonoBehaviour {
 						if ( Input.touches[fa].position.x > Screen.width/6*5 && Input.touches[fa].position.y > Screen.height/4 && Input.touches[fa].position.y < Screen.height/5*3 ) {
 						
 							if ( isAttacking == false && didSkillButton == false ) {
-								var ti = skillButton.GetComponent<GUITexture>().color;
-								ti.a = 0.25f;
-								skillButton.GetComponent<GUITexture>().color = ti;
+								var skillColor = skillButton.GetComponent<GUITexture>().color;
+								skillColor.a = 0.25f;
+								skillButton.GetComponent<GUITexture>().color = skillColor;
 								didSkillButton = true;
 							if ( ( stillAttack == false && left == true ) || ( stillAttack == false && right == true ) ) {
 								if ( energy >= 3 ) {
