@@ -118,54 +118,48 @@ public class gameplaySelector : MonoBehaviour
 			if(Input.GetKeyDown("1"))
 			{
 				assignSlot = 1;
-				float x = slots[0].transform.position.x;
 				Vector3 pos = selector.transform.position;
-				pos.x = x;
+				pos.x = slots[0].transform.position.x;
 				selector.transform.position = pos;
 				resetBar();
 			}
 			if(Input.GetKeyDown("2"))
 			{
 				assignSlot = 2;
-				float x2 = slots[1].transform.position.x;
 				Vector3 pos2 = selector.transform.position;
-				pos2.x = x2;
+				pos2.x = slots[1].transform.position.x;
 				selector.transform.position = pos2;
 				resetBar();
 			}
 			if(Input.GetKeyDown("3"))
 			{
 				assignSlot = 3;
-				float x3 = slots[2].transform.position.x;
 				Vector3 pos3 = selector.transform.position;
-				pos3.x = x3;
+				pos3.x = slots[2].transform.position.x;
 				selector.transform.position = pos3;
 				resetBar();
 			}
 			if(Input.GetKeyDown("4"))
 			{
 				assignSlot = 4;
-				float x4 = slots[3].transform.position.x;
 				Vector3 pos4 = selector.transform.position;
-				pos4.x = x4;
+				pos4.x = slots[3].transform.position.x;
 				selector.transform.position = pos4;
 				resetBar();
 			}
 			if(Input.GetKeyDown("5"))
 			{
 				assignSlot = 5;
-				float x5 = slots[4].transform.position.x;
 				Vector3 pos5 = selector.transform.position;
-				pos5.x = x5;
+				pos5.x = slots[4].transform.position.x;
 				selector.transform.position = pos5;
 				resetBar();
 			}
 			if(Input.GetKeyDown("6"))
 			{
 				assignSlot = 6;
-				float x6 = slots[5].transform.position.x;
 				Vector3 pos6 = selector.transform.position;
-				pos6.x = x6;
+				pos6.x = slots[5].transform.position.x;
 				selector.transform.position = pos6;
 				resetBar();
 			}
@@ -175,9 +169,8 @@ public class gameplaySelector : MonoBehaviour
 				if(assignSlot > 1)
 				{
 					assignSlot--;
-					float x7 = slots[assignSlot-1].transform.position.x;
 					Vector3 pos7 = selector.transform.position;
-					pos7.x = x7;
+					pos7.x = slots[assignSlot-1].transform.position.x;
 					selector.transform.position = pos7;
 				}
 				resetBar();
@@ -187,9 +180,8 @@ public class gameplaySelector : MonoBehaviour
 				if(assignSlot < 6)
 				{
 					assignSlot++;
-					float x8 = slots[assignSlot-1].transform.position.x;
 					Vector3 pos8 = selector.transform.position;
-					pos8.x = x8;
+					pos8.x = slots[assignSlot-1].transform.position.x;
 					selector.transform.position = pos8;
 				}
 				resetBar();
@@ -197,9 +189,8 @@ public class gameplaySelector : MonoBehaviour
 		}
 		else
 		{
-			float yAdjust = -0.1f;
 			Vector3 position = transform.position;
-			position.y = yAdjust;
+			position.y = -0.1f;
 			transform.position = position;
 		}
 	//animates the itemBar from the bottom of the screen to the top
@@ -209,9 +200,8 @@ public class gameplaySelector : MonoBehaviour
 			goTime += Time.deltaTime;
 			// Lerping from the current position with a growing factor gives an ease-out that
 			// reaches -0.1 once goTime hits 1.
-			float yPosition = Mathf.Lerp(transform.position.y,-0.1f,goTime);
 			Vector3 posV = transform.position;
-			posV.y = yPosition;
+			posV.y = Mathf.Lerp(transform.position.y,-0.1f,goTime);
 			transform.position = posV;
 			// The item bar button appears half a second into the drop, once per lowering, and only
 			// without a controller.
@@ -240,9 +230,8 @@ public class gameplaySelector : MonoBehaviour
 	public void resetBar() //when the itemBar is interacted with, give some time for the player to concentrate
 	{
 		// Raised height of the bar; resetting the timers restarts the 3 second hold.
-		float yPosition = 0.065f;
 		Vector3 position = transform.position;
-		position.y = yPosition;
+		position.y = 0.065f;
 		transform.position = position;
 		counter = 0;
 		goTime = 0;
@@ -272,54 +261,48 @@ public class gameplaySelector : MonoBehaviour
 		if(name == "slot1")
 		{
 			assignSlot = 1;
-			float x2 = slots[0].transform.position.x;
 			Vector3 pos2 = selector.transform.position;
-			pos2.x = x2;
+			pos2.x = slots[0].transform.position.x;
 			selector.transform.position = pos2;
 			resetBar();
 		}
 		if(name == "slot2")
 		{
 			assignSlot = 2;
-			float x3 = slots[1].transform.position.x;
 			Vector3 pos3 = selector.transform.position;
-			pos3.x = x3;
+			pos3.x = slots[1].transform.position.x;
 			selector.transform.position = pos3;
 			resetBar();
 		}
 		if(name == "slot3")
 		{
 			assignSlot = 3;
-			float x4 = slots[2].transform.position.x;
 			Vector3 pos4 = selector.transform.position;
-			pos4.x = x4;
+			pos4.x = slots[2].transform.position.x;
 			selector.transform.position = pos4;
 			resetBar();
 		}
 		if(name == "slot4")
 		{
 			assignSlot = 4;
-			float x5 = slots[3].transform.position.x;
 			Vector3 pos5 = selector.transform.position;
-			pos5.x = x5;
+			pos5.x = slots[3].transform.position.x;
 			selector.transform.position = pos5;
 			resetBar();
 		}
 		if(name == "slot5")
 		{
 			assignSlot = 5;
-			float x6 = slots[4].transform.position.x;
 			Vector3 pos6 = selector.transform.position;
-			pos6.x = x6;
+			pos6.x = slots[4].transform.position.x;
 			selector.transform.position = pos6;
 			resetBar();
 		}
 		if(name == "slot6")
 		{
 			assignSlot = 6;
-			float x7 = slots[5].transform.position.x;
 			Vector3 pos7 = selector.transform.position;
-			pos7.x = x7;
+			pos7.x = slots[5].transform.position.x;
 			selector.transform.position = pos7;
 			resetBar();
 		}
