@@ -30,9 +30,8 @@ public class essenceFader : MonoBehaviour
 			base.GetComponent<GUITexture>().color = color;
 			if (base.GetComponent<GUITexture>().color.a > 0.5f)
 			{
-				float alpha2 = 0.5f;
 				Color color2 = base.GetComponent<GUITexture>().color;
-				color2.a = alpha2;
+				color2.a = 0.5f;
 				base.GetComponent<GUITexture>().color = color2;
 			}
 		}
@@ -44,9 +43,8 @@ public class essenceFader : MonoBehaviour
 			base.GetComponent<GUITexture>().color = color3;
 			if (base.GetComponent<GUITexture>().color.a < 0f)
 			{
-				float alpha4 = 0f;
 				Color color4 = base.GetComponent<GUITexture>().color;
-				color4.a = alpha4;
+				color4.a = 0f;
 				base.GetComponent<GUITexture>().color = color4;
 			}
 		}
