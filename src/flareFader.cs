@@ -23,7 +23,6 @@ public class flareFader : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (isOn)
 		{
 			// Grows at 1.5 per second and stops growing at size 1.5, reached after about 1 second.
@@ -37,7 +36,7 @@ public class flareFader : MonoBehaviour
 		{
 			size -= Time.deltaTime * 1.5f;
 		}
-		else if (base.GetComponent<Renderer>().enabled == flag)
+		else if (base.GetComponent<Renderer>().enabled)
 		{
 			base.transform.localScale = Vector3.zero;
 			base.GetComponent<Renderer>().enabled = false;
@@ -47,9 +46,8 @@ public class flareFader : MonoBehaviour
 		col.radius = size * 4f;
 		base.transform.localScale = new Vector3(size, size, size);
 		// Spins clockwise about z at 180 degrees per second.
-		float z = base.transform.eulerAngles.z - Time.deltaTime * 180f;
 		Vector3 eulerAngles = base.transform.eulerAngles;
-		eulerAngles.z = z;
+		eulerAngles.z = base.transform.eulerAngles.z - Time.deltaTime * 180f;
 		base.transform.eulerAngles = eulerAngles;
 	}
 
