@@ -79,12 +79,12 @@ public class iceandfireball : MonoBehaviour
 			counter += Time.deltaTime * 16f;
 			// counter rises at 16 frames per second. Wrapping to 0 once counter passes Length-1
 			// keeps i inside the array.
-			if (counter > (float)i && base.GetComponent<Renderer>().material.mainTexture != chargeTextures[i])
+			if (counter > i && base.GetComponent<Renderer>().material.mainTexture != chargeTextures[i])
 			{
 				base.GetComponent<Renderer>().material.mainTexture = chargeTextures[i];
 				i++;
 			}
-			if (counter > (float)(chargeTextures.Length - 1))
+			if (counter > chargeTextures.Length - 1)
 			{
 				counter = 0f;
 				i = 0;
@@ -100,21 +100,20 @@ public class iceandfireball : MonoBehaviour
 		else
 		{
 			counter += Time.deltaTime * 16f;
-			if (counter > (float)i && base.GetComponent<Renderer>().material.mainTexture != blastTextures[i])
+			if (counter > i && base.GetComponent<Renderer>().material.mainTexture != blastTextures[i])
 			{
 				base.GetComponent<Renderer>().material.mainTexture = blastTextures[i];
 				i++;
 			}
-			if (counter > (float)(blastTextures.Length - 1))
+			if (counter > blastTextures.Length - 1)
 			{
 				counter = 0f;
 				i = 0;
 			}
 			// Only the z component of the look rotation quaternion is copied into the current
 			// rotation.
-			float z = Quaternion.LookRotation(controller.velocity).z;
 			Quaternion rotation = base.transform.rotation;
-			rotation.z = z;
+			rotation.z = Quaternion.LookRotation(controller.velocity).z;
 			base.transform.rotation = rotation;
 			// Gravity of 50 units per second squared. Motion is kept to the x/y plane.
 			vel.y -= 50f * Time.deltaTime;
@@ -241,8 +240,8 @@ public class iceandfireball : MonoBehaviour
 	{
 		if (explosionParticle != null)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(explosionParticle, base.transform.position + new Vector3(0f, 0.65f, 0f), Quaternion.Euler(0f, 0f, 0f));
-			Transform child = gameObject.transform.GetChild(0);
+			GameObject explosion = (GameObject)UnityEngine.Object.Instantiate(explosionParticle, base.transform.position + new Vector3(0f, 0.65f, 0f), Quaternion.Euler(0f, 0f, 0f));
+			Transform child = explosion.transform.GetChild(0);
 			ParticleSystem particleSystem = (ParticleSystem)child.GetComponent(typeof(ParticleSystem));
 			// The explosion size scales with charge, from 1 up to 13 when goTime reaches 1.
 			particleSystem.startSize = goTime * 12f + 1f;
