@@ -66,9 +66,9 @@ public class fireShield : MonoBehaviour
 		{
 			// Every enemy touched gets its own burn object, parented to it so it follows. It is
 			// placed 0.25 in front on z.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(burnObject, other.transform.position - new Vector3(0f, 0f, 0.25f), Quaternion.Euler(0f, 0f, 0f));
-			gameObject.transform.parent = other.transform;
-			gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			GameObject burn = (GameObject)UnityEngine.Object.Instantiate(burnObject, other.transform.position - new Vector3(0f, 0f, 0.25f), Quaternion.Euler(0f, 0f, 0f));
+			burn.transform.parent = other.transform;
+			burn.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		}
 	}
 
