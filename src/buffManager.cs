@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityScript.Lang;
 
 [System.Serializable]
-public partial class buffManager : MonoBehaviour {
+public class buffManager : MonoBehaviour {
 	public GUITexture[] icons;
 	public Texture[] textures;
 	
@@ -16,19 +16,14 @@ public partial class buffManager : MonoBehaviour {
 		// entries.
 		counter = (float[])(new Array(0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f).ToBuiltin(typeof(float)));
 		flashCounts = (float[])(new Array(0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f).ToBuiltin(typeof(float)));
+		for(var i = 0; i < icons.Length; i++)
 		{
-			var i = 0;
-			for(; i < icons.Length; i++)
-			{
-			  	icons[i].GetComponent<GUITexture>().enabled = false;
-			  	icons[i].texture = null;
-			}
+		  	icons[i].GetComponent<GUITexture>().enabled = false;
+		  	icons[i].texture = null;
 		}
 	}
 	public virtual void Update ()
 	{
-		var temp = true;
-		
 		// A counter below zero means the slot is idle; zero still runs once, so a freshly cleared
 		// slot is handled one more frame.
 		if(!(counter[0] < 0)) {//falling edges of buff timers
@@ -39,7 +34,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[0] = flashCounts[0] - Time.deltaTime;
 				if(!(flashCounts[0] > 0)) {
 					flashCounts[0] = flashSpeed;
-					if(icons[0].enabled == temp)
+					if(icons[0].enabled)
 						icons[0].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[0].GetComponent<GUITexture>().enabled = true;
@@ -62,7 +57,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[1] = flashCounts[1] - Time.deltaTime;
 				if(!(flashCounts[1] > 0)) {
 					flashCounts[1] = flashSpeed;
-					if(icons[1].enabled == temp)
+					if(icons[1].enabled)
 						icons[1].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[1].GetComponent<GUITexture>().enabled = true;
@@ -83,7 +78,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[2] = flashCounts[2] - Time.deltaTime;
 				if(!(flashCounts[2] > 0)) {
 					flashCounts[2] = flashSpeed;
-					if(icons[2].enabled == temp)
+					if(icons[2].enabled)
 						icons[2].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[2].GetComponent<GUITexture>().enabled = true;
@@ -104,7 +99,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[3] = flashCounts[3] - Time.deltaTime;
 				if(!(flashCounts[3] > 0)) {
 					flashCounts[3] = flashSpeed;
-					if(icons[3].enabled == temp)
+					if(icons[3].enabled)
 						icons[3].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[3].GetComponent<GUITexture>().enabled = true;
@@ -125,7 +120,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[4] = flashCounts[4] - Time.deltaTime;
 				if(!(flashCounts[4] > 0)) {
 					flashCounts[4] = flashSpeed;
-					if(icons[4].enabled == temp)
+					if(icons[4].enabled)
 						icons[4].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[4].GetComponent<GUITexture>().enabled = true;
@@ -146,7 +141,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[5] = flashCounts[5] - Time.deltaTime;
 				if(!(flashCounts[5] > 0)) {
 					flashCounts[5] = flashSpeed;
-					if(icons[5].enabled == temp)
+					if(icons[5].enabled)
 						icons[5].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[5].GetComponent<GUITexture>().enabled = true;
@@ -167,7 +162,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[6] = flashCounts[6] - Time.deltaTime;
 				if(!(flashCounts[6] > 0)) {
 					flashCounts[6] = flashSpeed;
-					if(icons[6].enabled == temp)
+					if(icons[6].enabled)
 						icons[6].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[6].GetComponent<GUITexture>().enabled = true;
@@ -188,7 +183,7 @@ public partial class buffManager : MonoBehaviour {
 				flashCounts[7] = flashCounts[7] - Time.deltaTime;
 				if(!(flashCounts[7] > 0)) {
 					flashCounts[7] = flashSpeed;
-					if(icons[7].enabled == temp)
+					if(icons[7].enabled)
 						icons[7].GetComponent<GUITexture>().enabled = false;
 					else
 						icons[7].GetComponent<GUITexture>().enabled = true;
