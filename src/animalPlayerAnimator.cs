@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class animalPlayerAnimator : MonoBehaviour
@@ -46,7 +42,7 @@ public class animalPlayerAnimator : MonoBehaviour
 		attackFrameRate = 8f;
 	}
 
-	public new virtual IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		saveNum = PlayerPrefs.GetInt("saveNum");
 		// Read and stored but not used in the shown code.
@@ -79,7 +75,7 @@ public class animalPlayerAnimator : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float velocityX = default(float);
+		float velocityX = 0f;
 		// Facing, jump, idle and run are all skipped while attacking, eating (canAnimate false) or
 		// dead.
 		if (!isAttacking && canAnimate && !isDead)
@@ -122,9 +118,8 @@ public class animalPlayerAnimator : MonoBehaviour
 				{
 					if (transform.localScale.x != -xScale / transform.parent.transform.localScale.x)
 					{
-						float targetX = -xScale / transform.parent.transform.localScale.x;
 						Vector3 scale = transform.localScale;
-						scale.x = targetX;
+						scale.x = -xScale / transform.parent.transform.localScale.x;
 						transform.localScale = scale;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashScale.x = -1;
@@ -135,9 +130,8 @@ public class animalPlayerAnimator : MonoBehaviour
 				{
 					if (transform.localScale.x != xScale / transform.parent.transform.localScale.x)
 					{
-						float targetX = xScale / transform.parent.transform.localScale.x;
 						Vector3 scale = transform.localScale;
-						scale.x = targetX;
+						scale.x = xScale / transform.parent.transform.localScale.x;
 						transform.localScale = scale;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashScale.x = 1;
@@ -147,7 +141,7 @@ public class animalPlayerAnimator : MonoBehaviour
 			}
 			if (!onRamp)
 			{
-				int textureToUse = default(int);
+				int textureToUse = 0;
 				if (!controller.isGrounded)
 				{
 					// Rising (y above 2) uses the first half of jumpTextures and falling the
