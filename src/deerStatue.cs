@@ -114,8 +114,7 @@ public class deerStatue : MonoBehaviour
         this.canUse = false;
         if (!(this.statuePower == null))
         {
-            int powerIndex;
-            powerIndex = default(int);
+            int powerIndex = 0;
             int darkRank = PlayerPrefs.GetInt("darkPowerRank" + this.saveNum);
             int lightRank = PlayerPrefs.GetInt("lightPowerRank" + this.saveNum);
             // The tutorial shows only before any power is held, once per slot. The flag is set
@@ -126,7 +125,7 @@ public class deerStatue : MonoBehaviour
                 if (firstPower == 0)
                 {
                     GameObject tutorialBox = GameObject.Find("tutorialBox");
-                    if (tutorialBox != (UnityEngine.Object) null)
+                    if (tutorialBox != null)
                     {
                         tutorialBox.BroadcastMessage("setTutorial", new Vector2(9f, 4f), SendMessageOptions.DontRequireReceiver);
                         PlayerPrefs.SetInt("firstPower" + this.saveNum, 1);
@@ -219,10 +218,10 @@ public class deerStatue : MonoBehaviour
                 int achieved = PlayerPrefs.GetInt("powersThatBe");
                 if (achieved == 0)
                 {
-                    GameObject serial = GameObject.Find("achievementManager");
-                    if (serial != (UnityEngine.Object) null)
+                    GameObject achievementManager = GameObject.Find("achievementManager");
+                    if (achievementManager != null)
                     {
-                        serial.SendMessage("completedAchievement", "powersThatBe");
+                        achievementManager.SendMessage("completedAchievement", "powersThatBe");
                     }
                     PlayerPrefs.SetInt("powersThatBe", 1);
                 }
