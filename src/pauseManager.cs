@@ -130,10 +130,10 @@ public class pauseManager : MonoBehaviour
 				// timeScale 0 freezes physics and scaled-time movement; the terrain is saved
 				// before the menu appears.
 				Time.timeScale = 0f;
-				GameObject gameObject = GameObject.Find("Generators");
-				if (gameObject != null)
+				GameObject generators = GameObject.Find("Generators");
+				if (generators != null)
 				{
-					gameObject.BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
+					generators.BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
 				}
 				usingPause = true;
 				paused = true;
@@ -198,8 +198,8 @@ public class pauseManager : MonoBehaviour
 	{
 		// In mode 1 the current position is copied into the save keys before leaving; other modes
 		// leave them untouched.
-		int num = PlayerPrefs.GetInt("gameMode" + saveNum);
-		if (num == 1)
+		int gameMode = PlayerPrefs.GetInt("gameMode" + saveNum);
+		if (gameMode == 1)
 		{
 			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
 			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
@@ -210,8 +210,8 @@ public class pauseManager : MonoBehaviour
 
 	public virtual void quitGame()
 	{
-		int num = PlayerPrefs.GetInt("gameMode" + saveNum);
-		if (num == 1)
+		int gameMode = PlayerPrefs.GetInt("gameMode" + saveNum);
+		if (gameMode == 1)
 		{
 			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
 			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
