@@ -214,7 +214,7 @@ public class playerHealth : MonoBehaviour {
 				cam.BroadcastMessage("startShaking",.25f,SendMessageOptions.DontRequireReceiver);
 			}
 			healthCounter = 0;
-			if(health <= (0)){
+			if(health <= 0){
 				StartCoroutine(doDeath());
 			}else{
 				StartCoroutine(resetHurt());
@@ -307,8 +307,7 @@ public class playerHealth : MonoBehaviour {
 					PlayerPrefs.SetFloat("hunger" + saveNum,10);
 					PlayerPrefs.SetFloat("energy" + saveNum,10);
 					PlayerPrefs.SetInt("experience" + saveNum,0);
-					GameObject fader;
-					fader = GameObject.Find("GUI/Fader");
+					GameObject fader = GameObject.Find("GUI/Fader");
 					if(!Network.isServer && !Network.isClient){
 						if(furthestBaby != null){
 							if(checkMode == 0){
@@ -379,8 +378,7 @@ public class playerHealth : MonoBehaviour {
 								spec.GetComponent<GUIText>().enabled = true;
 							}
 							
-							GameObject tutBox;
-							tutBox = GameObject.Find("tutorialBox");
+							GameObject tutBox = GameObject.Find("tutorialBox");
 							if(tutBox != null){
 								tutBox.SendMessage("setTutorial",new Vector2(12,1),SendMessageOptions.DontRequireReceiver);
 							}
@@ -415,13 +413,11 @@ public class playerHealth : MonoBehaviour {
 						BroadcastMessage("showHead",SendMessageOptions.DontRequireReceiver);
 						gotHealth(10);
 						gotFood(10);
-						int essenceAmount;
-						essenceAmount = PlayerPrefs.GetInt("lifeEssence" + saveNum);
+						int essenceAmount = PlayerPrefs.GetInt("lifeEssence" + saveNum);
 						// Each revival costs exactly one essence. The skull display reads the new
 						// count.
 						PlayerPrefs.SetInt("lifeEssence" + saveNum,essenceAmount - 1);
-						GameObject skull;
-						skull = GameObject.Find("deerskull(Clone)");
+						GameObject skull = GameObject.Find("deerskull(Clone)");
 						skull.SendMessage("updateAmount",SendMessageOptions.DontRequireReceiver);
 						
 						yield return new WaitForSeconds(1);
@@ -522,8 +518,7 @@ public class playerHealth : MonoBehaviour {
 			PlayerPrefs.SetFloat("saveX" + saveNum,PlayerPrefs.GetFloat("playerX" + saveNum));
 			PlayerPrefs.SetFloat("saveY" + saveNum,PlayerPrefs.GetFloat("playerY" + saveNum));
 			PlayerPrefs.SetInt("saveBlock" + saveNum,PlayerPrefs.GetInt("playerBlock" + saveNum));
-			GameObject getGui;
-			getGui = GameObject.Find("GUI");
+			GameObject getGui = GameObject.Find("GUI");
 			getGui.BroadcastMessage("savedGameFade",SendMessageOptions.DontRequireReceiver);
 		}
 	}
