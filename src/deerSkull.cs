@@ -26,8 +26,7 @@ public class deerSkull : MonoBehaviour {
 		saveNum = PlayerPrefs.GetInt("saveNum");
 		updateAmount();
 
-		GameObject player;
-		player = GameObject.Find("Player");
+		GameObject player = GameObject.Find("Player");
 		GameObject ptc = Instantiate(skullParticle, player.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
 		ptc.transform.parent = player.transform;
 		yield return new WaitForSeconds(2);
