@@ -273,9 +273,8 @@ public class playerControls : MonoBehaviour {
 						}
 					}
 					// Holds the player on the z = 0.5 plane.
-					float zVal = .5f;
 					Vector3 pos = transform.position;
-					pos.z = zVal;
+					pos.z = .5f;
 					transform.position = pos;
 					// Item timers in seconds: feather 20, moonflower 60, lotus 20, venom 45,
 					// coffee 20, luck 30, wings 20. Each use method resets its counter, so reuse
@@ -354,9 +353,8 @@ public class playerControls : MonoBehaviour {
 						}
 						if(transform.parent != null) {
 							transform.parent = null;
-							float yVal = transform.position.y - .1f;
 							Vector3 temp = transform.position;
-							temp.y = yVal;
+							temp.y = transform.position.y - .1f;
 							transform.position =  temp;
 						}
 					}
