@@ -41,9 +41,8 @@ public class shadowAnimator : MonoBehaviour {
             GetComponent<Light>().color=dayColor;
             currentColor=dayColor;
             GetComponent<Light>().intensity=dayIntensity;
-            float xDegrees=dayDir;
             Vector3 newRotation = transform.eulerAngles;
-            newRotation.x = xDegrees;
+            newRotation.x = dayDir;
             transform.eulerAngles = newRotation;
             // This overwrites the euler write above, so only this rotation takes effect.
             transform.rotation=Quaternion.Euler(dayDir,180,180);
@@ -52,9 +51,8 @@ public class shadowAnimator : MonoBehaviour {
             GetComponent<Light>().color=nightColor;
             currentColor=nightColor;
             GetComponent<Light>().intensity=nightIntensity;
-            float xDegrees2=nightDir;
             Vector3 newRotation2 = transform.eulerAngles;
-            newRotation2.x = xDegrees2;
+            newRotation2.x = nightDir;
             transform.eulerAngles = newRotation2;
             transform.rotation=Quaternion.Euler(nightDir,180,180);
         }
