@@ -9,10 +9,9 @@ private bool moveFade;
 private float goTime;
 
 public void Start () {
-float getAlpha = 0;
 Color color = GetComponent<GUITexture>().color;
 // Starts fully transparent.
-color.a = getAlpha;
+color.a = 0;
 GetComponent<GUITexture>().color = color;
 }
 
