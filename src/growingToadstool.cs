@@ -25,7 +25,6 @@ public class growingToadstool : MonoBehaviour {
 		// With the default growthSpeed 2 the growth lerp factor reaches 1 after 30 seconds.
 		goTime += Time.deltaTime/(60/growthSpeed);
 		transform.localScale = Vector3.Lerp(transform.localScale,new Vector3(maxSize,maxSize,maxSize),goTime);
-		var tempScale = transform.localScale;
 		if(targetPlatform != null){
 			Vector3 platPos = targetPlatform.transform.position;
 			platPos.y = transform.position.y + transform.localScale.y - 1;
