@@ -131,9 +131,8 @@ public class attackScript : MonoBehaviour {
                             other.BroadcastMessage("hitByTarget", this.gameObject, SendMessageOptions.DontRequireReceiver);
                         }
                         if (this.bloodAnimation != null) {
-                            var spawnpoint = Vector3.zero;
                             // Blood spawns midway between the attacker and the victim.
-                            spawnpoint = (transform.position + other.transform.position) / 2;
+                            var spawnpoint = (transform.position + other.transform.position) / 2;
                             Instantiate(this.bloodAnimation, spawnpoint, Quaternion.Euler(0, 0, 0));
                         }
                         StartCoroutine(this.resetDamage());
