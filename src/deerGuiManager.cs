@@ -65,15 +65,13 @@ public class deerGuiManager : MonoBehaviour
 			healthTime += (Time.deltaTime*5);
 			if(healthAmount >= 0)
 			{
-				float tempH = Mathf.Lerp((oldHealth/10),(healthAmount/10),healthTime);
 				Vector3 hVector = healthBar.transform.localScale;
-				hVector.x = tempH;
+				hVector.x = Mathf.Lerp((oldHealth/10),(healthAmount/10),healthTime);
 				healthBar.transform.localScale = hVector;
 				// The bar is centred on its x position, so shifting by half the scale keeps the
 				// left edge fixed at 0.215 while it grows or shrinks.
-				float hPosV = 0.215f+(healthBar.transform.localScale.x/2);
 				Vector3 hPosition = healthBar.transform.localPosition;
-				hPosition.x = hPosV;
+				hPosition.x = 0.215f+(healthBar.transform.localScale.x/2);
 				healthBar.transform.localPosition = hPosition;
 			}
 		}
@@ -83,13 +81,11 @@ public class deerGuiManager : MonoBehaviour
 			hungerTime += (Time.deltaTime*5);
 			if(hungerAmount >= 0)
 			{
-				float tempF = Mathf.Lerp((oldHunger/10),(hungerAmount/10),hungerTime);
 				Vector3 fVector = hungerBar.transform.localScale;
-				fVector.x = tempF;
+				fVector.x = Mathf.Lerp((oldHunger/10),(hungerAmount/10),hungerTime);
 				hungerBar.transform.localScale = fVector;
-				float fPosV = 0.215f+(hungerBar.transform.localScale.x/2);
 				Vector3 fPosition = hungerBar.transform.localPosition;
-				fPosition.x = fPosV;
+				fPosition.x = 0.215f+(hungerBar.transform.localScale.x/2);
 				hungerBar.transform.localPosition = fPosition;
 			}
 		}
@@ -99,13 +95,11 @@ public class deerGuiManager : MonoBehaviour
 			energyTime += (Time.deltaTime*5);
 			if(energyAmount >= 0)
 			{
-				float tempE = Mathf.Lerp((oldEnergy/10),(energyAmount/10),energyTime);
 				Vector3 eVector = energyBar.transform.localScale;
-				eVector.x = tempE;
+				eVector.x = Mathf.Lerp((oldEnergy/10),(energyAmount/10),energyTime);
 				energyBar.transform.localScale = eVector;
-				float ePosV = 0.215f+(energyBar.transform.localScale.x/2);
 				Vector3 ePosition = energyBar.transform.localPosition;
-				ePosition.x = ePosV;
+				ePosition.x = 0.215f+(energyBar.transform.localScale.x/2);
 				energyBar.transform.localPosition = ePosition;
 			}
 		}
