@@ -198,35 +198,35 @@ public class playerPowers : MonoBehaviour {
 	
 	public void doFireball (Vector2 info) {
 		
-		GameObject obj;
+		GameObject fireball;
 		if (Network.isServer || Network.isClient) {
-			obj = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
+			fireball = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
 		}
 		
 		else {
-			obj = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
+			fireball = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
 		}
 		
 		// Parented first, so the offset is applied in the player's local space and the ball moves
 		// with the player.
-		obj.transform.parent = transform;
-		obj.transform.localPosition += new Vector3(0.18f,0.58f,0.3f);
+		fireball.transform.parent = transform;
+		fireball.transform.localPosition += new Vector3(0.18f,0.58f,0.3f);
 		updateEnergy(3);
 	}
 	
 	public void doIceball (Vector2 info) {
-		GameObject obj;
+		GameObject iceball;
 		
 		if (Network.isServer || Network.isClient) {
-			obj = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
+			iceball = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
 		}
 		
 		else {
-			obj = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
+			iceball = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
 		}
 		
-		obj.transform.parent = transform;
-		obj.transform.localPosition += new Vector3(0.18f,0.58f,0.3f);
+		iceball.transform.parent = transform;
+		iceball.transform.localPosition += new Vector3(0.18f,0.58f,0.3f);
 		updateEnergy(5);
 	}
 	
@@ -298,22 +298,22 @@ public class playerPowers : MonoBehaviour {
 	
 	public void doLightning (Vector2 info) {
 		if (controller.isGrounded == true) {
-			GameObject obj;
+			GameObject bolt;
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position + new Vector3(0,5,0),Quaternion.Euler(0,0,0),0);
+				bolt = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position + new Vector3(0,5,0),Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position + new Vector3(0,5,0),Quaternion.Euler(0,0,0));
+				bolt = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position + new Vector3(0,5,0),Quaternion.Euler(0,0,0));
 			}
 			
 			// The sign of localScale.x gives the facing. The bolt starts 5 units above the player
 			// and 6 units ahead in that direction.
 			if (transform.localScale.x > 0) {
-				obj.transform.position = new Vector3(obj.transform.position.x + 6,obj.transform.position.y,obj.transform.position.z);
+				bolt.transform.position = new Vector3(bolt.transform.position.x + 6,bolt.transform.position.y,bolt.transform.position.z);
 			}
 			else {
-				obj.transform.position = new Vector3(obj.transform.position.x - 6,obj.transform.position.y,obj.transform.position.z);
+				bolt.transform.position = new Vector3(bolt.transform.position.x - 6,bolt.transform.position.y,bolt.transform.position.z);
 			}
 			
 			updateEnergy(7);
@@ -322,19 +322,19 @@ public class playerPowers : MonoBehaviour {
 	
 	public void doTame (Vector2 info) {
 		if (controller.isGrounded == true) {
-			GameObject obj;
+			GameObject tamer;
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
+				tamer = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
+				tamer = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
 			}
 			
-			obj.transform.parent = transform;
+			tamer.transform.parent = transform;
 			// This sets the position rather than adding to it, so the helper always sits 2 units
 			// behind the player on z.
-			obj.transform.localPosition = new Vector3(0,0,-2);
+			tamer.transform.localPosition = new Vector3(0,0,-2);
 			updateEnergy(7);
 		}
 	}
@@ -370,17 +370,17 @@ public class playerPowers : MonoBehaviour {
 	
 	public void doDivine (Vector2 info) {
 		if (controller.isGrounded == true) {
-			GameObject obj;
+			GameObject divine;
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
+				divine = (GameObject)Network.Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
+				divine = (GameObject)Instantiate(powers[(int)(info.y-101)],transform.position,Quaternion.Euler(0,0,0));
 			}
 			
-			obj.transform.parent = transform;
-			obj.transform.localPosition = new Vector3(0,0,-2);
+			divine.transform.parent = transform;
+			divine.transform.localPosition = new Vector3(0,0,-2);
 			
 			// Divine heals by 10 as well as costing 10 energy.
 			BroadcastMessage("gotHealth",10,SendMessageOptions.DontRequireReceiver);
@@ -414,13 +414,13 @@ public class playerPowers : MonoBehaviour {
 		if (controller.isGrounded == true) {
 			
 		
-			GameObject obj;
+			GameObject tortoise;
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0),0);
+				tortoise = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0));
+				tortoise = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0));
 			}
 			
 			// A wall 5 or more units away gives 4, and from 2 to 5 the helper lands 2 short of it,
@@ -470,10 +470,10 @@ public class playerPowers : MonoBehaviour {
 			// The offset follows the facing, so a negative launchDist places the helper behind the
 			// player.
 			if (transform.localScale.x > 0) {
-				obj.transform.position = new Vector3(obj.transform.position.x + launchDist,obj.transform.position.y,obj.transform.position.z);
+				tortoise.transform.position = new Vector3(tortoise.transform.position.x + launchDist,tortoise.transform.position.y,tortoise.transform.position.z);
 			}
 			else {
-				obj.transform.position = new Vector3(obj.transform.position.x - launchDist,obj.transform.position.y,obj.transform.position.z);
+				tortoise.transform.position = new Vector3(tortoise.transform.position.x - launchDist,tortoise.transform.position.y,tortoise.transform.position.z);
 			}
 			
 			updateItem(info);
@@ -486,14 +486,14 @@ public class playerPowers : MonoBehaviour {
 		if (controller.isGrounded == true) {
 			
 			
-			GameObject obj;
+			GameObject falcon;
 			
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,-0.33f,0),Quaternion.Euler(0,0,0),0);
+				falcon = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,-0.33f,0),Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,-0.33f,0),Quaternion.Euler(0,0,0));
+				falcon = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,-0.33f,0),Quaternion.Euler(0,0,0));
 			}
 			
 			// Same clamp as spawnTortoise, starting from a point 0.33 below the player.
@@ -540,10 +540,10 @@ public class playerPowers : MonoBehaviour {
 			
 			
 			if (transform.localScale.x > 0) {
-				obj.transform.position = new Vector3(obj.transform.position.x + launchDist,obj.transform.position.y,obj.transform.position.z);
+				falcon.transform.position = new Vector3(falcon.transform.position.x + launchDist,falcon.transform.position.y,falcon.transform.position.z);
 			}
 			else {
-				obj.transform.position = new Vector3(obj.transform.position.x - launchDist,obj.transform.position.y,obj.transform.position.z);
+				falcon.transform.position = new Vector3(falcon.transform.position.x - launchDist,falcon.transform.position.y,falcon.transform.position.z);
 			}
 			
 			// The falcon is counted before the item is removed.
@@ -642,21 +642,21 @@ public class playerPowers : MonoBehaviour {
 		// The hive is placed 1 unit up and 4 units ahead in the facing direction, and nothing is
 		// used up while airborne.
 		if (controller.isGrounded == true) {
-			GameObject obj;
+			GameObject hive;
 			
 			if (Network.isServer || Network.isClient) {
-				obj = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0),0);
+				hive = (GameObject)Network.Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0),0);
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0));
+				hive = (GameObject)Instantiate(items[(int)(info.y-1)],transform.position + new Vector3(0,1,0),Quaternion.Euler(0,0,0));
 			}
 			
 			if (transform.localScale.x > 0) {
-				obj.transform.position = new Vector3(obj.transform.position.x + 4,obj.transform.position.y,obj.transform.position.z);
+				hive.transform.position = new Vector3(hive.transform.position.x + 4,hive.transform.position.y,hive.transform.position.z);
 			}
 			else {
-				obj.transform.position = new Vector3(obj.transform.position.x - 4,obj.transform.position.y,obj.transform.position.z);
+				hive.transform.position = new Vector3(hive.transform.position.x - 4,hive.transform.position.y,hive.transform.position.z);
 			}
 			
 			updateItem(info);
@@ -685,14 +685,11 @@ public class playerPowers : MonoBehaviour {
 		
 		PlayerPrefs.SetInt("lifeEssence"+saveNum,counter + 1);
 		
-		GameObject obj;
-		
 		// counter is the value before this use, so only the first essence spawns the skull without
 		// updateAmount. Later uses update it and respawn it first if it is gone.
 		if (counter == 0) {
 			// Spawned locally on every path, never with Network.Instantiate.
-			obj = (GameObject)Instantiate(items[(int)(info.y-1)],new Vector3(0.5f,0.3f,-10),Quaternion.Euler(0,0,0));
-			deathSkull = obj;
+			deathSkull = (GameObject)Instantiate(items[(int)(info.y-1)],new Vector3(0.5f,0.3f,-10),Quaternion.Euler(0,0,0));
 		}
 		
 		// if we already spawned this
@@ -702,8 +699,7 @@ public class playerPowers : MonoBehaviour {
 			}
 			
 			else {
-				obj = (GameObject)Instantiate(items[(int)(info.y-1)],new Vector3(0.5f,0.3f,-10),Quaternion.Euler(0,0,0));
-				deathSkull = obj;
+				deathSkull = (GameObject)Instantiate(items[(int)(info.y-1)],new Vector3(0.5f,0.3f,-10),Quaternion.Euler(0,0,0));
 				deathSkull.SendMessage("updateAmount",SendMessageOptions.DontRequireReceiver);
 			}
 		}
