@@ -36,18 +36,16 @@ public class deerSkull : MonoBehaviour {
 		if(fadeIn == true) {
 			// Alpha rises by 0.5 per second and stops once above 0.5, so from zero the fade-in
 			// takes about one second.
-			float A = GetComponent<GUITexture>().color.a + Time.deltaTime/2;
 			Color tempColor = GetComponent<GUITexture>().color;
-			tempColor.a = A;
+			tempColor.a = GetComponent<GUITexture>().color.a + Time.deltaTime/2;
 			GetComponent<GUITexture>().color = tempColor;
 			if(GetComponent<GUITexture>().color.a > 0.5f) {
 				fadeIn = false;
 			}
 		}
 		if(fadeOut == true) {
-			float A = GetComponent<GUITexture>().color.a - Time.deltaTime/2;
 			Color tempColor = GetComponent<GUITexture>().color;
-			tempColor.a = A;
+			tempColor.a = GetComponent<GUITexture>().color.a - Time.deltaTime/2;
 			GetComponent<GUITexture>().color = tempColor;
 			if(GetComponent<GUITexture>().color.a < 0) {
 				Destroy (gameObject);
