@@ -24,9 +24,8 @@ public class essenceFader : MonoBehaviour
 		// other flag. Alpha is clamped after the step, so one frame can briefly read above 0.5.
 		if (fadingIn)
 		{
-			float alpha = base.GetComponent<GUITexture>().color.a + Time.deltaTime / fadeSpeed;
 			Color color = base.GetComponent<GUITexture>().color;
-			color.a = alpha;
+			color.a = base.GetComponent<GUITexture>().color.a + Time.deltaTime / fadeSpeed;
 			base.GetComponent<GUITexture>().color = color;
 			if (base.GetComponent<GUITexture>().color.a > 0.5f)
 			{
@@ -37,9 +36,8 @@ public class essenceFader : MonoBehaviour
 		}
 		if (fadingOut)
 		{
-			float alpha3 = base.GetComponent<GUITexture>().color.a - Time.deltaTime / fadeSpeed;
 			Color color3 = base.GetComponent<GUITexture>().color;
-			color3.a = alpha3;
+			color3.a = base.GetComponent<GUITexture>().color.a - Time.deltaTime / fadeSpeed;
 			base.GetComponent<GUITexture>().color = color3;
 			if (base.GetComponent<GUITexture>().color.a < 0f)
 			{
