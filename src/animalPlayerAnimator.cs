@@ -30,7 +30,7 @@ public class animalPlayerAnimator : MonoBehaviour
 	private float counter;
 	private float idleCounter;
 	private float splashCounter;
-	private int i;
+	private int frame;
 	private int iJump;
 	private int deerType;
 	private bool usedRazor;
@@ -212,20 +212,20 @@ public class animalPlayerAnimator : MonoBehaviour
 					// Run frame rate scales with horizontal speed; at velocity 6 and frameRate 8
 					// the counter gains 8 per second.
 					counter += Time.deltaTime * velocityX * (frameRate / 6);
-					// i trails counter, so each run frame is shown once per cycle and the cycle
+					// frame trails counter, so each run frame is shown once per cycle and the cycle
 					// wraps after runTextures.Length.
-					if (!(counter >= runTextures.Length) && !(counter <= i))
+					if (!(counter >= runTextures.Length) && !(counter <= frame))
 					{
-						if (gameObject.GetComponent<Renderer>().material.mainTexture != runTextures[i])
+						if (gameObject.GetComponent<Renderer>().material.mainTexture != runTextures[frame])
 						{
-							gameObject.GetComponent<Renderer>().material.mainTexture = runTextures[i];
-							i++;
+							gameObject.GetComponent<Renderer>().material.mainTexture = runTextures[frame];
+							frame++;
 						}
 					}
 					if (!(counter <= runTextures.Length))
 					{
 						counter = 0;
-						i = 0;
+						frame = 0;
 					}
 				}
 			}
@@ -234,12 +234,12 @@ public class animalPlayerAnimator : MonoBehaviour
 		{
 			// The attack plays once, holding its last frame until attacked's wait ends.
 			attackCounter += Time.deltaTime * attackFrameRate;
-			if (!(attackCounter >= attackTextures.Length) && !(attackCounter <= i))
+			if (!(attackCounter >= attackTextures.Length) && !(attackCounter <= frame))
 			{
-				if (i < attackTextures.Length)
+				if (frame < attackTextures.Length)
 				{
-					gameObject.GetComponent<Renderer>().material.mainTexture = attackTextures[i];
-					i++;
+					gameObject.GetComponent<Renderer>().material.mainTexture = attackTextures[frame];
+					frame++;
 				}
 			}
 		}
@@ -272,13 +272,13 @@ public class animalPlayerAnimator : MonoBehaviour
 	{
 		attackCounter = 0;
 		isAttacking = true;
-		// Shares the index i with the run cycle, so both attacked paths reset i to keep the run
+		// Shares the frame index with the run cycle, so both attacked paths reset it to keep the run
 		// cycle from skipping.
-		i = 0;
+		frame = 0;
 		yield return new WaitForSeconds(dur);
 		isAttacking = false;
 		counter = 0;
-		i = 0;
+		frame = 0;
 	}
 
 	public virtual IEnumerator died()
