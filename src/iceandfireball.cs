@@ -32,7 +32,7 @@ public class iceandfireball : MonoBehaviour
 
 	private bool goingLeft;
 
-	private int i;
+	private int frame;
 
 	private float speed = 12f;
 
@@ -78,16 +78,16 @@ public class iceandfireball : MonoBehaviour
 			base.transform.localScale = Vector3.Lerp(new Vector3(0.35f, 0.35f, 0.35f), new Vector3(2f, 2f, 2f), goTime);
 			counter += Time.deltaTime * 16f;
 			// counter rises at 16 frames per second. Wrapping to 0 once counter passes Length-1
-			// keeps i inside the array.
-			if (counter > i && base.GetComponent<Renderer>().material.mainTexture != chargeTextures[i])
+			// keeps frame inside the array.
+			if (counter > frame && base.GetComponent<Renderer>().material.mainTexture != chargeTextures[frame])
 			{
-				base.GetComponent<Renderer>().material.mainTexture = chargeTextures[i];
-				i++;
+				base.GetComponent<Renderer>().material.mainTexture = chargeTextures[frame];
+				frame++;
 			}
 			if (counter > chargeTextures.Length - 1)
 			{
 				counter = 0f;
-				i = 0;
+				frame = 0;
 			}
 			// Reaching 99% of maxSize launches the shot automatically. If maxSize is above the
 			// Lerp end of 2, this never triggers.
@@ -100,15 +100,15 @@ public class iceandfireball : MonoBehaviour
 		else
 		{
 			counter += Time.deltaTime * 16f;
-			if (counter > i && base.GetComponent<Renderer>().material.mainTexture != blastTextures[i])
+			if (counter > frame && base.GetComponent<Renderer>().material.mainTexture != blastTextures[frame])
 			{
-				base.GetComponent<Renderer>().material.mainTexture = blastTextures[i];
-				i++;
+				base.GetComponent<Renderer>().material.mainTexture = blastTextures[frame];
+				frame++;
 			}
 			if (counter > blastTextures.Length - 1)
 			{
 				counter = 0f;
-				i = 0;
+				frame = 0;
 			}
 			// Only the z component of the look rotation quaternion is copied into the current
 			// rotation.
