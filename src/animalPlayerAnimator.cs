@@ -1,12 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class animalPlayerAnimator : MonoBehaviour
@@ -36,7 +30,7 @@ public class animalPlayerAnimator : MonoBehaviour
 	private float counter;
 	private float idleCounter;
 	private float splashCounter;
-	private int i;
+	private int frame;
 	private int iJump;
 	private int deerType;
 	private bool usedRazor;
@@ -48,11 +42,11 @@ public class animalPlayerAnimator : MonoBehaviour
 		attackFrameRate = 8f;
 	}
 
-	public new virtual IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		saveNum = PlayerPrefs.GetInt("saveNum");
 		// Read and stored but not used in the shown code.
-		deerType = PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveNum));
+		deerType = PlayerPrefs.GetInt("deerType" + saveNum);
 		cam = GameObject.Find("001 - Camera/Gameplay Camera");
 		xScale = transform.localScale.x;
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
@@ -81,7 +75,7 @@ public class animalPlayerAnimator : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float velocityX = default(float);
+		float velocityX = 0f;
 		// Facing, jump, idle and run are all skipped while attacking, eating (canAnimate false) or
 		// dead.
 		if (!isAttacking && canAnimate && !isDead)
@@ -124,9 +118,8 @@ public class animalPlayerAnimator : MonoBehaviour
 				{
 					if (transform.localScale.x != -xScale / transform.parent.transform.localScale.x)
 					{
-						float targetX = -xScale / transform.parent.transform.localScale.x;
 						Vector3 scale = transform.localScale;
-						scale.x = targetX;
+						scale.x = -xScale / transform.parent.transform.localScale.x;
 						transform.localScale = scale;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashScale.x = -1;
@@ -137,9 +130,8 @@ public class animalPlayerAnimator : MonoBehaviour
 				{
 					if (transform.localScale.x != xScale / transform.parent.transform.localScale.x)
 					{
-						float targetX = xScale / transform.parent.transform.localScale.x;
 						Vector3 scale = transform.localScale;
-						scale.x = targetX;
+						scale.x = xScale / transform.parent.transform.localScale.x;
 						transform.localScale = scale;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashScale.x = 1;
@@ -149,7 +141,7 @@ public class animalPlayerAnimator : MonoBehaviour
 			}
 			if (!onRamp)
 			{
-				int textureToUse = default(int);
+				int textureToUse = 0;
 				if (!controller.isGrounded)
 				{
 					// Rising (y above 2) uses the first half of jumpTextures and falling the
@@ -220,20 +212,20 @@ public class animalPlayerAnimator : MonoBehaviour
 					// Run frame rate scales with horizontal speed; at velocity 6 and frameRate 8
 					// the counter gains 8 per second.
 					counter += Time.deltaTime * velocityX * (frameRate / 6);
-					// i trails counter, so each run frame is shown once per cycle and the cycle
+					// frame trails counter, so each run frame is shown once per cycle and the cycle
 					// wraps after runTextures.Length.
-					if (!(counter >= runTextures.Length) && !(counter <= i))
+					if (!(counter >= runTextures.Length) && !(counter <= frame))
 					{
-						if (gameObject.GetComponent<Renderer>().material.mainTexture != runTextures[i])
+						if (gameObject.GetComponent<Renderer>().material.mainTexture != runTextures[frame])
 						{
-							gameObject.GetComponent<Renderer>().material.mainTexture = runTextures[i];
-							i++;
+							gameObject.GetComponent<Renderer>().material.mainTexture = runTextures[frame];
+							frame++;
 						}
 					}
 					if (!(counter <= runTextures.Length))
 					{
 						counter = 0;
-						i = 0;
+						frame = 0;
 					}
 				}
 			}
@@ -242,12 +234,12 @@ public class animalPlayerAnimator : MonoBehaviour
 		{
 			// The attack plays once, holding its last frame until attacked's wait ends.
 			attackCounter += Time.deltaTime * attackFrameRate;
-			if (!(attackCounter >= attackTextures.Length) && !(attackCounter <= i))
+			if (!(attackCounter >= attackTextures.Length) && !(attackCounter <= frame))
 			{
-				if (i < attackTextures.Length)
+				if (frame < attackTextures.Length)
 				{
-					gameObject.GetComponent<Renderer>().material.mainTexture = attackTextures[i];
-					i++;
+					gameObject.GetComponent<Renderer>().material.mainTexture = attackTextures[frame];
+					frame++;
 				}
 			}
 		}
@@ -280,13 +272,13 @@ public class animalPlayerAnimator : MonoBehaviour
 	{
 		attackCounter = 0;
 		isAttacking = true;
-		// Shares the index i with the run cycle, so both attacked paths reset i to keep the run
+		// Shares the frame index with the run cycle, so both attacked paths reset it to keep the run
 		// cycle from skipping.
-		i = 0;
+		frame = 0;
 		yield return new WaitForSeconds(dur);
 		isAttacking = false;
 		counter = 0;
-		i = 0;
+		frame = 0;
 	}
 
 	public virtual IEnumerator died()

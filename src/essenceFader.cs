@@ -24,29 +24,25 @@ public class essenceFader : MonoBehaviour
 		// other flag. Alpha is clamped after the step, so one frame can briefly read above 0.5.
 		if (fadingIn)
 		{
-			float alpha = base.GetComponent<GUITexture>().color.a + Time.deltaTime / fadeSpeed;
 			Color color = base.GetComponent<GUITexture>().color;
-			color.a = alpha;
+			color.a = base.GetComponent<GUITexture>().color.a + Time.deltaTime / fadeSpeed;
 			base.GetComponent<GUITexture>().color = color;
 			if (base.GetComponent<GUITexture>().color.a > 0.5f)
 			{
-				float alpha2 = 0.5f;
 				Color color2 = base.GetComponent<GUITexture>().color;
-				color2.a = alpha2;
+				color2.a = 0.5f;
 				base.GetComponent<GUITexture>().color = color2;
 			}
 		}
 		if (fadingOut)
 		{
-			float alpha3 = base.GetComponent<GUITexture>().color.a - Time.deltaTime / fadeSpeed;
 			Color color3 = base.GetComponent<GUITexture>().color;
-			color3.a = alpha3;
+			color3.a = base.GetComponent<GUITexture>().color.a - Time.deltaTime / fadeSpeed;
 			base.GetComponent<GUITexture>().color = color3;
 			if (base.GetComponent<GUITexture>().color.a < 0f)
 			{
-				float alpha4 = 0f;
 				Color color4 = base.GetComponent<GUITexture>().color;
-				color4.a = alpha4;
+				color4.a = 0f;
 				base.GetComponent<GUITexture>().color = color4;
 			}
 		}

@@ -1,14 +1,9 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class itemBarMouse : UnityEngine.MonoBehaviour
 {
     private bool over;
-    
-    public itemBarMouse()
-    {
-    }
     
     public virtual void OnMouseEnter()
     {

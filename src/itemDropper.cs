@@ -1,18 +1,13 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class itemDropper : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject[] items;
     
-    public itemDropper()
-    {
-    }
-    
     public virtual void dropItem(int type)
     {
-        UnityEngine.MonoBehaviour.print(RuntimeServices.op_Addition("received item to drop: ", type));
+        UnityEngine.MonoBehaviour.print("received item to drop: " + type);
         // Zero and negatives mean no item; type N maps to items[N-1], so type must not exceed
         // items.Length.
         if (type > 0)

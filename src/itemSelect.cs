@@ -1,14 +1,9 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class itemSelect : UnityEngine.MonoBehaviour
 {
     private bool over;
-    
-    public itemSelect()
-    {
-    }
     
     public virtual void OnMouseEnter()
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class pauseManager : MonoBehaviour
@@ -27,10 +26,6 @@ public class pauseManager : MonoBehaviour
 	private int saveNum;
 
 	private bool usingPause;
-
-	public pauseManager()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -135,10 +130,10 @@ public class pauseManager : MonoBehaviour
 				// timeScale 0 freezes physics and scaled-time movement; the terrain is saved
 				// before the menu appears.
 				Time.timeScale = 0f;
-				GameObject gameObject = GameObject.Find("Generators");
-				if (gameObject != null)
+				GameObject generators = GameObject.Find("Generators");
+				if (generators != null)
 				{
-					gameObject.BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
+					generators.BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
 				}
 				usingPause = true;
 				paused = true;
@@ -203,24 +198,24 @@ public class pauseManager : MonoBehaviour
 	{
 		// In mode 1 the current position is copied into the save keys before leaving; other modes
 		// leave them untouched.
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", saveNum));
-		if (num == 1)
+		int gameMode = PlayerPrefs.GetInt("gameMode" + saveNum);
+		if (gameMode == 1)
 		{
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveX", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerX", saveNum)));
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveY", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerY", saveNum)));
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("saveBlock", saveNum), PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", saveNum)));
+			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
+			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
+			PlayerPrefs.SetInt("saveBlock" + saveNum, PlayerPrefs.GetInt("playerBlock" + saveNum));
 		}
 		Application.LoadLevel("mainMenu");
 	}
 
 	public virtual void quitGame()
 	{
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("gameMode", saveNum));
-		if (num == 1)
+		int gameMode = PlayerPrefs.GetInt("gameMode" + saveNum);
+		if (gameMode == 1)
 		{
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveX", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerX", saveNum)));
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition("saveY", saveNum), PlayerPrefs.GetFloat(RuntimeServices.op_Addition("playerY", saveNum)));
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("saveBlock", saveNum), PlayerPrefs.GetInt(RuntimeServices.op_Addition("playerBlock", saveNum)));
+			PlayerPrefs.SetFloat("saveX" + saveNum, PlayerPrefs.GetFloat("playerX" + saveNum));
+			PlayerPrefs.SetFloat("saveY" + saveNum, PlayerPrefs.GetFloat("playerY" + saveNum));
+			PlayerPrefs.SetInt("saveBlock" + saveNum, PlayerPrefs.GetInt("playerBlock" + saveNum));
 		}
 		Application.Quit();
 		print("quit happened");
