@@ -74,11 +74,10 @@ public class spiderBehavior : MonoBehaviour
 		randIdleCounter = UnityEngine.Random.Range(1.5f, 6f);
 		if (onCeiling)
 		{
-			float y = -1f;
 			Vector3 localScale = transform.localScale;
 			// Negative Y flips the sprite upside down for a ceiling spider.
-			float num = (localScale.y = y);
-			Vector3 vector = (transform.localScale = localScale);
+			localScale.y = -1f;
+			transform.localScale = localScale;
 		}
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		idleCounter = UnityEngine.Random.Range(5f, 10f);
@@ -94,17 +93,15 @@ public class spiderBehavior : MonoBehaviour
 		}
 		if (controller.velocity.x < 0 && transform.localScale.x != (0f - origScale))
 		{
-			float x = -origScale;
 			Vector3 localScale = transform.localScale;
-			float num2 = localScale.x = x;
-			Vector3 vector = (transform.localScale = localScale);
+			localScale.x = -origScale;
+			transform.localScale = localScale;
 		}
 		if (controller.velocity.x > 0 && transform.localScale.x != origScale)
 		{
-			float x2 = origScale;
 			Vector3 localScale2 = transform.localScale;
-			float num3 = localScale2.x = x2;
-			Vector3 vector2 = (transform.localScale = localScale2);
+			localScale2.x = origScale;
+			transform.localScale = localScale2;
 		}
 		// Drops aggro if the target no longer carries the Player tag.
 		if (isAggro && target != null && target.transform.tag != "Player")
@@ -116,10 +113,9 @@ public class spiderBehavior : MonoBehaviour
 			num = Vector3.Distance(target.transform.position, transform.position);
 		}
 		// Pins depth each update to keep the spider on the 2D play plane.
-		float z = 0.5f;
 		Vector3 position = transform.position;
-		float num4 = position.z = z;
-		Vector3 vector3 = (transform.position = position);
+		position.z = 0.5f;
+		transform.position = position;
 		// Leash: beyond 16 units, or with its target gone, the spider stops and forgets the chase.
 		if (isAggro && (target == null || num > 16f))
 		{
@@ -181,17 +177,15 @@ public class spiderBehavior : MonoBehaviour
 				}
 				if (target.transform.position.x < transform.position.x && transform.localScale.x != 0f - origScale)
 				{
-					float x3 = -origScale;
 					Vector3 localScale3 = transform.localScale;
-					float num5 = localScale3.x = x3;
-					Vector3 vector4 = (transform.localScale = localScale3);
+					localScale3.x = -origScale;
+					transform.localScale = localScale3;
 				}
 				if (target.transform.position.x > transform.position.x && transform.localScale.x != origScale)
 				{
-					float x4 = origScale;
 					Vector3 localScale4 = transform.localScale;
-					float num6 = localScale4.x = x4;
-					Vector3 vector5 = (transform.localScale = localScale4);
+					localScale4.x = origScale;
+					transform.localScale = localScale4;
 				}
 				if (canAttack && !isScared)
 				{
@@ -286,15 +280,13 @@ public class spiderBehavior : MonoBehaviour
 	{
 		vel.y = 0f;
 		onCeiling = false;
-		float y = 1f;
 		Vector3 localScale = transform.localScale;
-		float num = (localScale.y = y);
-		Vector3 vector = (transform.localScale = localScale);
+		localScale.y = 1f;
+		transform.localScale = localScale;
 		// Lifting by 0.5 stops the flipped-back collider ending up overlapping the ceiling.
-		float y2 = transform.position.y + 0.5f;
 		Vector3 position = transform.position;
-		float num2 = (position.y = y2);
-		Vector3 vector2 = (transform.position = position);
+		position.y = transform.position.y + 0.5f;
+		transform.position = position;
 	}
 
 	public virtual IEnumerator doAttack()
