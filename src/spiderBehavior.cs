@@ -85,7 +85,7 @@ public class spiderBehavior : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = 0f;
+		float dist = 0f;
 		// With nothing below along the local down axis, the spider is removed.
 		if (!Physics.Raycast(transform.position, -transform.up, out hit))
 		{
@@ -110,14 +110,14 @@ public class spiderBehavior : MonoBehaviour
 		}
 		if (target != null)
 		{
-			num = Vector3.Distance(target.transform.position, transform.position);
+			dist = Vector3.Distance(target.transform.position, transform.position);
 		}
 		// Pins depth each update to keep the spider on the 2D play plane.
 		Vector3 position = transform.position;
 		position.z = 0.5f;
 		transform.position = position;
 		// Leash: beyond 16 units, or with its target gone, the spider stops and forgets the chase.
-		if (isAggro && (target == null || num > 16f))
+		if (isAggro && (target == null || dist > 16f))
 		{
 			isAggro = false;
 			oldVel = controller.velocity;
@@ -147,7 +147,7 @@ public class spiderBehavior : MonoBehaviour
 		}
 		if (isAggro)
 		{
-			if (num > 7f && !canAttack && !isScared)
+			if (dist > 7f && !canAttack && !isScared)
 			{
 				if (target.transform.position.x > transform.position.x && !goingRight)
 				{
@@ -166,7 +166,7 @@ public class spiderBehavior : MonoBehaviour
 					goTime = 0f;
 				}
 			}
-			if (num < 7f && !isScared)
+			if (dist < 7f && !isScared)
 			{
 				if (!canAttack)
 				{
@@ -194,7 +194,7 @@ public class spiderBehavior : MonoBehaviour
 					// range, then every 3 s once the coroutine resets it.
 					if (canAtkCounter > 3f)
 					{
-						if (attackSound != null && num < 18f)
+						if (attackSound != null && dist < 18f)
 						{
 							GetComponent<AudioSource>().PlayOneShot(attackSound);
 						}
@@ -202,7 +202,7 @@ public class spiderBehavior : MonoBehaviour
 					}
 				}
 			}
-			if (num > 7f && canAttack)
+			if (dist > 7f && canAttack)
 			{
 				canAttack = false;
 				goingLeft = false;
@@ -260,16 +260,16 @@ public class spiderBehavior : MonoBehaviour
 				}
 			}
 		}
-		if (num < 18f)
+		if (dist < 18f)
 		{
 			idleCounter -= Time.deltaTime;
-			if (idleCounter < 0f && num < 18f)
+			if (idleCounter < 0f && dist < 18f)
 			{
 				doIdleSound();
 				idleCounter = UnityEngine.Random.Range(4f, 8f);
 			}
 		}
-		if (num > 300f)
+		if (dist > 300f)
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
@@ -399,12 +399,12 @@ public class spiderBehavior : MonoBehaviour
 		oldVel = new Vector3(0f, 0f, 0f);
 		// Knockback speed is two thirds of runSpeed but at least 6: the default 5 gives 3.33,
 		// raised to 6.
-		float num = runSpeed / 3 * 2;
-		if (num < 6f)
+		float hitSpeed = runSpeed / 3 * 2;
+		if (hitSpeed < 6f)
 		{
-			num = 6f;
+			hitSpeed = 6f;
 		}
-		vel = new Vector3(0f - num, 6f, 0f);
+		vel = new Vector3(0f - hitSpeed, 6f, 0f);
 		// goTime 1 applies the knockback at once instead of easing in.
 		goTime = 1f;
 		yield return new WaitForSeconds(0.25f);
@@ -419,12 +419,12 @@ public class spiderBehavior : MonoBehaviour
 	public virtual IEnumerator hitFromRight()
 	{
 		oldVel = new Vector3(0f, 0f, 0f);
-		float num = runSpeed / 3 * 2;
-		if (num < 6f)
+		float hitSpeed = runSpeed / 3 * 2;
+		if (hitSpeed < 6f)
 		{
-			num = 6f;
+			hitSpeed = 6f;
 		}
-		vel = new Vector3(num, 6f, 0f);
+		vel = new Vector3(hitSpeed, 6f, 0f);
 		goTime = 1f;
 		yield return new WaitForSeconds(0.25f);
 		oldVel = controller.velocity;
