@@ -297,8 +297,8 @@ public class spiderBehavior : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		GameObject spitPrefab = null;
 		// Spawn offset follows facing: a quarter of the signed X scale ahead, 0.25 up.
-		Vector3 vector = transform.position + new Vector3(transform.localScale.x / 4f, 0.25f, 0f);
-		spitPrefab = (!Network.isServer && !Network.isClient) ? ((GameObject)UnityEngine.Object.Instantiate(spiderSpit, vector, Quaternion.Euler(0f, 0f, 0f))) : ((GameObject)Network.Instantiate(spiderSpit, vector, Quaternion.Euler(0f, 0f, 0f), 0));
+		Vector3 spitPos = transform.position + new Vector3(transform.localScale.x / 4f, 0.25f, 0f);
+		spitPrefab = (!Network.isServer && !Network.isClient) ? ((GameObject)UnityEngine.Object.Instantiate(spiderSpit, spitPos, Quaternion.Euler(0f, 0f, 0f))) : ((GameObject)Network.Instantiate(spiderSpit, spitPos, Quaternion.Euler(0f, 0f, 0f), 0));
 		float yVel = 0f;
 		float xVel = 0f;
 		if (!straightShot)
@@ -325,8 +325,7 @@ public class spiderBehavior : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool f = true;
-		if (other.name == "Player" && onCeiling == f)
+		if (other.name == "Player" && onCeiling)
 		{
 			if (Network.isServer)
 			{
