@@ -51,17 +51,15 @@ public class spiderAnimator : MonoBehaviour
 				// Zero horizontal velocity leaves the facing unchanged.
 				if (vel.x < 0)
 				{
-					float x = -origScale;
 					Vector3 localScale = transform.localScale;
-					float num2 = localScale.x = x;
-					Vector3 vector = (transform.localScale = localScale);
+					localScale.x = -origScale;
+					transform.localScale = localScale;
 				}
 				if (vel.x > 0)
 				{
-					float x2 = origScale;
 					Vector3 localScale2 = transform.localScale;
-					float num3 = localScale2.x = x2;
-					Vector3 vector2 = (transform.localScale = localScale2);
+					localScale2.x = origScale;
+					transform.localScale = localScale2;
 				}
 			}
 			else
