@@ -72,26 +72,26 @@ public class spiderAnimator : MonoBehaviour
 			vel = controller.velocity;
 		}
 		// Only horizontal speed drives the walk cycle; its sign is dropped.
-		float num4 = vel.x;
-		if (num4 < 0)
+		float speed = vel.x;
+		if (speed < 0)
 		{
-			num4 *= -1;
+			speed *= -1;
 		}
 		if (!spitAtk && !idleMove)
 		{
 			// Walk playback rate scales with speed: at 2 units/s the counter gains 8 per second,
 			// so the six-frame cycle repeats about every 0.75 s.
-			counter += Time.deltaTime * num4 * 4;
+			counter += Time.deltaTime * speed * 4;
 		}
 		// This runs before the spit and idle blocks, so a clip playing at zero speed overwrites
 		// the still frame later in the same update.
-		if (num4 == 0f && GetComponent<Renderer>().material.mainTexture != textures[25])
+		if (speed == 0f && GetComponent<Renderer>().material.mainTexture != textures[25])
 		{
 			GetComponent<Renderer>().material.mainTexture = textures[25];
 		}
 		// Each threshold test overwrites the previous one, so the last passing check sets the
 		// frame; comparing first avoids reassigning the texture every update.
-		if (num4 > 0 && !spitAtk && !idleMove)
+		if (speed > 0 && !spitAtk && !idleMove)
 		{
 			if (counter > 0 && GetComponent<Renderer>().material.mainTexture != textures[40])
 			{
