@@ -73,7 +73,6 @@ public class owlBehavior : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		bool on = true;
 		timeCounter += Time.deltaTime;
 		// The saved time is reread every 5 seconds; starting at 5 makes the first frame read it.
 		if (timeCounter > 5) {
@@ -104,7 +103,7 @@ public class owlBehavior : MonoBehaviour
 		if (target != null)
 			dist = Vector3.Distance (transform.position, target.transform.position);
 		// Ignore player when at a distance and when not home
-		if (canAggro && target != null && dist < 10 && !isAggro && isHome == on && target.transform.tag == "Player") {
+		if (canAggro && target != null && dist < 10 && !isAggro && isHome && target.transform.tag == "Player") {
 			attackCounter = attackTimes;
 			BroadcastMessage ("healthOn", SendMessageOptions.DontRequireReceiver);
 			goHomeCounter = 0;
@@ -120,7 +119,7 @@ public class owlBehavior : MonoBehaviour
 			goHome = true;
 		}
 
-		if (isAggro == on) { 
+		if (isAggro) { 
 			if (!isAttacking) { 
 				// Don't go down to the bird unless you are at least 4 units away
 				if (transform.position.y - target.transform.position.y > 4) {
@@ -187,7 +186,7 @@ public class owlBehavior : MonoBehaviour
 			}
 			// The check uses the previous dir, so the dive direction is recomputed until the
 			// blended move stops changing.
-			if (isAttacking == on && newMove != dir * diveSpeed) {
+			if (isAttacking && newMove != dir * diveSpeed) {
 				if (attackSound)
 					GetComponent<AudioSource>().PlayOneShot (attackSound);
 				dir = (targetPosition - transform.position).normalized;
@@ -196,7 +195,7 @@ public class owlBehavior : MonoBehaviour
 				turnSpeed = 6;
 				goTime = 0;
 			}
-			if (isAttacking == on) { 
+			if (isAttacking) { 
 				// Passing below the player ends a dive as a miss, still spending one attack.
 				if (transform.position.y < target.transform.position.y) {
 					attackCounter -= 1;
@@ -208,12 +207,12 @@ public class owlBehavior : MonoBehaviour
 				}
 			}
 		} else {
-			if (goHome == on) { 
+			if (goHome) { 
 				goHomeCounter += Time.deltaTime;
 			}
 		}
 		
-		if (goHome == on) { 
+		if (goHome) { 
 			float dis = Vector3.Distance (transform.position, origPos);
 			dir = (origPos - transform.position).normalized;
 			newMove = dir * flightSpeed;
@@ -260,8 +259,7 @@ public class owlBehavior : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerStay (Collider other)
 	{
-		bool on = true;
-		if (canAggro && other.name == "Player" && !isAggro && isHome == on) {
+		if (canAggro && other.name == "Player" && !isAggro && isHome) {
 			// Ignore player when at a distance and when not home
 			attackCounter = attackTimes;
 			BroadcastMessage ("healthOn", SendMessageOptions.DontRequireReceiver);
@@ -275,8 +273,7 @@ public class owlBehavior : MonoBehaviour
 
 	public virtual void OnTriggerEnter (Collider other)
 	{
-		bool on = true;
-		if (other.tag == "Player" && isAttacking == on) {
+		if (other.tag == "Player" && isAttacking) {
 			attackCounter -= 1;
 			isAggro = false;
 			StartCoroutine (freezeAggro ());
