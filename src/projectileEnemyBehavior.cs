@@ -363,12 +363,11 @@ public class projectileEnemyBehavior : MonoBehaviour
 
 	public virtual void newTarget(GameObject other)
 	{
-		var _bool = true;
 		if(!isAggro && other.gameObject != gameObject && !isTamed){
 			target = other;
 			// Ignoring collision between enemy and target stops the CharacterController being
 			// pushed by the body it is chasing.
-			if(other.GetComponent<Collider>().enabled == _bool && (GetComponent<Collider>().enabled == _bool))
+			if(other.GetComponent<Collider>().enabled && GetComponent<Collider>().enabled)
 				Physics.IgnoreCollision(other.GetComponent<Collider>(), GetComponent<Collider>());
 			if(aggroToPlayer){
 				isAggro = true;
@@ -389,9 +388,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 
 	public virtual void hitByTarget(GameObject other)
 	{
-		var _bool = true;
 		target = other;
-		if( other.GetComponent<Collider>().enabled == _bool && (GetComponent<Collider>().enabled == _bool))
+		if( other.GetComponent<Collider>().enabled && GetComponent<Collider>().enabled)
 			Physics.IgnoreCollision(other.GetComponent<Collider>(), GetComponent<Collider>());
 		if(aggroToPlayer){
 			isAggro = true;
