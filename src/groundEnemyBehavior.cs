@@ -736,14 +736,13 @@ public class groundEnemyBehavior : MonoBehaviour
 
     public virtual void hitByTarget(GameObject other)
     {
-        bool ignore = true;
         // Unlike newTarget, this re-targets even while already aggroed, so the last attacker takes
         // over.
         if ((this.friendlyFollow && other.tag != "Player" && other.tag != "invisible") || (!this.friendlyFollow && this.canAggro))
         {
             this.target = other;
             // IgnoreCollision is applied only when both colliders are enabled.
-            if (other.GetComponent<Collider>().enabled == ignore && this.GetComponent<Collider>().enabled == ignore)
+            if (other.GetComponent<Collider>().enabled && this.GetComponent<Collider>().enabled)
                 Physics.IgnoreCollision(other.GetComponent<Collider>(), this.GetComponent<Collider>());
 
             this.isAggro = true;
