@@ -16,10 +16,8 @@ public class objectPusher : UnityEngine.MonoBehaviour {
 			{
 				return;
 			}
-			UnityEngine.Vector3 pushDir;
-			UnityEngine.Vector3 _tmp0 = hit.moveDirection;
 			// Only the horizontal part is used, so pushes never lift or sink the body.
-			pushDir = new UnityEngine.Vector3(_tmp0.x, 0, 0);
+			UnityEngine.Vector3 pushDir = new UnityEngine.Vector3(hit.moveDirection.x, 0, 0);
 			body.velocity = pushDir * pushPower;
 		}
 	}
@@ -43,7 +41,7 @@ public class objectPusher : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerStay ( UnityEngine.Collider other  ){
-		if (((other).tag == "triggerobject") && ((((UnityEngine.Component)other).transform).GetComponent<UnityEngine.Rigidbody>() != null))
+		if ((other.tag == "triggerobject") && (other.transform.GetComponent<UnityEngine.Rigidbody>() != null))
 		{
 			if (UnityEngine.Network.isServer && (!(GetComponent<UnityEngine.NetworkView>().isMine)))
 			{
@@ -72,11 +70,9 @@ public class objectPusher : UnityEngine.MonoBehaviour {
 				}
 				// Only velocity x is replaced; the body keeps its vertical motion.
 				float power = direction * pushPower;
-				UnityEngine.Vector3 _tmp0 = ((((UnityEngine.Component)other).transform).GetComponent<UnityEngine.Rigidbody>()).velocity;
-				float _tmp1;
-				float _tmp2 = _tmp1 = power;
-_tmp0.x = _tmp1;
-				((((UnityEngine.Component)other).transform).GetComponent<UnityEngine.Rigidbody>()).velocity = _tmp0;
+				UnityEngine.Vector3 otherVel = other.transform.GetComponent<UnityEngine.Rigidbody>().velocity;
+				otherVel.x = power;
+				other.transform.GetComponent<UnityEngine.Rigidbody>().velocity = otherVel;
 			}
 		}
 	}
