@@ -19,9 +19,9 @@ public class coconutBehavior : MonoBehaviour
     public virtual void Update()
     {
         // Spins one full turn per second on every peer, clients included.
-        UnityEngine.Vector3 vector5 = this.transform.eulerAngles;
-        vector5.z = this.transform.eulerAngles.z + (Time.deltaTime * 360);
-        this.transform.eulerAngles = vector5;
+        UnityEngine.Vector3 euler = this.transform.eulerAngles;
+        euler.z = this.transform.eulerAngles.z + (Time.deltaTime * 360);
+        this.transform.eulerAngles = euler;
         // Only offline play or the server moves the coconut. A client returns here and only spins
         // it.
         if ((Network.isServer || Network.isClient) && (!Network.isServer))
