@@ -38,14 +38,14 @@ public class coconutBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Only num.x is used. num.x = 4 gives speed (8, -1) and -4 gives (-8, -1), so a farther
+    /// Only offset.x is used. offset.x = 4 gives speed (8, -1) and -4 gives (-8, -1), so a farther
     /// target is thrown farther and higher on either side.
     /// </summary>
-    public virtual void distance(UnityEngine.Vector3 num)
+    public virtual void distance(UnityEngine.Vector3 offset)
     {
         this.isThrowing = true;
-        this.speed.x = num.x * 2;
-        this.speed.y = (Mathf.Abs(num.x) / 2) - 3;
+        this.speed.x = offset.x * 2;
+        this.speed.y = (Mathf.Abs(offset.x) / 2) - 3;
     }
     
     public virtual void doDestroy()
