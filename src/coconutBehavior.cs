@@ -53,7 +53,7 @@ public class coconutBehavior : MonoBehaviour
         // Clients do nothing here. The server's Network.Destroy removes their copy.
         if ((!Network.isServer) && (!Network.isClient))
         {
-            if (this.breakParticle != (UnityEngine.Object) null)
+            if (this.breakParticle != null)
             {
                 UnityEngine.Object.Instantiate(this.breakParticle, this.transform.position, Quaternion.Euler(0f, 0f, 0f));
             }
@@ -61,16 +61,12 @@ public class coconutBehavior : MonoBehaviour
         }
         else if (Network.isServer)
         {
-            if (this.breakParticle != (UnityEngine.Object) null)
+            if (this.breakParticle != null)
             {
                 Network.Instantiate(this.breakParticle, this.transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
             }
             Network.Destroy(this.gameObject);
         }
-    }
-    
-    public coconutBehavior()
-    {
     }
     
 }
