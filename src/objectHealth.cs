@@ -44,7 +44,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 		{
 			// Without a limit every death drops as many items as the array holds, but each pick is
 			// random, so duplicates can appear.
-			dropLimit = ((System.Array) itemDrop).Length;
+			dropLimit = itemDrop.Length;
 		}
 	}
 	
@@ -112,10 +112,10 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			// the count.
 			for (int i = 0; (i < (dropLimit + luck)); i++)
 			{
-				if (((System.Array) itemDrop).Length > 0)
+				if (itemDrop.Length > 0)
 				{
 					UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
-					int randItem = UnityEngine.Random.Range(0, ((System.Array) itemDrop).Length);
+					int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
 					UnityEngine.GameObject obj = null;
 					// Offline spawns locally; on a network only the server spawns, so clients do
 					// not duplicate drops.
@@ -138,7 +138,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			}
 			// Matches the instantiated prefab name exactly, so a renamed or directly placed block
 			// is not counted.
-			if (((UnityEngine.Object) transform).name == "treasure-block(Clone)")
+			if (transform.name == "treasure-block(Clone)")
 			{
 				int tAmount = (UnityEngine.PlayerPrefs.GetInt("treasureCount" + saveNum)) + 1;
 				UnityEngine.PlayerPrefs.SetInt("treasureCount" + saveNum, tAmount);
@@ -202,10 +202,10 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 		yield return new UnityEngine.WaitForSeconds(dropDelay);
 		for (int i = 0; (i < (dropLimit + luck)); i++)
 		{
-			if (((System.Array) itemDrop).Length > 0)
+			if (itemDrop.Length > 0)
 			{
 				UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
-				int randItem = UnityEngine.Random.Range(0, ((System.Array) itemDrop).Length);
+				int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
 				UnityEngine.GameObject obj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 			}
 		}
