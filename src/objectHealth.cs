@@ -103,7 +103,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			{
 				GetComponent<UnityEngine.Renderer>().enabled = false;
 			}
-			if (deathPrefab != null && deathPrefab != null)
+			if (deathPrefab != null)
 			{
 				 UnityEngine.Object.Instantiate(deathPrefab, transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 			}
