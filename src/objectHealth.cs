@@ -155,13 +155,13 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 	
 	public virtual void  checkTreasureAchieve (){
 		// treasureHunter is stored without the save number, so it is shared by all save slots.
-		int hitter = UnityEngine.PlayerPrefs.GetInt("treasureHunter");
-		if (hitter == 0)
+		int hasTreasureAchieve = UnityEngine.PlayerPrefs.GetInt("treasureHunter");
+		if (hasTreasureAchieve == 0)
 		{
-			UnityEngine.GameObject achCol = UnityEngine.GameObject.Find("achievementManager");
-			if (achCol != null)
+			UnityEngine.GameObject achieveManager = UnityEngine.GameObject.Find("achievementManager");
+			if (achieveManager != null)
 			{
-				achCol.SendMessage("completedAchievement", "treasureHunter");
+				achieveManager.SendMessage("completedAchievement", "treasureHunter");
 			}
 			// The flag is set even when no achievementManager exists, so the achievement is not
 			// sent later.
