@@ -35,10 +35,9 @@ public class catfishBehavior : MonoBehaviour {
             controller.Move(new Vector3(-speed*Time.deltaTime,0,0));
 			
             // Negating the x scale mirrors the fish to face its travel direction.
-            float zDegrees= -origX;
-            Vector3 newRotation = transform.localScale;
-            newRotation.x = zDegrees;
-            transform.localScale = newRotation;
+            Vector3 scale = transform.localScale;
+            scale.x = -origX;
+            transform.localScale = scale;
         }
         // Checked after the left branch, so a fish that just reversed also moves right in the same
         // frame.
@@ -49,10 +48,9 @@ public class catfishBehavior : MonoBehaviour {
             }
             controller.Move(new Vector3(speed*Time.deltaTime,0,0));
 			
-            float zDegrees2 = origX;
-            Vector3 newRotation2 = transform.localScale;
-            newRotation2.x = zDegrees2;
-            transform.localScale = newRotation2;
+            Vector3 scale = transform.localScale;
+            scale.x = origX;
+            transform.localScale = scale;
         }
         if(!canSwitch){
             switchCounter=switchCounter+Time.deltaTime;
