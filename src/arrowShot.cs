@@ -31,23 +31,23 @@ public class arrowShot : MonoBehaviour
         {
             ouch = (GameObject) UnityEngine.Object.Instantiate(this.arrow, this.transform.position, Quaternion.Euler(0f, 0f, 0f));
             ouch2 = (GameObject) UnityEngine.Object.Instantiate(this.arrow, this.transform.position, Quaternion.Euler(0f, 0f, 0f));
-            UnityEngine.Vector3 vector = ouch.transform.GetComponent<Rigidbody>().velocity;
-            vector.x = -this.arrowSpeed;
-            ouch.transform.GetComponent<Rigidbody>().velocity = vector;
-            UnityEngine.Vector3 vector2 = ouch2.transform.GetComponent<Rigidbody>().velocity;
-            vector2.x = this.arrowSpeed;
-            ouch2.transform.GetComponent<Rigidbody>().velocity = vector2;
+            UnityEngine.Vector3 leftVel = ouch.transform.GetComponent<Rigidbody>().velocity;
+            leftVel.x = -this.arrowSpeed;
+            ouch.transform.GetComponent<Rigidbody>().velocity = leftVel;
+            UnityEngine.Vector3 rightVel = ouch2.transform.GetComponent<Rigidbody>().velocity;
+            rightVel.x = this.arrowSpeed;
+            ouch2.transform.GetComponent<Rigidbody>().velocity = rightVel;
         }
         else if (Network.isServer)
         {
             ouch = (GameObject) Network.Instantiate(this.arrow, this.transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
             ouch2 = (GameObject) Network.Instantiate(this.arrow, this.transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
-            UnityEngine.Vector3 vector3 = ouch.transform.GetComponent<Rigidbody>().velocity;
-            vector3.x = -this.arrowSpeed;
-            ouch.transform.GetComponent<Rigidbody>().velocity = vector3;
-            UnityEngine.Vector3 vector4 = ouch2.transform.GetComponent<Rigidbody>().velocity;
-            vector4.x = this.arrowSpeed;
-            ouch2.transform.GetComponent<Rigidbody>().velocity = vector4;
+            UnityEngine.Vector3 leftVel = ouch.transform.GetComponent<Rigidbody>().velocity;
+            leftVel.x = -this.arrowSpeed;
+            ouch.transform.GetComponent<Rigidbody>().velocity = leftVel;
+            UnityEngine.Vector3 rightVel = ouch2.transform.GetComponent<Rigidbody>().velocity;
+            rightVel.x = this.arrowSpeed;
+            ouch2.transform.GetComponent<Rigidbody>().velocity = rightVel;
         }
     }
 }
