@@ -21,7 +21,7 @@ public class arrowShot : MonoBehaviour
         GameObject ouch = null;
         GameObject ouch2 = null;
         // The sound plays on every peer, including clients that spawn no arrows.
-        if (this.arrowSound != (UnityEngine.Object) null)
+        if (this.arrowSound != null)
         {
             this.GetComponent<AudioSource>().PlayOneShot(this.arrowSound);
         }
