@@ -13,8 +13,6 @@ public class baboonAnimator : MonoBehaviour {
 
     private int i;
 
-    public baboonAnimator() {}
-
     public virtual void  Start() {}
 
     public virtual void  Update() {
