@@ -53,7 +53,7 @@ public class hunterBehavior : MonoBehaviour {
 	void Update () {
 		// Stays 0 with no target, which keeps idle sounds playing and never triggers the 300-unit
 		// despawn.
-		float tempDistance = new float();
+		float tempDistance = 0;
 		if (!isFrozen) {
 			//lose target fugged	
 			if (target == null && isAggro){
