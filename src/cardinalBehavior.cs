@@ -52,8 +52,7 @@ public class cardinalBehavior : MonoBehaviour {
 			}
 		}
 	
-		float setZ = 0;
-		transform.position = new Vector3(transform.position.x, transform.position.y, setZ);
+		transform.position = new Vector3(transform.position.x, transform.position.y, 0);
 
 		if (controller.velocity.x < 0){
 			if (transform.localScale.x != -xScale){
