@@ -27,8 +27,7 @@ public class batBehavior : MonoBehaviour {
 		controller = GetComponent<CharacterController>();
 	}
 	public void Update (){
-		float setZ = 0.5f;
-		transform.position = new Vector3(transform.position.x, transform.position.y, setZ);
+		transform.position = new Vector3(transform.position.x, transform.position.y, 0.5f);
 
 		// Hitting the ceiling after more than 0.25 s since the last touch sets the counter to 2.5,
 		// so the next aggro frame launches a swoop.
