@@ -47,9 +47,8 @@ public class babyEagleBehavior : MonoBehaviour {
 
     //Fake a 2D game in a 3D world
     public virtual void  Update() {
-        var planeZ = 0;
         // Pins z to 0 every frame so the controller stays on the 2D plane.
-        transform.position = new Vector3(transform.position.x, transform.position.y, planeZ);
+        transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         // The two ranges overlap. Between -0.25 and 0.25 both branches run and the second wins, so
         // near-zero speed faces origX.
         if (this.controller.velocity.x < 0.25f) { //Right side
