@@ -116,17 +116,16 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 				{
 					UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
 					int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
-					UnityEngine.GameObject obj = null;
 					// Offline spawns locally; on a network only the server spawns, so clients do
 					// not duplicate drops.
 					if (!UnityEngine.Network.isServer && !UnityEngine.Network.isClient)
 					{
-						obj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
+						UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 					} else
 					{
 						if (UnityEngine.Network.isServer)
 						{
-							obj = (UnityEngine.GameObject) UnityEngine.Network.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0), 0);
+							UnityEngine.Network.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0), 0);
 						}
 					}
 				}
@@ -206,7 +205,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			{
 				UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
 				int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
-				UnityEngine.GameObject obj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
+				UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 			}
 		}
 		if (!UnityEngine.Network.isServer && !UnityEngine.Network.isClient)
