@@ -118,13 +118,13 @@ public class baboonBehavior : MonoBehaviour {
             // This is the full 3D offset from baboon to target, passed to the projectile's
             // "distance" handler.
             var dist = this.target.transform.position - transform.position;
-            GameObject obj;
+            GameObject thrown;
             if (!Network.isServer && !Network.isClient) {
-                obj = (GameObject)Instantiate(this.projectile, this.projectilePoint.transform.position, Quaternion.Euler(0, 0, 0));
-                obj.SendMessage("distance", dist, SendMessageOptions.DontRequireReceiver);
+                thrown = (GameObject)Instantiate(this.projectile, this.projectilePoint.transform.position, Quaternion.Euler(0, 0, 0));
+                thrown.SendMessage("distance", dist, SendMessageOptions.DontRequireReceiver);
             } else if (Network.isServer) {
-                obj = (GameObject)Network.Instantiate(this.projectile, this.projectilePoint.transform.position, Quaternion.Euler(0, 0, 0), 0);
-                obj.SendMessage("distance", dist, SendMessageOptions.DontRequireReceiver);
+                thrown = (GameObject)Network.Instantiate(this.projectile, this.projectilePoint.transform.position, Quaternion.Euler(0, 0, 0), 0);
+                thrown.SendMessage("distance", dist, SendMessageOptions.DontRequireReceiver);
             }
         }
     }
