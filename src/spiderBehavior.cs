@@ -91,7 +91,7 @@ public class spiderBehavior : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
-		if (controller.velocity.x < 0 && transform.localScale.x != (0f - origScale))
+		if (controller.velocity.x < 0 && transform.localScale.x != -origScale)
 		{
 			Vector3 localScale = transform.localScale;
 			localScale.x = -origScale;
@@ -133,7 +133,7 @@ public class spiderBehavior : MonoBehaviour
 				goingLeft = true;
 				goingRight = false;
 				oldVel = controller.velocity;
-				vel = new Vector3(0f - runSpeed, 0f, 0f);
+				vel = new Vector3(-runSpeed, 0f, 0f);
 				goTime = 0f;
 			}
 			if (target.transform.position.x < transform.position.x && !goingRight)
@@ -162,7 +162,7 @@ public class spiderBehavior : MonoBehaviour
 					goingLeft = true;
 					goingRight = false;
 					oldVel = controller.velocity;
-					vel = new Vector3(0f - runSpeed, 0f, 0f);
+					vel = new Vector3(-runSpeed, 0f, 0f);
 					goTime = 0f;
 				}
 			}
@@ -175,7 +175,7 @@ public class spiderBehavior : MonoBehaviour
 					vel = new Vector3(0f, 0f, 0f);
 					goTime = 0f;
 				}
-				if (target.transform.position.x < transform.position.x && transform.localScale.x != 0f - origScale)
+				if (target.transform.position.x < transform.position.x && transform.localScale.x != -origScale)
 				{
 					Vector3 localScale3 = transform.localScale;
 					localScale3.x = -origScale;
@@ -351,7 +351,7 @@ public class spiderBehavior : MonoBehaviour
 			goingLeft = true;
 			goingRight = false;
 			oldVel = controller.velocity;
-			vel = new Vector3(0f - runSpeed, 0f, 0f);
+			vel = new Vector3(-runSpeed, 0f, 0f);
 			goTime = 0f;
 		}
 		if (target.transform.position.x < transform.position.x)
@@ -403,7 +403,7 @@ public class spiderBehavior : MonoBehaviour
 		{
 			hitSpeed = 6f;
 		}
-		vel = new Vector3(0f - hitSpeed, 6f, 0f);
+		vel = new Vector3(-hitSpeed, 6f, 0f);
 		// goTime 1 applies the knockback at once instead of easing in.
 		goTime = 1f;
 		yield return new WaitForSeconds(0.25f);
