@@ -96,7 +96,7 @@ public class groundEnemyBehavior : MonoBehaviour
 
     public virtual void Update()
     {
-        float dist = default(float);
+        float dist = 0;
         // Losing the target returns the creature to patrol. endAggro is broadcast every frame
         // while target stays null.
         if (this.target == null)
