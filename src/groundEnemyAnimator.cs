@@ -187,7 +187,7 @@ public class groundEnemyAnimator : MonoBehaviour
 
             if (!this.checkGrounded)
             {
-                int currTex = default(int);
+                int currTex = 0;
                 if (!this.groundAtk && !this.idleMove)
                 {
                     // jumpTextures is split in half: rising frames first, falling frames second.
