@@ -50,7 +50,7 @@ public class objectPusher : UnityEngine.MonoBehaviour {
 				float direction = checkVel.x;
 				if (!(direction <= 0))
 				{
-					if (!(((other).transform.position.x <= transform.position.x)))
+					if (!(other.transform.position.x <= transform.position.x))
 					{
 						direction = 1;
 					} else
@@ -60,7 +60,7 @@ public class objectPusher : UnityEngine.MonoBehaviour {
 				}
 				if (!(direction >= 0))
 				{
-					if (!(((other).transform.position.x >= transform.position.x)))
+					if (!(other.transform.position.x >= transform.position.x))
 					{
 						direction = -1;
 					} else
