@@ -227,7 +227,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerEnter ( UnityEngine.Collider other  ){
-		if (((other).tag == "Player" || (other).tag == "invisible"))
+		if (other.tag == "Player" || other.tag == "invisible")
 		{
 			if (destroyOnTouch)
 			{
