@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class spinProjectile : MonoBehaviour
