@@ -19,9 +19,9 @@ public class coconutBehavior : MonoBehaviour
     public virtual void Update()
     {
         // Spins one full turn per second on every peer, clients included.
-        UnityEngine.Vector3 vector5 = this.transform.eulerAngles;
-        vector5.z = this.transform.eulerAngles.z + (Time.deltaTime * 360);
-        this.transform.eulerAngles = vector5;
+        UnityEngine.Vector3 euler = this.transform.eulerAngles;
+        euler.z = this.transform.eulerAngles.z + (Time.deltaTime * 360);
+        this.transform.eulerAngles = euler;
         // Only offline play or the server moves the coconut. A client returns here and only spins
         // it.
         if ((Network.isServer || Network.isClient) && (!Network.isServer))
@@ -38,14 +38,14 @@ public class coconutBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Only num.x is used. num.x = 4 gives speed (8, -1) and -4 gives (-8, -1), so a farther
+    /// Only offset.x is used. offset.x = 4 gives speed (8, -1) and -4 gives (-8, -1), so a farther
     /// target is thrown farther and higher on either side.
     /// </summary>
-    public virtual void distance(UnityEngine.Vector3 num)
+    public virtual void distance(UnityEngine.Vector3 offset)
     {
         this.isThrowing = true;
-        this.speed.x = num.x * 2;
-        this.speed.y = (Mathf.Abs(num.x) / 2) - 3;
+        this.speed.x = offset.x * 2;
+        this.speed.y = (Mathf.Abs(offset.x) / 2) - 3;
     }
     
     public virtual void doDestroy()
@@ -53,7 +53,7 @@ public class coconutBehavior : MonoBehaviour
         // Clients do nothing here. The server's Network.Destroy removes their copy.
         if ((!Network.isServer) && (!Network.isClient))
         {
-            if (this.breakParticle != (UnityEngine.Object) null)
+            if (this.breakParticle != null)
             {
                 UnityEngine.Object.Instantiate(this.breakParticle, this.transform.position, Quaternion.Euler(0f, 0f, 0f));
             }
@@ -61,16 +61,12 @@ public class coconutBehavior : MonoBehaviour
         }
         else if (Network.isServer)
         {
-            if (this.breakParticle != (UnityEngine.Object) null)
+            if (this.breakParticle != null)
             {
                 Network.Instantiate(this.breakParticle, this.transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
             }
             Network.Destroy(this.gameObject);
         }
-    }
-    
-    public coconutBehavior()
-    {
     }
     
 }

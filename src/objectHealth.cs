@@ -44,7 +44,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 		{
 			// Without a limit every death drops as many items as the array holds, but each pick is
 			// random, so duplicates can appear.
-			dropLimit = ((System.Array) itemDrop).Length;
+			dropLimit = itemDrop.Length;
 		}
 	}
 	
@@ -103,7 +103,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			{
 				GetComponent<UnityEngine.Renderer>().enabled = false;
 			}
-			if (deathPrefab != null && deathPrefab != null)
+			if (deathPrefab != null)
 			{
 				 UnityEngine.Object.Instantiate(deathPrefab, transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 			}
@@ -112,21 +112,20 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			// the count.
 			for (int i = 0; (i < (dropLimit + luck)); i++)
 			{
-				if (((System.Array) itemDrop).Length > 0)
+				if (itemDrop.Length > 0)
 				{
 					UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
-					int randItem = UnityEngine.Random.Range(0, ((System.Array) itemDrop).Length);
-					UnityEngine.GameObject obj = null;
+					int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
 					// Offline spawns locally; on a network only the server spawns, so clients do
 					// not duplicate drops.
 					if (!UnityEngine.Network.isServer && !UnityEngine.Network.isClient)
 					{
-						obj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
+						UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 					} else
 					{
 						if (UnityEngine.Network.isServer)
 						{
-							obj = (UnityEngine.GameObject) UnityEngine.Network.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0), 0);
+							UnityEngine.Network.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0), 0);
 						}
 					}
 				}
@@ -138,7 +137,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 			}
 			// Matches the instantiated prefab name exactly, so a renamed or directly placed block
 			// is not counted.
-			if (((UnityEngine.Object) transform).name == "treasure-block(Clone)")
+			if (transform.name == "treasure-block(Clone)")
 			{
 				int tAmount = (UnityEngine.PlayerPrefs.GetInt("treasureCount" + saveNum)) + 1;
 				UnityEngine.PlayerPrefs.SetInt("treasureCount" + saveNum, tAmount);
@@ -155,13 +154,13 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 	
 	public virtual void  checkTreasureAchieve (){
 		// treasureHunter is stored without the save number, so it is shared by all save slots.
-		int hitter = UnityEngine.PlayerPrefs.GetInt("treasureHunter");
-		if (hitter == 0)
+		int hasTreasureAchieve = UnityEngine.PlayerPrefs.GetInt("treasureHunter");
+		if (hasTreasureAchieve == 0)
 		{
-			UnityEngine.GameObject achCol = UnityEngine.GameObject.Find("achievementManager");
-			if (achCol != null)
+			UnityEngine.GameObject achieveManager = UnityEngine.GameObject.Find("achievementManager");
+			if (achieveManager != null)
 			{
-				achCol.SendMessage("completedAchievement", "treasureHunter");
+				achieveManager.SendMessage("completedAchievement", "treasureHunter");
 			}
 			// The flag is set even when no achievementManager exists, so the achievement is not
 			// sent later.
@@ -202,11 +201,11 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 		yield return new UnityEngine.WaitForSeconds(dropDelay);
 		for (int i = 0; (i < (dropLimit + luck)); i++)
 		{
-			if (((System.Array) itemDrop).Length > 0)
+			if (itemDrop.Length > 0)
 			{
 				UnityEngine.Vector3 randVel = new UnityEngine.Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
-				int randItem = UnityEngine.Random.Range(0, ((System.Array) itemDrop).Length);
-				UnityEngine.GameObject obj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
+				int randItem = UnityEngine.Random.Range(0, itemDrop.Length);
+				UnityEngine.Object.Instantiate(itemDrop[randItem], transform.position, UnityEngine.Quaternion.Euler(0, 0, 0));
 			}
 		}
 		if (!UnityEngine.Network.isServer && !UnityEngine.Network.isClient)
@@ -228,7 +227,7 @@ public class objectHealth : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerEnter ( UnityEngine.Collider other  ){
-		if (((other).tag == "Player" || (other).tag == "invisible"))
+		if (other.tag == "Player" || other.tag == "invisible")
 		{
 			if (destroyOnTouch)
 			{

@@ -74,11 +74,10 @@ public class spiderBehavior : MonoBehaviour
 		randIdleCounter = UnityEngine.Random.Range(1.5f, 6f);
 		if (onCeiling)
 		{
-			float y = -1f;
 			Vector3 localScale = transform.localScale;
 			// Negative Y flips the sprite upside down for a ceiling spider.
-			float num = (localScale.y = y);
-			Vector3 vector = (transform.localScale = localScale);
+			localScale.y = -1f;
+			transform.localScale = localScale;
 		}
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		idleCounter = UnityEngine.Random.Range(5f, 10f);
@@ -86,25 +85,23 @@ public class spiderBehavior : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = 0f;
+		float dist = 0f;
 		// With nothing below along the local down axis, the spider is removed.
 		if (!Physics.Raycast(transform.position, -transform.up, out hit))
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
-		if (controller.velocity.x < 0 && transform.localScale.x != (0f - origScale))
+		if (controller.velocity.x < 0 && transform.localScale.x != -origScale)
 		{
-			float x = -origScale;
 			Vector3 localScale = transform.localScale;
-			float num2 = localScale.x = x;
-			Vector3 vector = (transform.localScale = localScale);
+			localScale.x = -origScale;
+			transform.localScale = localScale;
 		}
 		if (controller.velocity.x > 0 && transform.localScale.x != origScale)
 		{
-			float x2 = origScale;
 			Vector3 localScale2 = transform.localScale;
-			float num3 = localScale2.x = x2;
-			Vector3 vector2 = (transform.localScale = localScale2);
+			localScale2.x = origScale;
+			transform.localScale = localScale2;
 		}
 		// Drops aggro if the target no longer carries the Player tag.
 		if (isAggro && target != null && target.transform.tag != "Player")
@@ -113,15 +110,14 @@ public class spiderBehavior : MonoBehaviour
 		}
 		if (target != null)
 		{
-			num = Vector3.Distance(target.transform.position, transform.position);
+			dist = Vector3.Distance(target.transform.position, transform.position);
 		}
 		// Pins depth each update to keep the spider on the 2D play plane.
-		float z = 0.5f;
 		Vector3 position = transform.position;
-		float num4 = position.z = z;
-		Vector3 vector3 = (transform.position = position);
+		position.z = 0.5f;
+		transform.position = position;
 		// Leash: beyond 16 units, or with its target gone, the spider stops and forgets the chase.
-		if (isAggro && (target == null || num > 16f))
+		if (isAggro && (target == null || dist > 16f))
 		{
 			isAggro = false;
 			oldVel = controller.velocity;
@@ -137,7 +133,7 @@ public class spiderBehavior : MonoBehaviour
 				goingLeft = true;
 				goingRight = false;
 				oldVel = controller.velocity;
-				vel = new Vector3(0f - runSpeed, 0f, 0f);
+				vel = new Vector3(-runSpeed, 0f, 0f);
 				goTime = 0f;
 			}
 			if (target.transform.position.x < transform.position.x && !goingRight)
@@ -151,7 +147,7 @@ public class spiderBehavior : MonoBehaviour
 		}
 		if (isAggro)
 		{
-			if (num > 7f && !canAttack && !isScared)
+			if (dist > 7f && !canAttack && !isScared)
 			{
 				if (target.transform.position.x > transform.position.x && !goingRight)
 				{
@@ -166,11 +162,11 @@ public class spiderBehavior : MonoBehaviour
 					goingLeft = true;
 					goingRight = false;
 					oldVel = controller.velocity;
-					vel = new Vector3(0f - runSpeed, 0f, 0f);
+					vel = new Vector3(-runSpeed, 0f, 0f);
 					goTime = 0f;
 				}
 			}
-			if (num < 7f && !isScared)
+			if (dist < 7f && !isScared)
 			{
 				if (!canAttack)
 				{
@@ -179,19 +175,17 @@ public class spiderBehavior : MonoBehaviour
 					vel = new Vector3(0f, 0f, 0f);
 					goTime = 0f;
 				}
-				if (target.transform.position.x < transform.position.x && transform.localScale.x != 0f - origScale)
+				if (target.transform.position.x < transform.position.x && transform.localScale.x != -origScale)
 				{
-					float x3 = -origScale;
 					Vector3 localScale3 = transform.localScale;
-					float num5 = localScale3.x = x3;
-					Vector3 vector4 = (transform.localScale = localScale3);
+					localScale3.x = -origScale;
+					transform.localScale = localScale3;
 				}
 				if (target.transform.position.x > transform.position.x && transform.localScale.x != origScale)
 				{
-					float x4 = origScale;
 					Vector3 localScale4 = transform.localScale;
-					float num6 = localScale4.x = x4;
-					Vector3 vector5 = (transform.localScale = localScale4);
+					localScale4.x = origScale;
+					transform.localScale = localScale4;
 				}
 				if (canAttack && !isScared)
 				{
@@ -200,7 +194,7 @@ public class spiderBehavior : MonoBehaviour
 					// range, then every 3 s once the coroutine resets it.
 					if (canAtkCounter > 3f)
 					{
-						if (attackSound != null && num < 18f)
+						if (attackSound != null && dist < 18f)
 						{
 							GetComponent<AudioSource>().PlayOneShot(attackSound);
 						}
@@ -208,7 +202,7 @@ public class spiderBehavior : MonoBehaviour
 					}
 				}
 			}
-			if (num > 7f && canAttack)
+			if (dist > 7f && canAttack)
 			{
 				canAttack = false;
 				goingLeft = false;
@@ -266,16 +260,16 @@ public class spiderBehavior : MonoBehaviour
 				}
 			}
 		}
-		if (num < 18f)
+		if (dist < 18f)
 		{
 			idleCounter -= Time.deltaTime;
-			if (idleCounter < 0f && num < 18f)
+			if (idleCounter < 0f && dist < 18f)
 			{
 				doIdleSound();
 				idleCounter = UnityEngine.Random.Range(4f, 8f);
 			}
 		}
-		if (num > 300f)
+		if (dist > 300f)
 		{
 			UnityEngine.Object.Destroy(gameObject);
 		}
@@ -286,15 +280,13 @@ public class spiderBehavior : MonoBehaviour
 	{
 		vel.y = 0f;
 		onCeiling = false;
-		float y = 1f;
 		Vector3 localScale = transform.localScale;
-		float num = (localScale.y = y);
-		Vector3 vector = (transform.localScale = localScale);
+		localScale.y = 1f;
+		transform.localScale = localScale;
 		// Lifting by 0.5 stops the flipped-back collider ending up overlapping the ceiling.
-		float y2 = transform.position.y + 0.5f;
 		Vector3 position = transform.position;
-		float num2 = (position.y = y2);
-		Vector3 vector2 = (transform.position = position);
+		position.y = transform.position.y + 0.5f;
+		transform.position = position;
 	}
 
 	public virtual IEnumerator doAttack()
@@ -305,8 +297,8 @@ public class spiderBehavior : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		GameObject spitPrefab = null;
 		// Spawn offset follows facing: a quarter of the signed X scale ahead, 0.25 up.
-		Vector3 vector = transform.position + new Vector3(transform.localScale.x / 4f, 0.25f, 0f);
-		spitPrefab = (!Network.isServer && !Network.isClient) ? ((GameObject)UnityEngine.Object.Instantiate(spiderSpit, vector, Quaternion.Euler(0f, 0f, 0f))) : ((GameObject)Network.Instantiate(spiderSpit, vector, Quaternion.Euler(0f, 0f, 0f), 0));
+		Vector3 spitPos = transform.position + new Vector3(transform.localScale.x / 4f, 0.25f, 0f);
+		spitPrefab = (!Network.isServer && !Network.isClient) ? ((GameObject)UnityEngine.Object.Instantiate(spiderSpit, spitPos, Quaternion.Euler(0f, 0f, 0f))) : ((GameObject)Network.Instantiate(spiderSpit, spitPos, Quaternion.Euler(0f, 0f, 0f), 0));
 		float yVel = 0f;
 		float xVel = 0f;
 		if (!straightShot)
@@ -333,8 +325,7 @@ public class spiderBehavior : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool f = true;
-		if (other.name == "Player" && onCeiling == f)
+		if (other.name == "Player" && onCeiling)
 		{
 			if (Network.isServer)
 			{
@@ -360,7 +351,7 @@ public class spiderBehavior : MonoBehaviour
 			goingLeft = true;
 			goingRight = false;
 			oldVel = controller.velocity;
-			vel = new Vector3(0f - runSpeed, 0f, 0f);
+			vel = new Vector3(-runSpeed, 0f, 0f);
 			goTime = 0f;
 		}
 		if (target.transform.position.x < transform.position.x)
@@ -407,12 +398,12 @@ public class spiderBehavior : MonoBehaviour
 		oldVel = new Vector3(0f, 0f, 0f);
 		// Knockback speed is two thirds of runSpeed but at least 6: the default 5 gives 3.33,
 		// raised to 6.
-		float num = runSpeed / 3 * 2;
-		if (num < 6f)
+		float hitSpeed = runSpeed / 3 * 2;
+		if (hitSpeed < 6f)
 		{
-			num = 6f;
+			hitSpeed = 6f;
 		}
-		vel = new Vector3(0f - num, 6f, 0f);
+		vel = new Vector3(-hitSpeed, 6f, 0f);
 		// goTime 1 applies the knockback at once instead of easing in.
 		goTime = 1f;
 		yield return new WaitForSeconds(0.25f);
@@ -427,12 +418,12 @@ public class spiderBehavior : MonoBehaviour
 	public virtual IEnumerator hitFromRight()
 	{
 		oldVel = new Vector3(0f, 0f, 0f);
-		float num = runSpeed / 3 * 2;
-		if (num < 6f)
+		float hitSpeed = runSpeed / 3 * 2;
+		if (hitSpeed < 6f)
 		{
-			num = 6f;
+			hitSpeed = 6f;
 		}
-		vel = new Vector3(num, 6f, 0f);
+		vel = new Vector3(hitSpeed, 6f, 0f);
 		goTime = 1f;
 		yield return new WaitForSeconds(0.25f);
 		oldVel = controller.velocity;
