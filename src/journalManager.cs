@@ -263,188 +263,136 @@ public class journalManager : MonoBehaviour
 
     public virtual void updateJournalInfo(string slotName)
     {
-        float num;
-        float num2;
-        float num3;
-        float num4;
-        float num5;
-        float num6;
-        float num7;
-        float num8;
-        float num9;
-        float num10;
-        float num11;
-        float num12;
-        float num13;
-        float num14;
-        float num15;
-        float num16;
-        float num17;
-        float num18;
-        float num19;
-        float num20;
-        float num21;
-        float num22;
-        float num23;
-        float num24;
-        float num25;
-        float num26;
         // Each known title repositions info[1] and info[2] vertically so that longer entries above
         // do not overlap the lines below; the offsets are hand-tuned per quest to the length of
         // its text. A title not listed here leaves the panel untouched.
         if (slotName == "Elder of Agility")
         {
-            num = 0.15f;
             Vector3 vector = info[1].transform.localPosition;
-            vector.y = num;
+            vector.y = 0.15f;
             info[1].transform.localPosition = vector;
-            num2 = -0.125f;
             Vector3 localPosition = info[2].transform.localPosition;
-            localPosition.y = num2;
+            localPosition.y = -0.125f;
             info[2].transform.localPosition = localPosition;
             updateInfo(1);
         }
         if (slotName == "Old Hermit")
         {
-            num3 = 0.25f;
             Vector3 localPosition2 = info[1].transform.localPosition;
-            localPosition2.y = num3;
+            localPosition2.y = 0.25f;
             info[1].transform.localPosition = localPosition2;
-            num4 = 0.125f;
             Vector3 localPosition3 = info[2].transform.localPosition;
-            localPosition3.y = num4;
+            localPosition3.y = 0.125f;
             info[2].transform.localPosition = localPosition3;
             updateInfo(2);
         }
         if (slotName == "Elder of Wind")
         {
-            num5 = 0.25f;
             Vector3 localPosition4 = info[1].transform.localPosition;
-            localPosition4.y = num5;
+            localPosition4.y = 0.25f;
             info[1].transform.localPosition = localPosition4;
-            num6 = 0.125f;
             Vector3 localPosition5 = info[2].transform.localPosition;
-            localPosition5.y = num6;
+            localPosition5.y = 0.125f;
             info[2].transform.localPosition = localPosition5;
             updateInfo(3);
         }
         if (slotName == "Sad Woman")
         {
-            num7 = 0.2f;
             Vector3 localPosition6 = info[1].transform.localPosition;
-            localPosition6.y = num7;
+            localPosition6.y = 0.2f;
             info[1].transform.localPosition = localPosition6;
-            num8 = 0.125f;
             Vector3 localPosition7 = info[2].transform.localPosition;
-            localPosition7.y = num8;
+            localPosition7.y = 0.125f;
             info[2].transform.localPosition = localPosition7;
             updateInfo(4);
         }
         if (slotName == "Priest")
         {
-            num9 = 0.2f;
             Vector3 localPosition8 = info[1].transform.localPosition;
-            localPosition8.y = num9;
+            localPosition8.y = 0.2f;
             info[1].transform.localPosition = localPosition8;
-            num10 = 0.125f;
             Vector3 localPosition9 = info[2].transform.localPosition;
-            localPosition9.y = num10;
+            localPosition9.y = 0.125f;
             info[2].transform.localPosition = localPosition9;
             updateInfo(5);
         }
         if (slotName == "Steamboat Ghost")
         {
-            num11 = 0.425f;
             Vector3 localPosition10 = info[1].transform.localPosition;
-            localPosition10.y = num11;
+            localPosition10.y = 0.425f;
             info[1].transform.localPosition = localPosition10;
-            num12 = 0.425f;
             Vector3 localPosition11 = info[2].transform.localPosition;
-            localPosition11.y = num12;
+            localPosition11.y = 0.425f;
             info[2].transform.localPosition = localPosition11;
             updateInfo(6);
         }
         if (slotName == "Elder of Thunder")
         {
-            num13 = 0.2f;
             Vector3 localPosition12 = info[1].transform.localPosition;
-            localPosition12.y = num13;
+            localPosition12.y = 0.2f;
             info[1].transform.localPosition = localPosition12;
-            num14 = 0.125f;
             Vector3 localPosition13 = info[2].transform.localPosition;
-            localPosition13.y = num14;
+            localPosition13.y = 0.125f;
             info[2].transform.localPosition = localPosition13;
             updateInfo(7);
         }
         if (slotName == "Snapping Turtle Boss")
         {
-            num15 = 0.15f;
             Vector3 localPosition14 = info[1].transform.localPosition;
-            localPosition14.y = num15;
+            localPosition14.y = 0.15f;
             info[1].transform.localPosition = localPosition14;
-            num16 = 0.125f;
             Vector3 localPosition15 = info[2].transform.localPosition;
-            localPosition15.y = num16;
+            localPosition15.y = 0.125f;
             info[2].transform.localPosition = localPosition15;
             updateInfo(8);
         }
         if (slotName == "Which Witch")
         {
-            num17 = 0.1f;
             Vector3 localPosition16 = info[1].transform.localPosition;
-            localPosition16.y = num17;
+            localPosition16.y = 0.1f;
             info[1].transform.localPosition = localPosition16;
-            num18 = 0.125f;
             Vector3 localPosition17 = info[2].transform.localPosition;
-            localPosition17.y = num18;
+            localPosition17.y = 0.125f;
             info[2].transform.localPosition = localPosition17;
             updateInfo(9);
         }
         if (slotName == "Witch Sister")
         {
-            num19 = 0.15f;
             Vector3 localPosition18 = info[1].transform.localPosition;
-            localPosition18.y = num19;
+            localPosition18.y = 0.15f;
             info[1].transform.localPosition = localPosition18;
-            num20 = 0.125f;
             Vector3 localPosition19 = info[2].transform.localPosition;
-            localPosition19.y = num20;
+            localPosition19.y = 0.125f;
             info[2].transform.localPosition = localPosition19;
             updateInfo(10);
         }
         if (slotName == "Submariner")
         {
-            num21 = 0.2f;
             Vector3 localPosition20 = info[1].transform.localPosition;
-            localPosition20.y = num21;
+            localPosition20.y = 0.2f;
             info[1].transform.localPosition = localPosition20;
-            num22 = 0.125f;
             Vector3 localPosition21 = info[2].transform.localPosition;
-            localPosition21.y = num22;
+            localPosition21.y = 0.125f;
             info[2].transform.localPosition = localPosition21;
             updateInfo(11);
         }
         if (slotName == "Elder of Strength")
         {
-            num23 = -0.05f;
             Vector3 localPosition22 = info[1].transform.localPosition;
-            localPosition22.y = num23;
+            localPosition22.y = -0.05f;
             info[1].transform.localPosition = localPosition22;
-            num24 = 0.125f;
             Vector3 localPosition23 = info[2].transform.localPosition;
-            localPosition23.y = num24;
+            localPosition23.y = 0.125f;
             info[2].transform.localPosition = localPosition23;
             updateInfo(12);
         }
         if (slotName == "Eagle")
         {
-            num25 = 0.425f;
             Vector3 localPosition24 = info[1].transform.localPosition;
-            localPosition24.y = num25;
+            localPosition24.y = 0.425f;
             info[1].transform.localPosition = localPosition24;
-            num26 = 0.125f;
             Vector3 localPosition25 = info[2].transform.localPosition;
-            localPosition25.y = num26;
+            localPosition25.y = 0.125f;
             info[2].transform.localPosition = localPosition25;
             updateInfo(13);
         }
