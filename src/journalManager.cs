@@ -57,11 +57,7 @@ public class journalManager : MonoBehaviour
     {
         if (journalOn)
         {
-            int num;
-            float num2;
-            float num3;
-            float num4;
-            float num5;
+            int questNum;
             // Stick movement is edge-triggered: a move happens once per push, and canMoveUp only
             // re-arms after the axis returns to zero or above, so holding the stick does not
             // scroll every frame.
@@ -74,9 +70,8 @@ public class journalManager : MonoBehaviour
                     selectorPos--;
                     // The selector sits just below its title's y, by a small fixed offset, so that
                     // it frames the text.
-                    num2 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     Vector3 vector = selector.transform.localPosition;
-                    vector.y = num2;
+                    vector.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     selector.transform.localPosition = vector;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
@@ -90,16 +85,15 @@ public class journalManager : MonoBehaviour
                 canMoveDown = false;
                 // questNum is re-read on each move rather than cached, so quests gained while the
                 // journal is open are honoured.
-                num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+                questNum = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
                 selector.GetComponent<GUITexture>().enabled = true;
                 // The selector can go no lower than the number of quests reached, so it never
                 // lands on an empty title slot.
-                if (selectorPos < num)
+                if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    num3 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     Vector3 localPosition = selector.transform.localPosition;
-                    localPosition.y = num3;
+                    localPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     selector.transform.localPosition = localPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
@@ -116,9 +110,8 @@ public class journalManager : MonoBehaviour
                 if (selectorPos > 1)
                 {
                     selectorPos--;
-                    num4 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     Vector3 localPosition2 = selector.transform.localPosition;
-                    localPosition2.y = num4;
+                    localPosition2.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     selector.transform.localPosition = localPosition2;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
@@ -126,13 +119,12 @@ public class journalManager : MonoBehaviour
             if (Input.GetButtonDown("key1down"))
             {
                 selector.GetComponent<GUITexture>().enabled = true;
-                num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
-                if (selectorPos < num)
+                questNum = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+                if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    num5 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     Vector3 localPosition3 = selector.transform.localPosition;
-                    localPosition3.y = num5;
+                    localPosition3.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
                     selector.transform.localPosition = localPosition3;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
