@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -47,9 +46,9 @@ public class journalManager : MonoBehaviour
         compileText();
         // A stage of 0 means this save has never set one; starting it at 1 lets the current quest
         // show its first entry rather than none.
-        if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("questStage", saveNum)) == 0)
+        if (PlayerPrefs.GetInt("questStage" + saveNum) == 0)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition("questStage", saveNum), 1);
+            PlayerPrefs.SetInt("questStage" + saveNum, 1);
         }
     }
 
@@ -85,7 +84,7 @@ public class journalManager : MonoBehaviour
                 canMoveDown = false;
                 // questNum is re-read on each move rather than cached, so quests gained while the
                 // journal is open are honoured.
-                questNum = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+                questNum = PlayerPrefs.GetInt("questNum" + saveNum);
                 selector.GetComponent<GUITexture>().enabled = true;
                 // The selector can go no lower than the number of quests reached, so it never
                 // lands on an empty title slot.
@@ -119,7 +118,7 @@ public class journalManager : MonoBehaviour
             if (Input.GetButtonDown("key1down"))
             {
                 selector.GetComponent<GUITexture>().enabled = true;
-                questNum = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+                questNum = PlayerPrefs.GetInt("questNum" + saveNum);
                 if (selectorPos < questNum)
                 {
                     selectorPos++;
@@ -223,7 +222,7 @@ public class journalManager : MonoBehaviour
 
     public virtual void updateJournalTitles()
     {
-        int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+        int num = PlayerPrefs.GetInt("questNum" + saveNum);
         // The count is capped at 14 because titleArray holds 14 names; this also assumes the
         // titles field has at least 14 slots, or the reverse write below indexes past its end.
         if (num > 14)
@@ -405,8 +404,8 @@ public class journalManager : MonoBehaviour
         info[2].text = null;
         // questStage is stored per save, as a single value, so it describes progress only within
         // the latest quest (the one equal to questNum).
-        int num2 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questStage", saveNum));
-        int num3 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+        int num2 = PlayerPrefs.GetInt("questStage" + saveNum);
+        int num3 = PlayerPrefs.GetInt("questNum" + saveNum);
         int num4 = 0;
         if (num == 1)
         {
