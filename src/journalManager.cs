@@ -222,26 +222,26 @@ public class journalManager : MonoBehaviour
 
     public virtual void updateJournalTitles()
     {
-        int num = PlayerPrefs.GetInt("questNum" + saveNum);
+        int questNum = PlayerPrefs.GetInt("questNum" + saveNum);
         // The count is capped at 14 because titleArray holds 14 names; this also assumes the
         // titles field has at least 14 slots, or the reverse write below indexes past its end.
-        if (num > 14)
+        if (questNum > 14)
         {
-            num = 14;
+            questNum = 14;
         }
-        if (num != 0)
+        if (questNum != 0)
         {
-            int num2 = 0;
-            while (num2 < num)
+            int i = 0;
+            while (i < questNum)
             {
                 // Quest titles are written in reverse: with questNum 3, titleArray[0] goes to
                 // titles[2] and titleArray[2] to titles[0], so the newest quest reached sits in
                 // the top slot (titles[0]) and the oldest lands lowest.
-                titles[num - num2 - 1].text = titleArray[num2].ToString();
-                num2++;
+                titles[questNum - i - 1].text = titleArray[i].ToString();
+                i++;
             }
         }
-        if (num != 0)
+        if (questNum != 0)
         {
             return;
         }
