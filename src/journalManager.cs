@@ -395,7 +395,7 @@ public class journalManager : MonoBehaviour
         return;
     }
 
-    public virtual void updateInfo(int num)
+    public virtual void updateInfo(int quest)
     {
         // Only the first three info lines are cleared, which matches the longest entry arrays
         // (three entries); a quest with more entries would leave stale text past info[2].
@@ -404,17 +404,17 @@ public class journalManager : MonoBehaviour
         info[2].text = null;
         // questStage is stored per save, as a single value, so it describes progress only within
         // the latest quest (the one equal to questNum).
-        int num2 = PlayerPrefs.GetInt("questStage" + saveNum);
-        int num3 = PlayerPrefs.GetInt("questNum" + saveNum);
+        int questStage = PlayerPrefs.GetInt("questStage" + saveNum);
+        int questNum = PlayerPrefs.GetInt("questNum" + saveNum);
         int num4 = 0;
-        if (num == 1)
+        if (quest == 1)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            // num3 is the count of quests reached; a quest below that count is finished and drawn
+            // questNum is the count of quests reached; a quest below that count is finished and drawn
             // grey, while the quest equal to the count is the current one and drawn white. Quests
             // past the count draw nothing beyond the cleared lines.
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -427,23 +427,23 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
                 // For the quest in progress only the first questStage entries are shown, again
                 // newest first. With questStage 2, entry 1 goes to info[0] and entry 0 to info[1].
                 // questStage must not exceed the quest's array length or the info field's length.
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = oneArray[num4].ToString();
+                    info[questStage - num4 - 1].text = oneArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 2)
+        if (quest == 2)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -455,16 +455,16 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
                     // Inside the current Old Hermit quest the monocle icon shows only at stage 2,
                     // matching the entry where it was found; at stages 1 and 3 the icon is
                     // cleared.
-                    if (num2 == 2)
+                    if (questStage == 2)
                     {
                         itemIcon.texture = itemTextures[0];
                         itemInfo.text = "Old Man\'s Monocle";
@@ -474,16 +474,16 @@ public class journalManager : MonoBehaviour
                         itemIcon.texture = null;
                         itemInfo.text = String.Empty;
                     }
-                    info[num2 - num4 - 1].text = twoArray[num4].ToString();
+                    info[questStage - num4 - 1].text = twoArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 3)
+        if (quest == 3)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -493,20 +493,20 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = threeArray[num4].ToString();
+                    info[questStage - num4 - 1].text = threeArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 4)
+        if (quest == 4)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[1];
                 itemInfo.text = "Relic 1";
@@ -518,11 +518,11 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // Quests that hand over an item show its icon from stage 2 on; at stage 1 the item
                 // has not been received, so the icon is cleared.
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[1];
                     itemInfo.text = "Relic 1";
@@ -534,16 +534,16 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = fourArray[num4].ToString();
+                    info[questStage - num4 - 1].text = fourArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 5)
+        if (quest == 5)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[2];
                 itemInfo.text = "Priest\'s Cross";
@@ -555,9 +555,9 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[2];
                     itemInfo.text = "Priest\'s Cross";
@@ -569,16 +569,16 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = fiveArray[num4].ToString();
+                    info[questStage - num4 - 1].text = fiveArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 6)
+        if (quest == 6)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[4];
                 itemInfo.text = "Relic 2";
@@ -590,39 +590,39 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // The Steamboat Ghost quest swaps its icon by stage: nothing at 1, the family
                 // picture at 2, and the second relic from stage 3 on.
-                if (num2 == 1)
+                if (questStage == 1)
                 {
                     itemInfo.text = String.Empty;
                     itemIcon.texture = null;
                 }
-                if (num2 == 2)
+                if (questStage == 2)
                 {
                     itemInfo.text = "Family Picture";
                     itemIcon.texture = itemTextures[3];
                 }
-                if (num2 > 2)
+                if (questStage > 2)
                 {
                     itemInfo.text = "Relic 2";
                     itemIcon.texture = itemTextures[4];
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = sixArray[num4].ToString();
+                    info[questStage - num4 - 1].text = sixArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 7)
+        if (quest == 7)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -632,24 +632,24 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = sevenArray[num4].ToString();
+                    info[questStage - num4 - 1].text = sevenArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 8)
+        if (quest == 8)
         {
             // The Snapping Turtle Boss quest shows its relic icon whenever it is selected,
             // whatever the stage, and before the finished/current check.
             itemIcon.texture = itemTextures[5];
             itemInfo.text = "Relic 3";
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -659,20 +659,20 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = eightArray[num4].ToString();
+                    info[questStage - num4 - 1].text = eightArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 9)
+        if (quest == 9)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = null;
                 itemInfo.text = String.Empty;
@@ -684,11 +684,11 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // In the Which Witch quest the icon shows the bark at stage 1 and the key at any
                 // other stage.
-                if (num2 == 1)
+                if (questStage == 1)
                 {
                     itemIcon.texture = itemTextures[6];
                     itemInfo.text = "Hemlock Bark";
@@ -700,16 +700,16 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = nineArray[num4].ToString();
+                    info[questStage - num4 - 1].text = nineArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 10)
+        if (quest == 10)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[8];
                 itemInfo.text = "Relic 4";
@@ -721,9 +721,9 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[8];
                     itemInfo.text = "Relic 4";
@@ -735,16 +735,16 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = tenArray[num4].ToString();
+                    info[questStage - num4 - 1].text = tenArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 11)
+        if (quest == 11)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[9];
                 itemInfo.text = "Relic 5";
@@ -756,9 +756,9 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[9];
                     itemInfo.text = "Relic 5";
@@ -770,18 +770,18 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = elevenArray[num4].ToString();
+                    info[questStage - num4 - 1].text = elevenArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 12)
+        if (quest == 12)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -791,20 +791,20 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = twelveArray[num4].ToString();
+                    info[questStage - num4 - 1].text = twelveArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 13)
+        if (quest == 13)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[10];
                 itemInfo.text = "Relic 6";
@@ -816,9 +816,9 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[10];
                     itemInfo.text = "Relic 6";
@@ -830,18 +830,18 @@ public class journalManager : MonoBehaviour
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = thirteenArray[num4].ToString();
+                    info[questStage - num4 - 1].text = thirteenArray[num4].ToString();
                     num4++;
                 }
             }
         }
-        if (num == 14)
+        if (quest == 14)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
                 num4 = 0;
@@ -851,13 +851,13 @@ public class journalManager : MonoBehaviour
                     num4++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
                 num4 = 0;
-                while (num4 < num2)
+                while (num4 < questStage)
                 {
-                    info[num2 - num4 - 1].text = fourteenArray[num4].ToString();
+                    info[questStage - num4 - 1].text = fourteenArray[num4].ToString();
                     num4++;
                 }
             }
