@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class femaleDeer : MonoBehaviour
@@ -59,13 +58,13 @@ private float origX;
 				Physics.IgnoreCollision(target.transform.GetComponent<Collider>(), GetComponent<Collider>());
 			// The starting deer appears once per save slot. The flag is written the first time and
 			// destroys it on later loads.
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("isBeginning", saveNum)) == 1)
+			if (PlayerPrefs.GetInt("isBeginning" + saveNum) == 1)
 			{
 				Destroy(gameObject);
 			}
 			else
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("isBeginning", saveNum), 1);
+				PlayerPrefs.SetInt("isBeginning" + saveNum, 1);
 			}
 		}
 	}
@@ -173,7 +172,7 @@ private float origX;
 					// was raised, so increase and decrease stay paired.
 					if (!(loveCounter <= 0.1f) && !love)
 					{
-						deerType = PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveNum));
+						deerType = PlayerPrefs.GetInt("deerType" + saveNum);
 						if (deerType != 0)
 						{
 							love = true;
