@@ -78,16 +78,10 @@ private float origX;
 			{
 				distance = Vector3.Distance(target.transform.position, transform.position);
 			}
-			float z = 0.5f;
 			Vector3 pos = transform.position;
-			float flippedX;
 			Vector3 localScale;
-			float scaleX;
-			Vector3 newScale;
-			float value;
-			Vector3 position = default(Vector3);
-			pos.z = (value = z);
-			position = (transform.position = pos);
+			pos.z = 0.5f;
+			transform.position = pos;
 			if (onPatrol)
 			{
 				patrolCounter -= Time.deltaTime;
@@ -154,17 +148,15 @@ private float origX;
 					vel = new Vector3(0f, 0f, 0f);
 					if (!(transform.position.x <= target.transform.position.x))
 					{
-						flippedX = (0f - origX);
 						localScale = transform.localScale;
-						localScale.x = (scaleX = flippedX);
-						newScale = (transform.localScale = localScale);
+						localScale.x = -origX;
+						transform.localScale = localScale;
 					}
 					if (!(transform.position.x >= target.transform.position.x))
 					{
-						value = origX;
 						localScale = transform.localScale;
-						localScale.x = (scaleX = value);
-						newScale = (transform.localScale = localScale);
+						localScale.x = origX;
+						transform.localScale = localScale;
 					}
 					loveCounter += UnityEngine.Time.deltaTime;
 					// The counter is raised once per approach, after more than 0.1 s within 2
