@@ -1,15 +1,10 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class journalButton : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject journal;
     private bool over;
-    
-    public journalButton()
-    {
-    }
     
     public virtual void OnMouseEnter()
     {
