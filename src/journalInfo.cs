@@ -1,13 +1,8 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class journalInfo : UnityEngine.MonoBehaviour
 {
-    public journalInfo()
-    {
-    }
-    
     public virtual void OnMouseEnter()
     {
         // Requires a GUIText on this object; its text is passed up for display on hover.
