@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Reports a mouse release over this object's collider to its parents as "mouseDrop".
@@ -9,8 +8,6 @@ using Boo.Lang.Runtime;
 public class multiplayerDrop : MonoBehaviour
 {
     private bool over;
-
-    public multiplayerDrop() { }
 
     public virtual void OnMouseEnter()
     {
@@ -27,7 +24,7 @@ public class multiplayerDrop : MonoBehaviour
         // This acts on button-up, not button-down, so a press that starts elsewhere and is
         // released here still counts as a drop.
         if (Input.GetMouseButtonUp(0) && over)
-            ((Component)this).SendMessageUpwards("mouseDrop", SendMessageOptions.DontRequireReceiver);
+            SendMessageUpwards("mouseDrop", SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Main()
