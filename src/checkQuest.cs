@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using Boo.Lang;
 
 [System.Serializable]
 public class checkQuest : MonoBehaviour
