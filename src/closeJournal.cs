@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class closeJournal : MonoBehaviour {
+public class closeJournal : MonoBehaviour {
 	private bool over;
 
 	public virtual void OnMouseEnter () 
