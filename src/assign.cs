@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class assign : MonoBehaviour {
+public class assign : MonoBehaviour {
 	/// <summary>
 	/// Tracks whether the pointer is over this collider, so Update only reacts to clicks that land
 	/// on this object.
