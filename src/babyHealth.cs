@@ -25,7 +25,7 @@ public class babyHealth : MonoBehaviour {
         // creature with the default health of 5.
         health--;
         if (health <= 0) {
-            if ((Object)deathAnimation != (Object)null) {
+            if (deathAnimation != null) {
                 Object.Instantiate(deathAnimation, transform.position, Quaternion.Euler(0, 0, 0));
             }
             Object.Destroy(gameObject);
@@ -41,7 +41,7 @@ public class babyHealth : MonoBehaviour {
     }
 
     public virtual void spikeHit() {
-        if ((Object)deathAnimation != (Object)null) {
+        if (deathAnimation != null) {
             Object.Instantiate(deathAnimation, transform.position, Quaternion.Euler(0, 0, 0));
         }
         Object.Destroy(gameObject);
