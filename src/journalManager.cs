@@ -406,7 +406,7 @@ public class journalManager : MonoBehaviour
         // the latest quest (the one equal to questNum).
         int questStage = PlayerPrefs.GetInt("questStage" + saveNum);
         int questNum = PlayerPrefs.GetInt("questNum" + saveNum);
-        int num4 = 0;
+        int i = 0;
         if (quest == 1)
         {
             itemIcon.texture = null;
@@ -417,27 +417,27 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < oneArray.length)
+                i = 0;
+                while (i < oneArray.length)
                 {
                     // Completed quests show every entry, written in reverse so the latest entry
                     // lands in info[0]: a two-entry array puts entry 1 in info[0] and entry 0 in
                     // info[1].
-                    info[oneArray.length - num4 - 1].text = oneArray[num4].ToString();
-                    num4++;
+                    info[oneArray.length - i - 1].text = oneArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
+                i = 0;
                 // For the quest in progress only the first questStage entries are shown, again
                 // newest first. With questStage 2, entry 1 goes to info[0] and entry 0 to info[1].
                 // questStage must not exceed the quest's array length or the info field's length.
-                while (num4 < questStage)
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = oneArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = oneArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -446,20 +446,20 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < twoArray.length)
+                i = 0;
+                while (i < twoArray.length)
                 {
                     itemIcon.texture = null;
                     itemInfo.text = String.Empty;
-                    info[twoArray.length - num4 - 1].text = twoArray[num4].ToString();
-                    num4++;
+                    info[twoArray.length - i - 1].text = twoArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
                     // Inside the current Old Hermit quest the monocle icon shows only at stage 2,
                     // matching the entry where it was found; at stages 1 and 3 the icon is
@@ -474,8 +474,8 @@ public class journalManager : MonoBehaviour
                         itemIcon.texture = null;
                         itemInfo.text = String.Empty;
                     }
-                    info[questStage - num4 - 1].text = twoArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = twoArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -486,21 +486,21 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < threeArray.length)
+                i = 0;
+                while (i < threeArray.length)
                 {
-                    info[threeArray.length - num4 - 1].text = threeArray[num4].ToString();
-                    num4++;
+                    info[threeArray.length - i - 1].text = threeArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = threeArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = threeArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -511,11 +511,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[1];
                 itemInfo.text = "Relic 1";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fourArray.length)
+                i = 0;
+                while (i < fourArray.length)
                 {
-                    info[fourArray.length - num4 - 1].text = fourArray[num4].ToString();
-                    num4++;
+                    info[fourArray.length - i - 1].text = fourArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -533,11 +533,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = fourArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fourArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -548,11 +548,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[2];
                 itemInfo.text = "Priest\'s Cross";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fiveArray.length)
+                i = 0;
+                while (i < fiveArray.length)
                 {
-                    info[fiveArray.length - num4 - 1].text = fiveArray[num4].ToString();
-                    num4++;
+                    info[fiveArray.length - i - 1].text = fiveArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -568,11 +568,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = fiveArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fiveArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -583,11 +583,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[4];
                 itemInfo.text = "Relic 2";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < sixArray.length)
+                i = 0;
+                while (i < sixArray.length)
                 {
-                    info[sixArray.length - num4 - 1].text = sixArray[num4].ToString();
-                    num4++;
+                    info[sixArray.length - i - 1].text = sixArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -610,11 +610,11 @@ public class journalManager : MonoBehaviour
                     itemIcon.texture = itemTextures[4];
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = sixArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = sixArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -625,21 +625,21 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < sevenArray.length)
+                i = 0;
+                while (i < sevenArray.length)
                 {
-                    info[sevenArray.length - num4 - 1].text = sevenArray[num4].ToString();
-                    num4++;
+                    info[sevenArray.length - i - 1].text = sevenArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = sevenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = sevenArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -652,21 +652,21 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < eightArray.length)
+                i = 0;
+                while (i < eightArray.length)
                 {
-                    info[eightArray.length - num4 - 1].text = eightArray[num4].ToString();
-                    num4++;
+                    info[eightArray.length - i - 1].text = eightArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = eightArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = eightArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -677,11 +677,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = null;
                 itemInfo.text = String.Empty;
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < nineArray.length)
+                i = 0;
+                while (i < nineArray.length)
                 {
-                    info[nineArray.length - num4 - 1].text = nineArray[num4].ToString();
-                    num4++;
+                    info[nineArray.length - i - 1].text = nineArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -699,11 +699,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = "Witch Hovel Key";
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = nineArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = nineArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -714,11 +714,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[8];
                 itemInfo.text = "Relic 4";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < tenArray.length)
+                i = 0;
+                while (i < tenArray.length)
                 {
-                    info[tenArray.length - num4 - 1].text = tenArray[num4].ToString();
-                    num4++;
+                    info[tenArray.length - i - 1].text = tenArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -734,11 +734,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = tenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = tenArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -749,11 +749,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[9];
                 itemInfo.text = "Relic 5";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < elevenArray.length)
+                i = 0;
+                while (i < elevenArray.length)
                 {
-                    info[elevenArray.length - num4 - 1].text = elevenArray[num4].ToString();
-                    num4++;
+                    info[elevenArray.length - i - 1].text = elevenArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -769,11 +769,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = elevenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = elevenArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -784,21 +784,21 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < twelveArray.length)
+                i = 0;
+                while (i < twelveArray.length)
                 {
-                    info[twelveArray.length - num4 - 1].text = twelveArray[num4].ToString();
-                    num4++;
+                    info[twelveArray.length - i - 1].text = twelveArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = twelveArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = twelveArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -809,11 +809,11 @@ public class journalManager : MonoBehaviour
                 itemIcon.texture = itemTextures[10];
                 itemInfo.text = "Relic 6";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < thirteenArray.length)
+                i = 0;
+                while (i < thirteenArray.length)
                 {
-                    info[thirteenArray.length - num4 - 1].text = thirteenArray[num4].ToString();
-                    num4++;
+                    info[thirteenArray.length - i - 1].text = thirteenArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
@@ -829,11 +829,11 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = thirteenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = thirteenArray[i].ToString();
+                    i++;
                 }
             }
         }
@@ -844,21 +844,21 @@ public class journalManager : MonoBehaviour
             if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fourteenArray.length)
+                i = 0;
+                while (i < fourteenArray.length)
                 {
-                    info[fourteenArray.length - num4 - 1].text = fourteenArray[num4].ToString();
-                    num4++;
+                    info[fourteenArray.length - i - 1].text = fourteenArray[i].ToString();
+                    i++;
                 }
             }
             if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < questStage)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[questStage - num4 - 1].text = fourteenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fourteenArray[i].ToString();
+                    i++;
                 }
             }
         }
