@@ -163,17 +163,17 @@ public class journalManager : MonoBehaviour
         // and reads input, because GetAxis and GetButtonDown ignore the time scale. The scale is
         // not restored here, so whatever receives the close messages has to restart play.
         Time.timeScale = 0;
-        int num = 0;
-        while (num < titles.Length)
+        int i = 0;
+        while (i < titles.Length)
         {
-            titles[num].enabled = true;
-            num++;
+            titles[i].enabled = true;
+            i++;
         }
-        int num2 = 0;
-        while (num2 < info.Length)
+        int j = 0;
+        while (j < info.Length)
         {
-            info[num2].enabled = true;
-            num2++;
+            info[j].enabled = true;
+            j++;
         }
         closeButton.enabled = true;
         GetComponent<GUITexture>().enabled = true;
@@ -195,21 +195,21 @@ public class journalManager : MonoBehaviour
     {
         journalOn = false;
         transform.parent.BroadcastMessage("pauseOn", SendMessageOptions.DontRequireReceiver);
-        int num = 0;
-        while (num < titles.Length)
+        int i = 0;
+        while (i < titles.Length)
         {
-            titles[num].enabled = false;
+            titles[i].enabled = false;
             // Texts are cleared on close so that updateJournalTitles, which only writes slots up
             // to questNum, does not leave titles from a different save visible.
-            titles[num].text = null;
-            num++;
+            titles[i].text = null;
+            i++;
         }
-        int num2 = 0;
-        while (num2 < info.Length)
+        int j = 0;
+        while (j < info.Length)
         {
-            info[num2].enabled = false;
-            info[num2].text = null;
-            num2++;
+            info[j].enabled = false;
+            info[j].text = null;
+            j++;
         }
         darken.enabled = false;
         closeButton.enabled = false;
