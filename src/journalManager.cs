@@ -135,7 +135,6 @@ public class journalManager : MonoBehaviour
                 controllerClose();
             }
         }
-        return;
     }
 
     public virtual void closedJournal()
@@ -144,14 +143,12 @@ public class journalManager : MonoBehaviour
         // Closing from the on-screen button restores the inventory on this object and its
         // children; the controller path in controllerClose broadcasts from the parent instead.
         BroadcastMessage("turnOnInventory", SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void controllerClose()
     {
         turnOffJournal();
         transform.parent.BroadcastMessage("checkInventoryState", SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void turnOnJournal()
@@ -188,7 +185,6 @@ public class journalManager : MonoBehaviour
         // The detail panel is refilled from whatever title sits at the current selector slot;
         // selectorPos is not reset on open, so the journal reopens on the last slot chosen.
         updateJournalInfo(titles[selectorPos - 1].text);
-        return;
     }
 
     public virtual void turnOffJournal()
@@ -217,7 +213,6 @@ public class journalManager : MonoBehaviour
         itemInfo.enabled = false;
         GetComponent<GUITexture>().enabled = false;
         selector.GetComponent<GUITexture>().enabled = false;
-        return;
     }
 
     public virtual void updateJournalTitles()
@@ -249,7 +244,6 @@ public class journalManager : MonoBehaviour
         // instead of a title from titleArray, and its text goes straight into info[0].
         titles[0].text = "Where Am I?";
         info[0].text = "I had a very strange dream last night, \nand this morning I woke up to the \nbiggest shock of my life. From what I \ncan tell, I\'m a deer. A four legged \ncreature of the woods. I do remember \nshooting that deer yesterday - \nalthough it seems like ages ago. \n\nI don\'t know how I am going to live \nthis way, but I\'m going to try to \nsurvive as best I can. I miss my family \nso much, I don\'t know if I\'ll ever see \nthem again.";
-        return;
     }
 
     public virtual void updateJournalInfo(string slotName)
@@ -392,7 +386,6 @@ public class journalManager : MonoBehaviour
         {
             updateInfo(14);
         }
-        return;
     }
 
     public virtual void updateInfo(int quest)
@@ -862,7 +855,6 @@ public class journalManager : MonoBehaviour
                 }
             }
         }
-        return;
     }
 
     public virtual void compileText()
