@@ -195,21 +195,21 @@ public class learnElder : MonoBehaviour
     public void doLearn()
     {
         // whether the skill is not known yet
-        bool t = true;
+        bool canLearn = true;
 
         if (firstElder && PlayerPrefs.GetInt("jumpPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (secondElder && PlayerPrefs.GetInt("dashPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (thirdElder && PlayerPrefs.GetInt("razorPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (fourthElder && PlayerPrefs.GetInt("antlerPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
-        if (t)
+        if (canLearn)
         {
             Instantiate(lightRay, transform.position, Quaternion.Euler(90, 0, 0));
             learnedSkill();
