@@ -193,22 +193,22 @@ public class learnSkill : MonoBehaviour
         GetComponent<ParticleSystem>().Stop();
         GetComponent<Renderer>().enabled = false;
         // whether the skill is not known yet
-        bool t = true;
+        bool canLearn = true;
 
         // Any flagged elder whose skill is already 1 in this slot blocks learning.
         if (firstElder && PlayerPrefs.GetInt("jumpPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (secondElder && PlayerPrefs.GetInt("dashPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (thirdElder && PlayerPrefs.GetInt("razorPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
         if (fourthElder && PlayerPrefs.GetInt("antlerPower" + saveNum) == 1)
-            t = false;
+            canLearn = false;
 
-        if (t)
+        if (canLearn)
         {
             learnedSkill();
             GetComponent<ParticleSystem>().Stop();
