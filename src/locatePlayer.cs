@@ -76,11 +76,11 @@ public class locatePlayer : MonoBehaviour {
 			turnOffRight();
 		}
 	   // Horizontal distance only; at exactly 4 the name keeps its current state.
-	   float playerVisible = target.transform.position.x - transform.position.x;
-	   if (playerVisible < 0)
-	   playerVisible *= -1;
+	   float distance = target.transform.position.x - transform.position.x;
+	   if (distance < 0)
+	   distance *= -1;
 	   
-		if (playerVisible < 4)
+		if (distance < 4)
 		{
 			if (usingName == false)
 			{
@@ -88,7 +88,7 @@ public class locatePlayer : MonoBehaviour {
 			turnOnName();
 			}	
 		}
-	  if (playerVisible > 4)
+	  if (distance > 4)
 	  {
 			if (usingName == true)
 			{
