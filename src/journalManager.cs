@@ -69,9 +69,9 @@ public class journalManager : MonoBehaviour
                     selectorPos--;
                     // The selector sits just below its title's y, by a small fixed offset, so that
                     // it frames the text.
-                    Vector3 vector = selector.transform.localPosition;
-                    vector.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    selector.transform.localPosition = vector;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -91,9 +91,9 @@ public class journalManager : MonoBehaviour
                 if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    Vector3 localPosition = selector.transform.localPosition;
-                    localPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    selector.transform.localPosition = localPosition;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -109,9 +109,9 @@ public class journalManager : MonoBehaviour
                 if (selectorPos > 1)
                 {
                     selectorPos--;
-                    Vector3 localPosition2 = selector.transform.localPosition;
-                    localPosition2.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    selector.transform.localPosition = localPosition2;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -122,9 +122,9 @@ public class journalManager : MonoBehaviour
                 if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    Vector3 localPosition3 = selector.transform.localPosition;
-                    localPosition3.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    selector.transform.localPosition = localPosition3;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
