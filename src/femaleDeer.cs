@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class femaleDeer : MonoBehaviour
@@ -59,13 +58,13 @@ private float origX;
 				Physics.IgnoreCollision(target.transform.GetComponent<Collider>(), GetComponent<Collider>());
 			// The starting deer appears once per save slot. The flag is written the first time and
 			// destroys it on later loads.
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("isBeginning", saveNum)) == 1)
+			if (PlayerPrefs.GetInt("isBeginning" + saveNum) == 1)
 			{
 				Destroy(gameObject);
 			}
 			else
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("isBeginning", saveNum), 1);
+				PlayerPrefs.SetInt("isBeginning" + saveNum, 1);
 			}
 		}
 	}
@@ -79,16 +78,10 @@ private float origX;
 			{
 				distance = Vector3.Distance(target.transform.position, transform.position);
 			}
-			float z = 0.5f;
 			Vector3 pos = transform.position;
-			float flippedX;
 			Vector3 localScale;
-			float scaleX;
-			Vector3 newScale;
-			float value;
-			Vector3 position = default(Vector3);
-			pos.z = (value = z);
-			position = (transform.position = pos);
+			pos.z = 0.5f;
+			transform.position = pos;
 			if (onPatrol)
 			{
 				patrolCounter -= Time.deltaTime;
@@ -155,17 +148,15 @@ private float origX;
 					vel = new Vector3(0f, 0f, 0f);
 					if (!(transform.position.x <= target.transform.position.x))
 					{
-						flippedX = (0f - origX);
 						localScale = transform.localScale;
-						localScale.x = (scaleX = flippedX);
-						newScale = (transform.localScale = localScale);
+						localScale.x = -origX;
+						transform.localScale = localScale;
 					}
 					if (!(transform.position.x >= target.transform.position.x))
 					{
-						value = origX;
 						localScale = transform.localScale;
-						localScale.x = (scaleX = value);
-						newScale = (transform.localScale = localScale);
+						localScale.x = origX;
+						transform.localScale = localScale;
 					}
 					loveCounter += UnityEngine.Time.deltaTime;
 					// The counter is raised once per approach, after more than 0.1 s within 2
@@ -173,7 +164,7 @@ private float origX;
 					// was raised, so increase and decrease stay paired.
 					if (!(loveCounter <= 0.1f) && !love)
 					{
-						deerType = PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveNum));
+						deerType = PlayerPrefs.GetInt("deerType" + saveNum);
 						if (deerType != 0)
 						{
 							love = true;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -47,9 +46,9 @@ public class journalManager : MonoBehaviour
         compileText();
         // A stage of 0 means this save has never set one; starting it at 1 lets the current quest
         // show its first entry rather than none.
-        if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("questStage", saveNum)) == 0)
+        if (PlayerPrefs.GetInt("questStage" + saveNum) == 0)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition("questStage", saveNum), 1);
+            PlayerPrefs.SetInt("questStage" + saveNum, 1);
         }
     }
 
@@ -57,11 +56,7 @@ public class journalManager : MonoBehaviour
     {
         if (journalOn)
         {
-            int num;
-            float num2;
-            float num3;
-            float num4;
-            float num5;
+            int questNum;
             // Stick movement is edge-triggered: a move happens once per push, and canMoveUp only
             // re-arms after the axis returns to zero or above, so holding the stick does not
             // scroll every frame.
@@ -74,10 +69,9 @@ public class journalManager : MonoBehaviour
                     selectorPos--;
                     // The selector sits just below its title's y, by a small fixed offset, so that
                     // it frames the text.
-                    num2 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    Vector3 vector = selector.transform.localPosition;
-                    vector.y = num2;
-                    selector.transform.localPosition = vector;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -90,17 +84,16 @@ public class journalManager : MonoBehaviour
                 canMoveDown = false;
                 // questNum is re-read on each move rather than cached, so quests gained while the
                 // journal is open are honoured.
-                num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+                questNum = PlayerPrefs.GetInt("questNum" + saveNum);
                 selector.GetComponent<GUITexture>().enabled = true;
                 // The selector can go no lower than the number of quests reached, so it never
                 // lands on an empty title slot.
-                if (selectorPos < num)
+                if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    num3 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    Vector3 localPosition = selector.transform.localPosition;
-                    localPosition.y = num3;
-                    selector.transform.localPosition = localPosition;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -116,24 +109,22 @@ public class journalManager : MonoBehaviour
                 if (selectorPos > 1)
                 {
                     selectorPos--;
-                    num4 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    Vector3 localPosition2 = selector.transform.localPosition;
-                    localPosition2.y = num4;
-                    selector.transform.localPosition = localPosition2;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
             if (Input.GetButtonDown("key1down"))
             {
                 selector.GetComponent<GUITexture>().enabled = true;
-                num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
-                if (selectorPos < num)
+                questNum = PlayerPrefs.GetInt("questNum" + saveNum);
+                if (selectorPos < questNum)
                 {
                     selectorPos++;
-                    num5 = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
-                    Vector3 localPosition3 = selector.transform.localPosition;
-                    localPosition3.y = num5;
-                    selector.transform.localPosition = localPosition3;
+                    Vector3 selectorPosition = selector.transform.localPosition;
+                    selectorPosition.y = titles[selectorPos - 1].transform.localPosition.y - 0.008f;
+                    selector.transform.localPosition = selectorPosition;
                 }
                 updateJournalInfo(titles[selectorPos - 1].text);
             }
@@ -144,7 +135,6 @@ public class journalManager : MonoBehaviour
                 controllerClose();
             }
         }
-        return;
     }
 
     public virtual void closedJournal()
@@ -153,14 +143,12 @@ public class journalManager : MonoBehaviour
         // Closing from the on-screen button restores the inventory on this object and its
         // children; the controller path in controllerClose broadcasts from the parent instead.
         BroadcastMessage("turnOnInventory", SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void controllerClose()
     {
         turnOffJournal();
         transform.parent.BroadcastMessage("checkInventoryState", SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void turnOnJournal()
@@ -172,17 +160,17 @@ public class journalManager : MonoBehaviour
         // and reads input, because GetAxis and GetButtonDown ignore the time scale. The scale is
         // not restored here, so whatever receives the close messages has to restart play.
         Time.timeScale = 0;
-        int num = 0;
-        while (num < titles.Length)
+        int i = 0;
+        while (i < titles.Length)
         {
-            titles[num].enabled = true;
-            num++;
+            titles[i].enabled = true;
+            i++;
         }
-        int num2 = 0;
-        while (num2 < info.Length)
+        int j = 0;
+        while (j < info.Length)
         {
-            info[num2].enabled = true;
-            num2++;
+            info[j].enabled = true;
+            j++;
         }
         closeButton.enabled = true;
         GetComponent<GUITexture>().enabled = true;
@@ -197,28 +185,27 @@ public class journalManager : MonoBehaviour
         // The detail panel is refilled from whatever title sits at the current selector slot;
         // selectorPos is not reset on open, so the journal reopens on the last slot chosen.
         updateJournalInfo(titles[selectorPos - 1].text);
-        return;
     }
 
     public virtual void turnOffJournal()
     {
         journalOn = false;
         transform.parent.BroadcastMessage("pauseOn", SendMessageOptions.DontRequireReceiver);
-        int num = 0;
-        while (num < titles.Length)
+        int i = 0;
+        while (i < titles.Length)
         {
-            titles[num].enabled = false;
+            titles[i].enabled = false;
             // Texts are cleared on close so that updateJournalTitles, which only writes slots up
             // to questNum, does not leave titles from a different save visible.
-            titles[num].text = null;
-            num++;
+            titles[i].text = null;
+            i++;
         }
-        int num2 = 0;
-        while (num2 < info.Length)
+        int j = 0;
+        while (j < info.Length)
         {
-            info[num2].enabled = false;
-            info[num2].text = null;
-            num2++;
+            info[j].enabled = false;
+            info[j].text = null;
+            j++;
         }
         darken.enabled = false;
         closeButton.enabled = false;
@@ -226,31 +213,30 @@ public class journalManager : MonoBehaviour
         itemInfo.enabled = false;
         GetComponent<GUITexture>().enabled = false;
         selector.GetComponent<GUITexture>().enabled = false;
-        return;
     }
 
     public virtual void updateJournalTitles()
     {
-        int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
+        int questNum = PlayerPrefs.GetInt("questNum" + saveNum);
         // The count is capped at 14 because titleArray holds 14 names; this also assumes the
         // titles field has at least 14 slots, or the reverse write below indexes past its end.
-        if (num > 14)
+        if (questNum > 14)
         {
-            num = 14;
+            questNum = 14;
         }
-        if (num != 0)
+        if (questNum != 0)
         {
-            int num2 = 0;
-            while (num2 < num)
+            int i = 0;
+            while (i < questNum)
             {
                 // Quest titles are written in reverse: with questNum 3, titleArray[0] goes to
                 // titles[2] and titleArray[2] to titles[0], so the newest quest reached sits in
                 // the top slot (titles[0]) and the oldest lands lowest.
-                titles[num - num2 - 1].text = titleArray[num2].ToString();
-                num2++;
+                titles[questNum - i - 1].text = titleArray[i].ToString();
+                i++;
             }
         }
-        if (num != 0)
+        if (questNum != 0)
         {
             return;
         }
@@ -258,193 +244,140 @@ public class journalManager : MonoBehaviour
         // instead of a title from titleArray, and its text goes straight into info[0].
         titles[0].text = "Where Am I?";
         info[0].text = "I had a very strange dream last night, \nand this morning I woke up to the \nbiggest shock of my life. From what I \ncan tell, I\'m a deer. A four legged \ncreature of the woods. I do remember \nshooting that deer yesterday - \nalthough it seems like ages ago. \n\nI don\'t know how I am going to live \nthis way, but I\'m going to try to \nsurvive as best I can. I miss my family \nso much, I don\'t know if I\'ll ever see \nthem again.";
-        return;
     }
 
     public virtual void updateJournalInfo(string slotName)
     {
-        float num;
-        float num2;
-        float num3;
-        float num4;
-        float num5;
-        float num6;
-        float num7;
-        float num8;
-        float num9;
-        float num10;
-        float num11;
-        float num12;
-        float num13;
-        float num14;
-        float num15;
-        float num16;
-        float num17;
-        float num18;
-        float num19;
-        float num20;
-        float num21;
-        float num22;
-        float num23;
-        float num24;
-        float num25;
-        float num26;
         // Each known title repositions info[1] and info[2] vertically so that longer entries above
         // do not overlap the lines below; the offsets are hand-tuned per quest to the length of
         // its text. A title not listed here leaves the panel untouched.
         if (slotName == "Elder of Agility")
         {
-            num = 0.15f;
             Vector3 vector = info[1].transform.localPosition;
-            vector.y = num;
+            vector.y = 0.15f;
             info[1].transform.localPosition = vector;
-            num2 = -0.125f;
             Vector3 localPosition = info[2].transform.localPosition;
-            localPosition.y = num2;
+            localPosition.y = -0.125f;
             info[2].transform.localPosition = localPosition;
             updateInfo(1);
         }
         if (slotName == "Old Hermit")
         {
-            num3 = 0.25f;
             Vector3 localPosition2 = info[1].transform.localPosition;
-            localPosition2.y = num3;
+            localPosition2.y = 0.25f;
             info[1].transform.localPosition = localPosition2;
-            num4 = 0.125f;
             Vector3 localPosition3 = info[2].transform.localPosition;
-            localPosition3.y = num4;
+            localPosition3.y = 0.125f;
             info[2].transform.localPosition = localPosition3;
             updateInfo(2);
         }
         if (slotName == "Elder of Wind")
         {
-            num5 = 0.25f;
             Vector3 localPosition4 = info[1].transform.localPosition;
-            localPosition4.y = num5;
+            localPosition4.y = 0.25f;
             info[1].transform.localPosition = localPosition4;
-            num6 = 0.125f;
             Vector3 localPosition5 = info[2].transform.localPosition;
-            localPosition5.y = num6;
+            localPosition5.y = 0.125f;
             info[2].transform.localPosition = localPosition5;
             updateInfo(3);
         }
         if (slotName == "Sad Woman")
         {
-            num7 = 0.2f;
             Vector3 localPosition6 = info[1].transform.localPosition;
-            localPosition6.y = num7;
+            localPosition6.y = 0.2f;
             info[1].transform.localPosition = localPosition6;
-            num8 = 0.125f;
             Vector3 localPosition7 = info[2].transform.localPosition;
-            localPosition7.y = num8;
+            localPosition7.y = 0.125f;
             info[2].transform.localPosition = localPosition7;
             updateInfo(4);
         }
         if (slotName == "Priest")
         {
-            num9 = 0.2f;
             Vector3 localPosition8 = info[1].transform.localPosition;
-            localPosition8.y = num9;
+            localPosition8.y = 0.2f;
             info[1].transform.localPosition = localPosition8;
-            num10 = 0.125f;
             Vector3 localPosition9 = info[2].transform.localPosition;
-            localPosition9.y = num10;
+            localPosition9.y = 0.125f;
             info[2].transform.localPosition = localPosition9;
             updateInfo(5);
         }
         if (slotName == "Steamboat Ghost")
         {
-            num11 = 0.425f;
             Vector3 localPosition10 = info[1].transform.localPosition;
-            localPosition10.y = num11;
+            localPosition10.y = 0.425f;
             info[1].transform.localPosition = localPosition10;
-            num12 = 0.425f;
             Vector3 localPosition11 = info[2].transform.localPosition;
-            localPosition11.y = num12;
+            localPosition11.y = 0.425f;
             info[2].transform.localPosition = localPosition11;
             updateInfo(6);
         }
         if (slotName == "Elder of Thunder")
         {
-            num13 = 0.2f;
             Vector3 localPosition12 = info[1].transform.localPosition;
-            localPosition12.y = num13;
+            localPosition12.y = 0.2f;
             info[1].transform.localPosition = localPosition12;
-            num14 = 0.125f;
             Vector3 localPosition13 = info[2].transform.localPosition;
-            localPosition13.y = num14;
+            localPosition13.y = 0.125f;
             info[2].transform.localPosition = localPosition13;
             updateInfo(7);
         }
         if (slotName == "Snapping Turtle Boss")
         {
-            num15 = 0.15f;
             Vector3 localPosition14 = info[1].transform.localPosition;
-            localPosition14.y = num15;
+            localPosition14.y = 0.15f;
             info[1].transform.localPosition = localPosition14;
-            num16 = 0.125f;
             Vector3 localPosition15 = info[2].transform.localPosition;
-            localPosition15.y = num16;
+            localPosition15.y = 0.125f;
             info[2].transform.localPosition = localPosition15;
             updateInfo(8);
         }
         if (slotName == "Which Witch")
         {
-            num17 = 0.1f;
             Vector3 localPosition16 = info[1].transform.localPosition;
-            localPosition16.y = num17;
+            localPosition16.y = 0.1f;
             info[1].transform.localPosition = localPosition16;
-            num18 = 0.125f;
             Vector3 localPosition17 = info[2].transform.localPosition;
-            localPosition17.y = num18;
+            localPosition17.y = 0.125f;
             info[2].transform.localPosition = localPosition17;
             updateInfo(9);
         }
         if (slotName == "Witch Sister")
         {
-            num19 = 0.15f;
             Vector3 localPosition18 = info[1].transform.localPosition;
-            localPosition18.y = num19;
+            localPosition18.y = 0.15f;
             info[1].transform.localPosition = localPosition18;
-            num20 = 0.125f;
             Vector3 localPosition19 = info[2].transform.localPosition;
-            localPosition19.y = num20;
+            localPosition19.y = 0.125f;
             info[2].transform.localPosition = localPosition19;
             updateInfo(10);
         }
         if (slotName == "Submariner")
         {
-            num21 = 0.2f;
             Vector3 localPosition20 = info[1].transform.localPosition;
-            localPosition20.y = num21;
+            localPosition20.y = 0.2f;
             info[1].transform.localPosition = localPosition20;
-            num22 = 0.125f;
             Vector3 localPosition21 = info[2].transform.localPosition;
-            localPosition21.y = num22;
+            localPosition21.y = 0.125f;
             info[2].transform.localPosition = localPosition21;
             updateInfo(11);
         }
         if (slotName == "Elder of Strength")
         {
-            num23 = -0.05f;
             Vector3 localPosition22 = info[1].transform.localPosition;
-            localPosition22.y = num23;
+            localPosition22.y = -0.05f;
             info[1].transform.localPosition = localPosition22;
-            num24 = 0.125f;
             Vector3 localPosition23 = info[2].transform.localPosition;
-            localPosition23.y = num24;
+            localPosition23.y = 0.125f;
             info[2].transform.localPosition = localPosition23;
             updateInfo(12);
         }
         if (slotName == "Eagle")
         {
-            num25 = 0.425f;
             Vector3 localPosition24 = info[1].transform.localPosition;
-            localPosition24.y = num25;
+            localPosition24.y = 0.425f;
             info[1].transform.localPosition = localPosition24;
-            num26 = 0.125f;
             Vector3 localPosition25 = info[2].transform.localPosition;
-            localPosition25.y = num26;
+            localPosition25.y = 0.125f;
             info[2].transform.localPosition = localPosition25;
             updateInfo(13);
         }
@@ -453,10 +386,9 @@ public class journalManager : MonoBehaviour
         {
             updateInfo(14);
         }
-        return;
     }
 
-    public virtual void updateInfo(int num)
+    public virtual void updateInfo(int quest)
     {
         // Only the first three info lines are cleared, which matches the longest entry arrays
         // (three entries); a quest with more entries would leave stale text past info[2].
@@ -465,67 +397,67 @@ public class journalManager : MonoBehaviour
         info[2].text = null;
         // questStage is stored per save, as a single value, so it describes progress only within
         // the latest quest (the one equal to questNum).
-        int num2 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questStage", saveNum));
-        int num3 = PlayerPrefs.GetInt(RuntimeServices.op_Addition("questNum", saveNum));
-        int num4 = 0;
-        if (num == 1)
+        int questStage = PlayerPrefs.GetInt("questStage" + saveNum);
+        int questNum = PlayerPrefs.GetInt("questNum" + saveNum);
+        int i = 0;
+        if (quest == 1)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            // num3 is the count of quests reached; a quest below that count is finished and drawn
+            // questNum is the count of quests reached; a quest below that count is finished and drawn
             // grey, while the quest equal to the count is the current one and drawn white. Quests
             // past the count draw nothing beyond the cleared lines.
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < oneArray.length)
+                i = 0;
+                while (i < oneArray.length)
                 {
                     // Completed quests show every entry, written in reverse so the latest entry
                     // lands in info[0]: a two-entry array puts entry 1 in info[0] and entry 0 in
                     // info[1].
-                    info[oneArray.length - num4 - 1].text = oneArray[num4].ToString();
-                    num4++;
+                    info[oneArray.length - i - 1].text = oneArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
+                i = 0;
                 // For the quest in progress only the first questStage entries are shown, again
                 // newest first. With questStage 2, entry 1 goes to info[0] and entry 0 to info[1].
                 // questStage must not exceed the quest's array length or the info field's length.
-                while (num4 < num2)
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = oneArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = oneArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 2)
+        if (quest == 2)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < twoArray.length)
+                i = 0;
+                while (i < twoArray.length)
                 {
                     itemIcon.texture = null;
                     itemInfo.text = String.Empty;
-                    info[twoArray.length - num4 - 1].text = twoArray[num4].ToString();
-                    num4++;
+                    info[twoArray.length - i - 1].text = twoArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
                     // Inside the current Old Hermit quest the monocle icon shows only at stage 2,
                     // matching the entry where it was found; at stages 1 and 3 the icon is
                     // cleared.
-                    if (num2 == 2)
+                    if (questStage == 2)
                     {
                         itemIcon.texture = itemTextures[0];
                         itemInfo.text = "Old Man\'s Monocle";
@@ -535,55 +467,55 @@ public class journalManager : MonoBehaviour
                         itemIcon.texture = null;
                         itemInfo.text = String.Empty;
                     }
-                    info[num2 - num4 - 1].text = twoArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = twoArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 3)
+        if (quest == 3)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < threeArray.length)
+                i = 0;
+                while (i < threeArray.length)
                 {
-                    info[threeArray.length - num4 - 1].text = threeArray[num4].ToString();
-                    num4++;
+                    info[threeArray.length - i - 1].text = threeArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = threeArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = threeArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 4)
+        if (quest == 4)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[1];
                 itemInfo.text = "Relic 1";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fourArray.length)
+                i = 0;
+                while (i < fourArray.length)
                 {
-                    info[fourArray.length - num4 - 1].text = fourArray[num4].ToString();
-                    num4++;
+                    info[fourArray.length - i - 1].text = fourArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // Quests that hand over an item show its icon from stage 2 on; at stage 1 the item
                 // has not been received, so the icon is cleared.
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[1];
                     itemInfo.text = "Relic 1";
@@ -594,31 +526,31 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = fourArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fourArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 5)
+        if (quest == 5)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[2];
                 itemInfo.text = "Priest\'s Cross";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fiveArray.length)
+                i = 0;
+                while (i < fiveArray.length)
                 {
-                    info[fiveArray.length - num4 - 1].text = fiveArray[num4].ToString();
-                    num4++;
+                    info[fiveArray.length - i - 1].text = fiveArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[2];
                     itemInfo.text = "Priest\'s Cross";
@@ -629,127 +561,127 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = fiveArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fiveArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 6)
+        if (quest == 6)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[4];
                 itemInfo.text = "Relic 2";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < sixArray.length)
+                i = 0;
+                while (i < sixArray.length)
                 {
-                    info[sixArray.length - num4 - 1].text = sixArray[num4].ToString();
-                    num4++;
+                    info[sixArray.length - i - 1].text = sixArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // The Steamboat Ghost quest swaps its icon by stage: nothing at 1, the family
                 // picture at 2, and the second relic from stage 3 on.
-                if (num2 == 1)
+                if (questStage == 1)
                 {
                     itemInfo.text = String.Empty;
                     itemIcon.texture = null;
                 }
-                if (num2 == 2)
+                if (questStage == 2)
                 {
                     itemInfo.text = "Family Picture";
                     itemIcon.texture = itemTextures[3];
                 }
-                if (num2 > 2)
+                if (questStage > 2)
                 {
                     itemInfo.text = "Relic 2";
                     itemIcon.texture = itemTextures[4];
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = sixArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = sixArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 7)
+        if (quest == 7)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < sevenArray.length)
+                i = 0;
+                while (i < sevenArray.length)
                 {
-                    info[sevenArray.length - num4 - 1].text = sevenArray[num4].ToString();
-                    num4++;
+                    info[sevenArray.length - i - 1].text = sevenArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = sevenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = sevenArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 8)
+        if (quest == 8)
         {
             // The Snapping Turtle Boss quest shows its relic icon whenever it is selected,
             // whatever the stage, and before the finished/current check.
             itemIcon.texture = itemTextures[5];
             itemInfo.text = "Relic 3";
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < eightArray.length)
+                i = 0;
+                while (i < eightArray.length)
                 {
-                    info[eightArray.length - num4 - 1].text = eightArray[num4].ToString();
-                    num4++;
+                    info[eightArray.length - i - 1].text = eightArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = eightArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = eightArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 9)
+        if (quest == 9)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = null;
                 itemInfo.text = String.Empty;
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < nineArray.length)
+                i = 0;
+                while (i < nineArray.length)
                 {
-                    info[nineArray.length - num4 - 1].text = nineArray[num4].ToString();
-                    num4++;
+                    info[nineArray.length - i - 1].text = nineArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 // In the Which Witch quest the icon shows the bark at stage 1 and the key at any
                 // other stage.
-                if (num2 == 1)
+                if (questStage == 1)
                 {
                     itemIcon.texture = itemTextures[6];
                     itemInfo.text = "Hemlock Bark";
@@ -760,31 +692,31 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = "Witch Hovel Key";
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = nineArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = nineArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 10)
+        if (quest == 10)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[8];
                 itemInfo.text = "Relic 4";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < tenArray.length)
+                i = 0;
+                while (i < tenArray.length)
                 {
-                    info[tenArray.length - num4 - 1].text = tenArray[num4].ToString();
-                    num4++;
+                    info[tenArray.length - i - 1].text = tenArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[8];
                     itemInfo.text = "Relic 4";
@@ -795,31 +727,31 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = tenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = tenArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 11)
+        if (quest == 11)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[9];
                 itemInfo.text = "Relic 5";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < elevenArray.length)
+                i = 0;
+                while (i < elevenArray.length)
                 {
-                    info[elevenArray.length - num4 - 1].text = elevenArray[num4].ToString();
-                    num4++;
+                    info[elevenArray.length - i - 1].text = elevenArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[9];
                     itemInfo.text = "Relic 5";
@@ -830,56 +762,56 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = elevenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = elevenArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 12)
+        if (quest == 12)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < twelveArray.length)
+                i = 0;
+                while (i < twelveArray.length)
                 {
-                    info[twelveArray.length - num4 - 1].text = twelveArray[num4].ToString();
-                    num4++;
+                    info[twelveArray.length - i - 1].text = twelveArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = twelveArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = twelveArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 13)
+        if (quest == 13)
         {
-            if (num3 > num)
+            if (questNum > quest)
             {
                 itemIcon.texture = itemTextures[10];
                 itemInfo.text = "Relic 6";
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < thirteenArray.length)
+                i = 0;
+                while (i < thirteenArray.length)
                 {
-                    info[thirteenArray.length - num4 - 1].text = thirteenArray[num4].ToString();
-                    num4++;
+                    info[thirteenArray.length - i - 1].text = thirteenArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
-                if (num2 > 1)
+                if (questStage > 1)
                 {
                     itemIcon.texture = itemTextures[10];
                     itemInfo.text = "Relic 6";
@@ -890,40 +822,39 @@ public class journalManager : MonoBehaviour
                     itemInfo.text = String.Empty;
                 }
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = thirteenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = thirteenArray[i].ToString();
+                    i++;
                 }
             }
         }
-        if (num == 14)
+        if (quest == 14)
         {
             itemIcon.texture = null;
             itemInfo.text = String.Empty;
-            if (num3 > num)
+            if (questNum > quest)
             {
                 info[0].color = new Vector4(0.5f, 0.5f, 0.5f, 1f);
-                num4 = 0;
-                while (num4 < fourteenArray.length)
+                i = 0;
+                while (i < fourteenArray.length)
                 {
-                    info[fourteenArray.length - num4 - 1].text = fourteenArray[num4].ToString();
-                    num4++;
+                    info[fourteenArray.length - i - 1].text = fourteenArray[i].ToString();
+                    i++;
                 }
             }
-            if (num3 == num)
+            if (questNum == quest)
             {
                 info[0].color = new Vector4(1f, 1f, 1f, 1f);
-                num4 = 0;
-                while (num4 < num2)
+                i = 0;
+                while (i < questStage)
                 {
-                    info[num2 - num4 - 1].text = fourteenArray[num4].ToString();
-                    num4++;
+                    info[questStage - i - 1].text = fourteenArray[i].ToString();
+                    i++;
                 }
             }
         }
-        return;
     }
 
     public virtual void compileText()
