@@ -15,8 +15,8 @@ public class prophecyText : MonoBehaviour
 		// Rises 1/14 of a screen height per second in GUI viewport units, so crossing the full
 		// screen takes about 14 seconds.
 		float y = transform.position.y + Time.deltaTime / 14f;
-		Vector3 vector = transform.position;
-		vector.y = y;
-		transform.position = vector;
+		Vector3 position = transform.position;
+		position.y = y;
+		transform.position = position;
 	}
 }
