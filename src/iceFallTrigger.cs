@@ -1,15 +1,10 @@
 using System;
 
 using UnityEngine;
-using Boo.Lang;
 
 [System.Serializable]
 public class iceFallTrigger : MonoBehaviour
 	{
-		public iceFallTrigger ()
-		{
-		}
-		
 		public virtual void OnTriggerEnter (Collider other)
 		{
 			// "invisible" is accepted too, so the trap also fires for the player in that tagged
