@@ -25,8 +25,6 @@ public class babyToad : MonoBehaviour {
 
     private objectNetUpdate syncScript;
 
-    public babyToad() {}
-
     public virtual void  Start() {
         this.syncScript = (objectNetUpdate)GetComponent(typeof(objectNetUpdate));
         this.controller = (CharacterController)GetComponent(typeof(CharacterController));
