@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class creditsText : MonoBehaviour {
+public class creditsText : MonoBehaviour {
 
 	public virtual void Start ()
 	{
