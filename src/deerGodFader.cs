@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class deerGodFader : MonoBehaviour {
+public class deerGodFader : MonoBehaviour {
 	public float delayTime = 2;
 	public string loadLevel = "mainLevel";
 
