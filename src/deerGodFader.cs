@@ -15,9 +15,8 @@ public class deerGodFader : MonoBehaviour {
 		// deltaTime.
 		Time.timeScale = 1.0f;
 		
-		var off = 0.5f;
 		var colorChange = GetComponent<GUITexture>().color;
-		colorChange.a = off;
+		colorChange.a = 0.5f;
 		GetComponent<GUITexture>().color = colorChange;
 	}
 
@@ -29,8 +28,7 @@ public class deerGodFader : MonoBehaviour {
 			var colorChange = GetComponent<GUITexture>().color;
 			colorChange.a = fadeStep;
 			GetComponent<GUITexture>().color = colorChange;
-			var checkMax = 0;
-			if(GetComponent<GUITexture>().color.a <= checkMax) {
+			if(GetComponent<GUITexture>().color.a <= 0) {
 				fadeIn = false;
 				StartCoroutine(doFadeOut());
 			}
@@ -50,9 +48,8 @@ public class deerGodFader : MonoBehaviour {
 			var colorChange = GetComponent<GUITexture>().color;
 			colorChange.a = fadeStep;
 			GetComponent<GUITexture>().color = colorChange;
-			var checkMax = 0.5f;
 			// Fading back to 0.5 alpha takes 2.5 seconds before the level loads.
-			if(GetComponent<GUITexture>().color.a >= checkMax) {
+			if(GetComponent<GUITexture>().color.a >= 0.5f) {
 				fadeOut = false;
 				if(loadLevel != string.Empty)
 					Application.LoadLevel(loadLevel);
@@ -61,8 +58,7 @@ public class deerGodFader : MonoBehaviour {
 		
 		// The OUYA O button skips at any time, even during the fade in; with an empty loadLevel it
 		// only fades.
-		var check = OuyaSDK.OuyaInput.GetButtonDown(0, (int)OuyaSDK.KeyEnum.BUTTON_O);
-		if(check) {
+		if(OuyaSDK.OuyaInput.GetButtonDown(0, (int)OuyaSDK.KeyEnum.BUTTON_O)) {
 			fadeIn = false;
 			fadeOut = true;
 		}
