@@ -26,12 +26,10 @@ public class pressurePlate : UnityEngine.MonoBehaviour {
 		if (goingDown)
 		{
 			// Sinks at 3 units per second until half a unit below rest, then starts rising.
-			float _tmp0 = transform.localPosition.y - (UnityEngine.Time.deltaTime * 3);
-			UnityEngine.Vector3 _tmp1 = transform.localPosition;
-			float _tmp2;
-			float _tmp3 = _tmp2 = _tmp0;
-_tmp1.y = _tmp2;
-			transform.localPosition = _tmp1;
+			float sunkY = transform.localPosition.y - (UnityEngine.Time.deltaTime * 3);
+			UnityEngine.Vector3 localPosition = transform.localPosition;
+			localPosition.y = sunkY;
+			transform.localPosition = localPosition;
 			if (!(transform.localPosition.y >= (localY - 0.5f)))
 			{
 				goingUp = true;
@@ -42,20 +40,15 @@ _tmp1.y = _tmp2;
 		{
 			// Rises at a quarter unit per second in world space while the stop check uses local y,
 			// so both agree only without a rotated or scaled parent.
-			float _tmp4 = transform.position.y + (UnityEngine.Time.deltaTime / 4);
-			UnityEngine.Vector3 _tmp5 = transform.position;
-			float _tmp6;
-			float _tmp7 = _tmp6 = _tmp4;
-_tmp5.y = _tmp6;
-			transform.position = _tmp5;
+			float risenY = transform.position.y + (UnityEngine.Time.deltaTime / 4);
+			UnityEngine.Vector3 position = transform.position;
+			position.y = risenY;
+			transform.position = position;
 			if (!(transform.localPosition.y <= localY))
 			{
-				float _tmp8 = localY;
-				UnityEngine.Vector3 _tmp9 = transform.localPosition;
-				float _tmp10;
-				float _tmp11 = _tmp10 = _tmp8;
-_tmp9.y = _tmp10;
-				transform.localPosition = _tmp9;
+				UnityEngine.Vector3 restPosition = transform.localPosition;
+				restPosition.y = localY;
+				transform.localPosition = restPosition;
 				goingUp = false;
 				// Re-arms only after it is back at rest, so a player standing on it fires once.
 				canShoot = true;
