@@ -63,7 +63,7 @@ public class pressurePlate : UnityEngine.MonoBehaviour {
 			{
 				canShoot = false;
 				GetComponent<UnityEngine.AudioSource>().PlayOneShot(triggerSound);
-				for (int i = 0; (i < ((System.Array) targets).Length); i++)
+				for (int i = 0; (i < targets.Length); i++)
 				{
 					// DontRequireReceiver lets targets without a shootArrow handler be listed.
 					targets[i].BroadcastMessage("shootArrow", UnityEngine.SendMessageOptions.DontRequireReceiver);
