@@ -41,19 +41,19 @@ public class platformMover : UnityEngine.MonoBehaviour {
 	public virtual void  OnTriggerEnter ( UnityEngine.Collider other  ){
 		// Only objects above the platform top by more than 0.25 attach, so side or underside
 		// contact does not carry.
-		if (((other).transform.position.y <= (transform.position.y + 0.25f) || (!canHappen)))
+		if (other.transform.position.y <= transform.position.y + 0.25f || !canHappen)
 		{
 			return;
 		}
-		if ((!(((other).tag == "Player"))))
+		if (other.tag != "Player")
 		{
-			if ((!(((other).tag == "invisible"))))
+			if (other.tag != "invisible")
 			{
 				return;
 			}
 		}
-		(other).transform.parent = transform;
-		target = (other).gameObject;
+		other.transform.parent = transform;
+		target = other.gameObject;
 		if (messageTrigger)
 		{
 			messageTarget.SendMessage(enterMessage, UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -61,10 +61,10 @@ public class platformMover : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerExit ( UnityEngine.Collider other  ){
-		if (((other).transform.parent == transform))
+		if (other.transform.parent == transform)
 		{
-			(other).transform.parent = null;
-			(other).SendMessage("getScale", UnityEngine.PlayerPrefs.GetInt("deerType" + saveNum), UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.transform.parent = null;
+			other.SendMessage("getScale", UnityEngine.PlayerPrefs.GetInt("deerType" + saveNum), UnityEngine.SendMessageOptions.DontRequireReceiver);
 			if (messageTrigger)
 			{
 				messageTarget.SendMessage(exitMessage, UnityEngine.SendMessageOptions.DontRequireReceiver);
