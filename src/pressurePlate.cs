@@ -57,7 +57,7 @@ public class pressurePlate : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void  OnTriggerEnter ( UnityEngine.Collider other  ){
-		if (((other).tag == "Player" || (other).tag == "invisible"))
+		if (other.tag == "Player" || other.tag == "invisible")
 		{
 			if (canShoot)
 			{
