@@ -28,15 +28,15 @@ public class stalactite : MonoBehaviour
 		{
 			goTime += Time.deltaTime / 2;
 			// Eases toward 2 units below its spawn height; goTime reaches 1 after 2 seconds.
-			float temp = Mathf.Lerp (transform.position.y, origY - 2, goTime);
-			transform.position = new Vector3 (transform.position.x, temp, transform.position.z);
+			float easedY = Mathf.Lerp (transform.position.y, origY - 2, goTime);
+			transform.position = new Vector3 (transform.position.x, easedY, transform.position.z);
 		}
 
 		if (shaking)
 		{
 			// Shake offset stays within 0.1 units around the spawn x.
-			float temp2 = origX + Mathf.Sin (30 * Time.time) / 10;
-			transform.position = new Vector3 (temp2, transform.position.y, transform.position.z);
+			float shakeX = origX + Mathf.Sin (30 * Time.time) / 10;
+			transform.position = new Vector3 (shakeX, transform.position.y, transform.position.z);
 		}
 	
 		if (falling)
