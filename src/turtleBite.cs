@@ -38,11 +38,10 @@ public class turtleBite : MonoBehaviour
 		other.BroadcastMessage("turtleBite", SendMessageOptions.DontRequireReceiver);
 		if (other.tag == "Enemy")
 		{
-			Vector3 vector = default(Vector3);
 			// Blood appears midway between the victim and the parent, or this object if
 			// unparented.
-			vector = ((!(transform.parent != null)) ? ((transform.position + other.transform.position) / 2f) : ((transform.parent.transform.position + other.transform.position) / 2f));
-			UnityEngine.Object.Instantiate(bloodAnimation, vector, Quaternion.Euler(0f, 0f, 0f));
+			Vector3 bloodPosition = ((transform.parent == null) ? ((transform.position + other.transform.position) / 2f) : ((transform.parent.transform.position + other.transform.position) / 2f));
+			UnityEngine.Object.Instantiate(bloodAnimation, bloodPosition, Quaternion.Euler(0f, 0f, 0f));
 		}
 		StartCoroutine(canAttack());
 	}
