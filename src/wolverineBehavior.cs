@@ -83,9 +83,8 @@ public class wolverineBehavior : MonoBehaviour {
 		{vel = controller.velocity; checkGrounded = controller.isGrounded;}
 		
 	
-		var target_z = 0;
 	    // Pins the boss to the z = 0 plane so the controller never drifts in depth.
-	    var extracted_vector = transform.position;extracted_vector.z = target_z;transform.position = extracted_vector;
+	    var position = transform.position;position.z = 0;transform.position = position;
 		
 		// Zero x velocity leaves facing unchanged, so the boss keeps its last direction when
 		// stopped.
