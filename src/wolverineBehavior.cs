@@ -90,18 +90,16 @@ public class wolverineBehavior : MonoBehaviour {
 		// stopped.
 		if(vel.x<0)
 		{
-			float tmp = -origX;
-			Vector3 tmp2 = transform.localScale;
-			tmp2.x = tmp;
-			transform.localScale = tmp2;
+			Vector3 scale = transform.localScale;
+			scale.x = -origX;
+			transform.localScale = scale;
 		}
 		
 		if(vel.x>0)
 		{
-			float tmp3 = origX;
-			Vector3 tmp4 = transform.localScale;
-			tmp4.x = tmp3;
-			transform.localScale = tmp4;
+			Vector3 scale = transform.localScale;
+			scale.x = origX;
+			transform.localScale = scale;
 		}
 		
 		// True in single player or on the server; clients skip movement and attack logic entirely.
