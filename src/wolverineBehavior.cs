@@ -497,20 +497,16 @@ public class wolverineBehavior : MonoBehaviour {
 			//Spawn the health bar
 			if(bossBar == null)
 			{
-			GameObject theBar;
-			
 			if(!Network.isServer && !Network.isClient)
 			{
 			// Spawned at viewport-style coordinates near the top centre of the screen.
-			theBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0));
-			bossBar = theBar.gameObject;
+			bossBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0));
 			bossBar.BroadcastMessage("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 			music.SendMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 			}
 			else if(Network.isServer)
 			{
-			theBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0),0);
-			bossBar = theBar.gameObject;
+			bossBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0),0);
 			bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, new object[]{health});
 			music.GetComponent<NetworkView>().RPC("startBossSong", RPCMode.All);
 			}
