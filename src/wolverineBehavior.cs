@@ -437,19 +437,19 @@ public class wolverineBehavior : MonoBehaviour {
 		// Each reward is launched with a random upward velocity, x in -14..14 and y in 10..22.
 		for(var i=0;i<reward.Length;i++)
 		{
-			var sparkPos = new Vector3(Random.Range(-14.0f,14.0f),Random.Range(10.0f,22.0f),0);
+			var launchVelocity = new Vector3(Random.Range(-14.0f,14.0f),Random.Range(10.0f,22.0f),0);
 			
-			GameObject newBall = null;
+			GameObject spawnedReward = null;
 			
 			// Clients spawn nothing themselves; rewards spawned by the server with
 			// Network.Instantiate reach them.
 			if(!Network.isServer && !Network.isClient)
-				newBall = (GameObject)Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0));
+				spawnedReward = (GameObject)Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0));
 			else if(Network.isServer)
-				newBall = (GameObject)Network.Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0),0);
+				spawnedReward = (GameObject)Network.Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0),0);
 			
-			if(newBall != null && newBall.transform.GetComponent("Rigidbody" ) != null)
-				(newBall.transform.GetComponent("Rigidbody" ) as Rigidbody).velocity = sparkPos;
+			if(spawnedReward != null && spawnedReward.transform.GetComponent("Rigidbody" ) != null)
+				(spawnedReward.transform.GetComponent("Rigidbody" ) as Rigidbody).velocity = launchVelocity;
 		}
 	}
 	
