@@ -193,7 +193,7 @@ public class wolverineBehavior : MonoBehaviour {
 						{
 						if(Network.isServer)
 						{
-						bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+						bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 						music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 						}
 						else if(!Network.isClient)
@@ -233,7 +233,7 @@ public class wolverineBehavior : MonoBehaviour {
 				GameObject cam = GameObject.Find("001 - Camera/Gameplay Camera");
 				
 				if(Network.isServer)
-				cam.GetComponent<NetworkView>().RPC("startShaking", RPCMode.All, new object[]{0.5f});
+				cam.GetComponent<NetworkView>().RPC("startShaking", RPCMode.All, 0.5f);
 				else if(!Network.isClient)
 				cam.BroadcastMessage("startShaking",0.5f,SendMessageOptions.DontRequireReceiver);
 				}
@@ -249,7 +249,7 @@ public class wolverineBehavior : MonoBehaviour {
 		{
 		if(Network.isServer)
 		{
-		bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+		bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 		music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 		}
 		else
@@ -281,14 +281,14 @@ public class wolverineBehavior : MonoBehaviour {
 			if(!isStomping)
 			{
 				if(Network.isServer)
-				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine,1});
+				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 1);
 				else if(!Network.isClient)
 				other.BroadcastMessage("OnDamage", 1, SendMessageOptions.DontRequireReceiver);
 			}
 			else	//Stomps do a lot more.
 			{
 				if(Network.isServer)
-				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine,3});
+				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 3);
 				else if(!Network.isClient)
 				other.BroadcastMessage("OnDamage", 3, SendMessageOptions.DontRequireReceiver);
 			}
@@ -299,14 +299,14 @@ public class wolverineBehavior : MonoBehaviour {
 				if(other.transform.position.x < transform.position.x)
 				{
 					if(Network.isServer)
-					other.GetComponent<NetworkView>().RPC("networkKnockLeft", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine});
+					other.GetComponent<NetworkView>().RPC("networkKnockLeft", RPCMode.All, other.GetComponent<NetworkView>().isMine);
 					else if(!Network.isClient)
 					other.SendMessage ("knockbackLeft", SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
 					if(Network.isServer)
-					other.GetComponent<NetworkView>().RPC("networkKnockRight", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine});
+					other.GetComponent<NetworkView>().RPC("networkKnockRight", RPCMode.All, other.GetComponent<NetworkView>().isMine);
 					else if(!Network.isClient)
 					other.SendMessage ("knockbackRight", SendMessageOptions.DontRequireReceiver);
 				}
@@ -361,7 +361,7 @@ public class wolverineBehavior : MonoBehaviour {
 		
 		//Update the boss health bar
 		if(Network.isServer)
-		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
+		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			
@@ -404,7 +404,7 @@ public class wolverineBehavior : MonoBehaviour {
 		health -= amount;
 		
 		if(Network.isServer)
-		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
+		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 	
@@ -461,7 +461,7 @@ public class wolverineBehavior : MonoBehaviour {
 	}
 	else if(Network.isServer)
 	{
-	bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+	bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 	music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 	}
 	
@@ -507,7 +507,7 @@ public class wolverineBehavior : MonoBehaviour {
 			else if(Network.isServer)
 			{
 			bossBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0),0);
-			bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, new object[]{health});
+			bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, health);
 			music.GetComponent<NetworkView>().RPC("startBossSong", RPCMode.All);
 			}
 			}
