@@ -18,9 +18,7 @@ public class bossHitBox : MonoBehaviour {
 	[RPC]
 	public virtual void networkHit(int amount){
 	
-		transform.parent.GetComponent<NetworkView>().RPC("takeHealth", RPCMode.Server, new object[]{
-			amount
-			});
+		transform.parent.GetComponent<NetworkView>().RPC("takeHealth", RPCMode.Server, amount);
 	
 	}
 	
