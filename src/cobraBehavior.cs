@@ -417,22 +417,19 @@ public class cobraBehavior : MonoBehaviour
 			if (other.tag == "Player" || other.tag == "invisible")
 			{
 				//spawn a health bar, send it the bosses health
-				GameObject temp;
 				if (bossBar == null)
 				{
 					
 					if(Network.isServer == false && Network.isClient == false)
 					{
 						// Health bar sits at viewport-style coordinates near the top centre.
-						temp = (GameObject)Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0));
-						bossBar = temp;
+						bossBar = (GameObject)Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0));
 						bossBar.BroadcastMessage ("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 						//if there is a music object in the shop, make it play the boss song
 						music.SendMessage ("startBossSong", SendMessageOptions.DontRequireReceiver);
 					}else if(Network.isServer == true)
 					{
-						temp = (GameObject)Network.Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0), 0);
-						bossBar = temp;
+						bossBar = (GameObject)Network.Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0), 0);
 						bossBar.GetComponent<NetworkView> ().RPC ("getBossHealth", RPCMode.AllBuffered, health);
 						//if there is a music object in the shop, make it play the boss song
 						music.GetComponent<NetworkView> ().RPC ("startBossSong", RPCMode.AllBuffered);
