@@ -354,13 +354,13 @@ public class cobraBehavior : MonoBehaviour
 			{
 				// Each reward is flung with random horizontal speed -14 to 14 and upward speed 10 to 22.
 				Vector3 force = new Vector3 (Random.Range (-14f, 14f), Random.Range (10f, 22f), 0);
-				GameObject obj = null;
+				GameObject spawnedReward = null;
 				
-				if(Network.isServer == false && Network.isClient == false)obj = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
+				if(Network.isServer == false && Network.isClient == false)spawnedReward = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
 				
-				else if(Network.isServer == true)obj = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
+				else if(Network.isServer == true)spawnedReward = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
 				
-				if(obj != null && obj.GetComponent<Rigidbody> () != null)obj.GetComponent<Rigidbody> ().velocity = force;
+				if(spawnedReward != null && spawnedReward.GetComponent<Rigidbody> () != null)spawnedReward.GetComponent<Rigidbody> ().velocity = force;
 			}
 		}
 		//if there is a bossbar, get rid of it
