@@ -203,19 +203,16 @@ public class toadBehavior : MonoBehaviour {
 	void newTarget(GameObject other) {
 		if(target == null && (other.tag == "Player" || other.tag == "invisible")) {
 			if(bossBar == null) {
-				GameObject temp = null;
 				if(!Network.isServer && !Network.isClient) {
 					// The bar is placed at 0.5, 0.95, which look like screen-fraction coordinates:
 					// centred near the top.
-					temp = (GameObject)Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0));
-					bossBar = temp;
+					bossBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0));
 					bossBar.BroadcastMessage("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 					music.SendMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 				}
 				else {
 					if(Network.isServer) {
-						temp = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0), 0);
-						bossBar = temp;
+						bossBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0), 0);
 						bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, health);
 						music.GetComponent<NetworkView>().RPC("startBossSong", RPCMode.All);
 					}
