@@ -239,14 +239,13 @@ public class toadBehavior : MonoBehaviour {
 				other.BroadcastMessage("OnDamage",1, SendMessageOptions.DontRequireReceiver);
 			}	
 			//blood
-			Vector3 temp = new Vector3();
 			// Blood spawns midway between the boss and the player.
-			temp = (transform.position + other.transform.position) / 2;
+			Vector3 bloodPoint = (transform.position + other.transform.position) / 2;
 			if(Network.isServer || Network.isClient) {
-				Network.Instantiate(blood, temp, Quaternion.Euler(0, 0, 0), 0);
+				Network.Instantiate(blood, bloodPoint, Quaternion.Euler(0, 0, 0), 0);
 			}
 			else {
-				Instantiate(blood, temp, Quaternion.Euler(0, 0, 0));
+				Instantiate(blood, bloodPoint, Quaternion.Euler(0, 0, 0));
 			}
 			//turn off can damage
 			StartCoroutine(resetDamage());
