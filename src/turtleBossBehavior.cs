@@ -325,8 +325,7 @@ public class turtleBossBehavior : MonoBehaviour {
 			if(bossBar == null)
 			{
 				// A single bar is shared across retargets; it is created only when none exists.
-				GameObject boss = (GameObject)Instantiate(healthBar,new Vector3(0.5f,0.95f,0),Quaternion.Euler(0,0,0));
-				bossBar = boss;
+				bossBar = (GameObject)Instantiate(healthBar,new Vector3(0.5f,0.95f,0),Quaternion.Euler(0,0,0));
 				bossBar.BroadcastMessage("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 				music.SendMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 			}
