@@ -16,8 +16,8 @@ public class eventNode : MonoBehaviour {
 	
 	}
 	
-	public virtual void eventObject(GameObject obj) {
-		eventTarget = obj;
+	public virtual void eventObject(GameObject manager) {
+		eventTarget = manager;
 	}
 	
 	public virtual void OnTriggerEnter(Collider other) {
