@@ -9,11 +9,9 @@ public class platformFollow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//Move object in x and y (at the bottom) to the game object's position
-		float xTemp = transform.position.x;
-		@object.transform.position = new Vector3(xTemp, @object.transform.position.y, @object.transform.position.z);
+		@object.transform.position = new Vector3(transform.position.x, @object.transform.position.y, @object.transform.position.z);
 
-		xTemp = transform.position.y + yOffset;
 		// Y follows with yOffset added; X follows exactly and Z is left unchanged.
-		@object.transform.position = new Vector3(@object.transform.position.x, xTemp, @object.transform.position.z);
+		@object.transform.position = new Vector3(@object.transform.position.x, transform.position.y + yOffset, @object.transform.position.z);
 	}
 }
