@@ -354,13 +354,13 @@ public class cobraBehavior : MonoBehaviour
 			{
 				// Each reward is flung with random horizontal speed -14 to 14 and upward speed 10 to 22.
 				Vector3 force = new Vector3 (Random.Range (-14f, 14f), Random.Range (10f, 22f), 0);
-				GameObject obj = null;
+				GameObject spawnedReward = null;
 				
-				if(Network.isServer == false && Network.isClient == false)obj = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
+				if(Network.isServer == false && Network.isClient == false)spawnedReward = (GameObject)Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0));
 				
-				else if(Network.isServer == true)obj = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
+				else if(Network.isServer == true)spawnedReward = (GameObject)Network.Instantiate (reward[i], transform.position, Quaternion.Euler (0, 0, 0), 0);
 				
-				if(obj != null && obj.GetComponent<Rigidbody> () != null)obj.GetComponent<Rigidbody> ().velocity = force;
+				if(spawnedReward != null && spawnedReward.GetComponent<Rigidbody> () != null)spawnedReward.GetComponent<Rigidbody> ().velocity = force;
 			}
 		}
 		//if there is a bossbar, get rid of it
@@ -417,22 +417,19 @@ public class cobraBehavior : MonoBehaviour
 			if (other.tag == "Player" || other.tag == "invisible")
 			{
 				//spawn a health bar, send it the bosses health
-				GameObject temp;
 				if (bossBar == null)
 				{
 					
 					if(Network.isServer == false && Network.isClient == false)
 					{
 						// Health bar sits at viewport-style coordinates near the top centre.
-						temp = (GameObject)Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0));
-						bossBar = temp;
+						bossBar = (GameObject)Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0));
 						bossBar.BroadcastMessage ("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 						//if there is a music object in the shop, make it play the boss song
 						music.SendMessage ("startBossSong", SendMessageOptions.DontRequireReceiver);
 					}else if(Network.isServer == true)
 					{
-						temp = (GameObject)Network.Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0), 0);
-						bossBar = temp;
+						bossBar = (GameObject)Network.Instantiate (healthBar, new Vector3 (0.5f, 0.95f, 0), Quaternion.Euler (0, 0, 0), 0);
 						bossBar.GetComponent<NetworkView> ().RPC ("getBossHealth", RPCMode.AllBuffered, health);
 						//if there is a music object in the shop, make it play the boss song
 						music.GetComponent<NetworkView> ().RPC ("startBossSong", RPCMode.AllBuffered);

@@ -203,19 +203,16 @@ public class toadBehavior : MonoBehaviour {
 	void newTarget(GameObject other) {
 		if(target == null && (other.tag == "Player" || other.tag == "invisible")) {
 			if(bossBar == null) {
-				GameObject temp = null;
 				if(!Network.isServer && !Network.isClient) {
 					// The bar is placed at 0.5, 0.95, which look like screen-fraction coordinates:
 					// centred near the top.
-					temp = (GameObject)Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0));
-					bossBar = temp;
+					bossBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0));
 					bossBar.BroadcastMessage("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 					music.SendMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 				}
 				else {
 					if(Network.isServer) {
-						temp = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0), 0);
-						bossBar = temp;
+						bossBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f, 0.95f, 0), Quaternion.Euler(0, 0, 0), 0);
 						bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, health);
 						music.GetComponent<NetworkView>().RPC("startBossSong", RPCMode.All);
 					}
@@ -242,14 +239,13 @@ public class toadBehavior : MonoBehaviour {
 				other.BroadcastMessage("OnDamage",1, SendMessageOptions.DontRequireReceiver);
 			}	
 			//blood
-			Vector3 temp = new Vector3();
 			// Blood spawns midway between the boss and the player.
-			temp = (transform.position + other.transform.position) / 2;
+			Vector3 bloodPoint = (transform.position + other.transform.position) / 2;
 			if(Network.isServer || Network.isClient) {
-				Network.Instantiate(blood, temp, Quaternion.Euler(0, 0, 0), 0);
+				Network.Instantiate(blood, bloodPoint, Quaternion.Euler(0, 0, 0), 0);
 			}
 			else {
-				Instantiate(blood, temp, Quaternion.Euler(0, 0, 0));
+				Instantiate(blood, bloodPoint, Quaternion.Euler(0, 0, 0));
 			}
 			//turn off can damage
 			StartCoroutine(resetDamage());

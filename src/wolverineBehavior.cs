@@ -83,26 +83,23 @@ public class wolverineBehavior : MonoBehaviour {
 		{vel = controller.velocity; checkGrounded = controller.isGrounded;}
 		
 	
-		var target_z = 0;
 	    // Pins the boss to the z = 0 plane so the controller never drifts in depth.
-	    var extracted_vector = transform.position;extracted_vector.z = target_z;transform.position = extracted_vector;
+	    var position = transform.position;position.z = 0;transform.position = position;
 		
 		// Zero x velocity leaves facing unchanged, so the boss keeps its last direction when
 		// stopped.
 		if(vel.x<0)
 		{
-			float tmp = -origX;
-			Vector3 tmp2 = transform.localScale;
-			tmp2.x = tmp;
-			transform.localScale = tmp2;
+			Vector3 scale = transform.localScale;
+			scale.x = -origX;
+			transform.localScale = scale;
 		}
 		
 		if(vel.x>0)
 		{
-			float tmp3 = origX;
-			Vector3 tmp4 = transform.localScale;
-			tmp4.x = tmp3;
-			transform.localScale = tmp4;
+			Vector3 scale = transform.localScale;
+			scale.x = origX;
+			transform.localScale = scale;
 		}
 		
 		// True in single player or on the server; clients skip movement and attack logic entirely.
@@ -196,7 +193,7 @@ public class wolverineBehavior : MonoBehaviour {
 						{
 						if(Network.isServer)
 						{
-						bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+						bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 						music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 						}
 						else if(!Network.isClient)
@@ -236,7 +233,7 @@ public class wolverineBehavior : MonoBehaviour {
 				GameObject cam = GameObject.Find("001 - Camera/Gameplay Camera");
 				
 				if(Network.isServer)
-				cam.GetComponent<NetworkView>().RPC("startShaking", RPCMode.All, new object[]{0.5f});
+				cam.GetComponent<NetworkView>().RPC("startShaking", RPCMode.All, 0.5f);
 				else if(!Network.isClient)
 				cam.BroadcastMessage("startShaking",0.5f,SendMessageOptions.DontRequireReceiver);
 				}
@@ -252,7 +249,7 @@ public class wolverineBehavior : MonoBehaviour {
 		{
 		if(Network.isServer)
 		{
-		bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+		bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 		music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 		}
 		else
@@ -284,14 +281,14 @@ public class wolverineBehavior : MonoBehaviour {
 			if(!isStomping)
 			{
 				if(Network.isServer)
-				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine,1});
+				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 1);
 				else if(!Network.isClient)
 				other.BroadcastMessage("OnDamage", 1, SendMessageOptions.DontRequireReceiver);
 			}
 			else	//Stomps do a lot more.
 			{
 				if(Network.isServer)
-				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine,3});
+				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 3);
 				else if(!Network.isClient)
 				other.BroadcastMessage("OnDamage", 3, SendMessageOptions.DontRequireReceiver);
 			}
@@ -302,14 +299,14 @@ public class wolverineBehavior : MonoBehaviour {
 				if(other.transform.position.x < transform.position.x)
 				{
 					if(Network.isServer)
-					other.GetComponent<NetworkView>().RPC("networkKnockLeft", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine});
+					other.GetComponent<NetworkView>().RPC("networkKnockLeft", RPCMode.All, other.GetComponent<NetworkView>().isMine);
 					else if(!Network.isClient)
 					other.SendMessage ("knockbackLeft", SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
 					if(Network.isServer)
-					other.GetComponent<NetworkView>().RPC("networkKnockRight", RPCMode.All, new object[]{other.GetComponent<NetworkView>().isMine});
+					other.GetComponent<NetworkView>().RPC("networkKnockRight", RPCMode.All, other.GetComponent<NetworkView>().isMine);
 					else if(!Network.isClient)
 					other.SendMessage ("knockbackRight", SendMessageOptions.DontRequireReceiver);
 				}
@@ -364,7 +361,7 @@ public class wolverineBehavior : MonoBehaviour {
 		
 		//Update the boss health bar
 		if(Network.isServer)
-		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
+		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			
@@ -407,7 +404,7 @@ public class wolverineBehavior : MonoBehaviour {
 		health -= amount;
 		
 		if(Network.isServer)
-		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, new object[]{health});
+		bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 		else if(!Network.isClient)
 		bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 	
@@ -440,19 +437,19 @@ public class wolverineBehavior : MonoBehaviour {
 		// Each reward is launched with a random upward velocity, x in -14..14 and y in 10..22.
 		for(var i=0;i<reward.Length;i++)
 		{
-			var sparkPos = new Vector3(Random.Range(-14.0f,14.0f),Random.Range(10.0f,22.0f),0);
+			var launchVelocity = new Vector3(Random.Range(-14.0f,14.0f),Random.Range(10.0f,22.0f),0);
 			
-			GameObject newBall = null;
+			GameObject spawnedReward = null;
 			
 			// Clients spawn nothing themselves; rewards spawned by the server with
 			// Network.Instantiate reach them.
 			if(!Network.isServer && !Network.isClient)
-				newBall = (GameObject)Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0));
+				spawnedReward = (GameObject)Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0));
 			else if(Network.isServer)
-				newBall = (GameObject)Network.Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0),0);
+				spawnedReward = (GameObject)Network.Instantiate(reward[i], transform.position, Quaternion.Euler(0,0,0),0);
 			
-			if(newBall != null && newBall.transform.GetComponent("Rigidbody" ) != null)
-				(newBall.transform.GetComponent("Rigidbody" ) as Rigidbody).velocity = sparkPos;
+			if(spawnedReward != null && spawnedReward.transform.GetComponent("Rigidbody" ) != null)
+				(spawnedReward.transform.GetComponent("Rigidbody" ) as Rigidbody).velocity = launchVelocity;
 		}
 	}
 	
@@ -464,7 +461,7 @@ public class wolverineBehavior : MonoBehaviour {
 	}
 	else if(Network.isServer)
 	{
-	bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All, new object[]{});
+	bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 	music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
 	}
 	
@@ -500,21 +497,17 @@ public class wolverineBehavior : MonoBehaviour {
 			//Spawn the health bar
 			if(bossBar == null)
 			{
-			GameObject theBar;
-			
 			if(!Network.isServer && !Network.isClient)
 			{
 			// Spawned at viewport-style coordinates near the top centre of the screen.
-			theBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0));
-			bossBar = theBar.gameObject;
+			bossBar = (GameObject)Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0));
 			bossBar.BroadcastMessage("getBossHealth", health, SendMessageOptions.DontRequireReceiver);
 			music.SendMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 			}
 			else if(Network.isServer)
 			{
-			theBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0),0);
-			bossBar = theBar.gameObject;
-			bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, new object[]{health});
+			bossBar = (GameObject)Network.Instantiate(healthBar, new Vector3(0.5f,0.95f,0), Quaternion.Euler(0,0,0),0);
+			bossBar.GetComponent<NetworkView>().RPC("getBossHealth", RPCMode.All, health);
 			music.GetComponent<NetworkView>().RPC("startBossSong", RPCMode.All);
 			}
 			}
