@@ -30,7 +30,7 @@ public class platformMover : UnityEngine.MonoBehaviour {
 		if (target != null)
 		{
 			// Once the carried object falls below the platform origin it is unparented.
-			if (target.transform.position.y < transform.position.y)
+			if (!(target.transform.position.y >= transform.position.y))
 			{
 				target.transform.parent = null;
 				target = null;

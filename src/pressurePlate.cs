@@ -30,7 +30,7 @@ public class pressurePlate : UnityEngine.MonoBehaviour {
 			UnityEngine.Vector3 localPosition = transform.localPosition;
 			localPosition.y = sunkY;
 			transform.localPosition = localPosition;
-			if (transform.localPosition.y < localY - 0.5f)
+			if (!(transform.localPosition.y >= (localY - 0.5f)))
 			{
 				goingUp = true;
 				goingDown = false;
@@ -44,7 +44,7 @@ public class pressurePlate : UnityEngine.MonoBehaviour {
 			UnityEngine.Vector3 position = transform.position;
 			position.y = risenY;
 			transform.position = position;
-			if (transform.localPosition.y > localY)
+			if (!(transform.localPosition.y <= localY))
 			{
 				UnityEngine.Vector3 restPosition = transform.localPosition;
 				restPosition.y = localY;
